@@ -1,0 +1,230 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Zooms with the scroll wheel and the +/- keys. Orthographic cameras change orthographicSize
+/// within [orthographicSizeMin, orthographicSizeMax]. Perspective cameras move along world Z within
+/// [perspectiveDistanceMin, perspectiveDistanceMax]. currentDistanceValue mirrors whichever value
+/// is in use.
+/// </summary>
+[Serializable]
+public class GardaliaZoomCamera : MonoBehaviour
+{
+	public float zoomSpeed;
+	public Camera myCam;
+	public float orthographicSizeMin;
+	public float orthographicSizeMax;
+	public float perspectiveDistanceMin;
+	public float perspectiveDistanceMax;
+	public bool plusMinusZoomDirectionIsInverted;
+	public bool mouseWheelZoomDirectionIsInverted;
+	[HideInInspector]
+	public float currentDistanceValue;
+
+	public GardaliaZoomCamera()
+	{
+		zoomSpeed = 80f;
+		orthographicSizeMin = 2f;
+		orthographicSizeMax = 15f;
+		perspectiveDistanceMin = 4f;
+		perspectiveDistanceMax = 64f;
+	}
+
+	public virtual void Start()
+	{
+		// Falls back to Camera.main when no camera is assigned.
+		if (!myCam)
+		{
+			myCam = Camera.main;
+		}
+		if (myCam.orthographic)
+		{
+			currentDistanceValue = myCam.orthographicSize;
+		}
+		else
+		{
+			currentDistanceValue = myCam.transform.position.z;
+		}
+	}
+
+	public virtual void OnEnable()
+	{
+		// Repeats the Start setup so currentDistanceValue is refreshed each time the component is
+		// re-enabled.
+		if (!myCam)
+		{
+			myCam = Camera.main;
+		}
+		if (myCam.orthographic)
+		{
+			currentDistanceValue = myCam.orthographicSize;
+		}
+		else
+		{
+			currentDistanceValue = myCam.transform.position.z;
+		}
+	}
+
+	/// <summary>
+	/// Runs in FixedUpdate, so Time.deltaTime here is the fixed timestep. Key steps fire once per
+	/// physics step rather than once per frame.
+	/// </summary>
+	public virtual void FixedUpdate()
+	{
+		if (myCam.orthographic)
+		{
+			// The non-inverted branch subtracts a negative, so scrolling up enlarges the size. For
+			// example, scroll 0.1 * 80 * 0.02 adds 0.16.
+			if (mouseWheelZoomDirectionIsInverted)
+			{
+				myCam.orthographicSize = myCam.orthographicSize + Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
+			}
+			else
+			{
+				myCam.orthographicSize = myCam.orthographicSize - Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
+			}
+			// Clamped after applying, so an out-of-range size never stays on the camera.
+			currentDistanceValue = Mathf.Clamp(myCam.orthographicSize, orthographicSizeMin, orthographicSizeMax);
+			myCam.orthographicSize = currentDistanceValue;
+		}
+		else
+		{
+			if (mouseWheelZoomDirectionIsInverted)
+			{
+				float z = myCam.transform.position.z + Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
+				Vector3 v = myCam.transform.position;
+				v.z = z;
+				myCam.transform.position = v;
+			}
+			else
+			{
+				float z2 = myCam.transform.position.z - Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
+				Vector3 v2 = myCam.transform.position;
+				v2.z = z2;
+				myCam.transform.position = v2;
+			}
+			// Max then Min together clamp z to [perspectiveDistanceMin, perspectiveDistanceMax]:
+			// with the defaults, 70 becomes 64 and 2 becomes 4.
+			float z3 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+			Vector3 v3 = myCam.transform.position;
+			v3.z = z3;
+			myCam.transform.position = v3;
+			float z4 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+			Vector3 v4 = myCam.transform.position;
+			v4.z = z4;
+			myCam.transform.position = v4;
+			currentDistanceValue = myCam.transform.position.z;
+		}
+		// Plus and minus apply a fixed 0.225 step per physics step, not scaled by time. With a
+		// 0.02 step that is about 11.25 units per second. Non-inverted plus shrinks the size or
+		// lowers z.
+		if (Input.GetKey(KeyCode.Plus) || Input.GetKey(KeyCode.KeypadPlus))
+		{
+			if (plusMinusZoomDirectionIsInverted)
+			{
+				if (myCam.orthographic)
+				{
+					myCam.orthographicSize = myCam.orthographicSize + 0.225f;
+					myCam.orthographicSize = Mathf.Clamp(myCam.orthographicSize, orthographicSizeMin, orthographicSizeMax);
+					currentDistanceValue = myCam.orthographicSize;
+				}
+				else
+				{
+					float z5 = myCam.transform.position.z + 0.225f;
+					Vector3 v5 = myCam.transform.position;
+					v5.z = z5;
+					myCam.transform.position = v5;
+					float z6 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+					Vector3 v6 = myCam.transform.position;
+					v6.z = z6;
+					myCam.transform.position = v6;
+					float z7 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+					Vector3 v7 = myCam.transform.position;
+					v7.z = z7;
+					myCam.transform.position = v7;
+					currentDistanceValue = myCam.transform.position.z;
+				}
+			}
+			else if (myCam.orthographic)
+			{
+				myCam.orthographicSize = myCam.orthographicSize - 0.225f;
+				myCam.orthographicSize = Mathf.Clamp(myCam.orthographicSize, orthographicSizeMin, orthographicSizeMax);
+				currentDistanceValue = myCam.orthographicSize;
+			}
+			else
+			{
+				float z8 = myCam.transform.position.z - 0.225f;
+				Vector3 v8 = myCam.transform.position;
+				v8.z = z8;
+				myCam.transform.position = v8;
+				float z9 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+				Vector3 v9 = myCam.transform.position;
+				v9.z = z9;
+				myCam.transform.position = v9;
+				float z10 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+				Vector3 v10 = myCam.transform.position;
+				v10.z = z10;
+				myCam.transform.position = v10;
+				currentDistanceValue = myCam.transform.position.z;
+			}
+		}
+		// Returns early unless a minus key is held, so any code added below runs only while minus
+		// is down.
+		if (!Input.GetKey(KeyCode.Minus) && !Input.GetKey(KeyCode.KeypadMinus))
+		{
+			return;
+		}
+		// Minus mirrors plus: non-inverted minus grows the size or raises z.
+		if (plusMinusZoomDirectionIsInverted)
+		{
+			if (myCam.orthographic)
+			{
+				myCam.orthographicSize = myCam.orthographicSize - 0.225f;
+				myCam.orthographicSize = Mathf.Clamp(myCam.orthographicSize, orthographicSizeMin, orthographicSizeMax);
+				currentDistanceValue = myCam.orthographicSize;
+			}
+			else
+			{
+				float z11 = myCam.transform.position.z - 0.225f;
+				Vector3 v11 = myCam.transform.position;
+				v11.z = z11;
+				myCam.transform.position = v11;
+				float z12 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+				Vector3 v12 = myCam.transform.position;
+				v12.z = z12;
+				myCam.transform.position = v12;
+				float z13 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+				Vector3 v13 = myCam.transform.position;
+				v13.z = z13;
+				myCam.transform.position = v13;
+				currentDistanceValue = myCam.transform.position.z;
+			}
+		}
+		else if (myCam.orthographic)
+		{
+			myCam.orthographicSize = myCam.orthographicSize + 0.225f;
+			myCam.orthographicSize = Mathf.Clamp(myCam.orthographicSize, orthographicSizeMin, orthographicSizeMax);
+			currentDistanceValue = myCam.orthographicSize;
+		}
+		else
+		{
+			float z14 = myCam.transform.position.z + 0.225f;
+			Vector3 v14 = myCam.transform.position;
+			v14.z = z14;
+			myCam.transform.position = v14;
+			float z15 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+			Vector3 v15 = myCam.transform.position;
+			v15.z = z15;
+			myCam.transform.position = v15;
+			float z16 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+			Vector3 v16 = myCam.transform.position;
+			v16.z = z16;
+			myCam.transform.position = v16;
+			currentDistanceValue = myCam.transform.position.z;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
