@@ -129,4 +129,42 @@ public class BaseClassGameController : MonoBehaviour {  // most of this code get
 	
 	public virtual void  disableComponents (){}
 
+	// Unity messages and the hooks that the mode controllers override.
+	public virtual void Awake (){}
+	public virtual void Start (){}
+	public virtual void Update (){}
+	public virtual void OnGUI (){}
+	public virtual void OnEnable (){}
+	public virtual Rect MultiplyRectBy ( Rect myRect, float factor ){ return new Rect(myRect.x * factor, myRect.y * factor, myRect.width * factor, myRect.height * factor); }
+	public virtual void DidPause ( bool pause ){}
+	public virtual void initRetry (){}
+	public virtual void UpdateBobsTravelledDistance ( float distanceNum ){}
+	public virtual void reloadLevelForNextTry (){}
+	public virtual void OnNextTryOrLevelTriggered (){}
+	public virtual void StorePreviousAttemptPowSetting ( float powUnfilledPercentageOnFireMoment ){}
+	public virtual void getPlayerVarsFromGlobalGameController (){}
+	public virtual System.Collections.IEnumerator OnCameraReachedTargetViewPosition (){ yield break; }
+	public virtual void OnAfterCurrentAttemptHasEnded (){}
+	public virtual void OnQueuedPointTriggerHit ( int result, string resultMessage, bool isACountedMandatoryGoalTrigger, int myIndex ){}
+	public virtual void OnRingHit ( int result, string resultMessage, bool isACountedMandatoryGoalTrigger ){}
+	public virtual void enablePauseButton (){}
+	public virtual void disablePauseButton (){}
+	public virtual void disableIngameGUIElements (){}
+	public virtual void writeTextWithOutline ( string textToWrite, Rect posRec ){}
+	public virtual void writeTextWithOutlineRedLabelVersion ( string textToWrite, Rect posRec ){}
+	public virtual void clearMessageDisplayerMessages (){}
+	public virtual void triggerNextLevel (){}
+	public virtual void drawLevelCompletedGUI (){}
+	public virtual void switchToStart (){}
+	public virtual void drawAllLevelsCompletedGUI (){}
+	public virtual void drawCreditLostGUI (){}
+	public virtual void handleDrawingSubmitScoreButton (){}
+	public virtual void drawAllCreditsLostGUI (){}
+	public virtual void DisplayMessage ( object message ){}
+	public virtual void DeleteOldestMessage (){}
+	public virtual void UpdateDisplay (){}
+	public virtual void onSceneChange (){}
+	public virtual ApplicationState GetApplicationState (){ return applicationState; }
+	public virtual void onHomerun (){}
+
 }

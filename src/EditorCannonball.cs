@@ -114,7 +114,7 @@ public class EditorCannonball : BaseClassGameController
 	/// Only x is later tested against 0 to decide whether to draw the previous-try crosshair, so an
 	/// aim point at screen x 0 is treated as "none".
 	/// </summary>
-	override public void SetPreviousTryAimingPoint(Vector2 aimingPoint)
+	override public void SetpreviousTryAimingPoint2D(Vector2 aimingPoint)
 	{
 		previousTryAimingPoint = aimingPoint;
 	}
@@ -160,14 +160,14 @@ public class EditorCannonball : BaseClassGameController
 	/// <summary>
 	/// Pre-increments, so the first id handed out after a reset to 1 is 2.
 	/// </summary>
-	override public int getNextSpawnedObjectId()
+	public virtual int getNextSpawnedObjectId()
 	{
 		spawnedObjectId++;
 		return spawnedObjectId;
 		
 	}
 	
-	override public int getNextLoadSceneTempSpawnedObjectId()
+	public virtual int getNextLoadSceneTempSpawnedObjectId()
 	{
 		loadSceneTempSpawnedObjectId++;
 		return loadSceneTempSpawnedObjectId;
@@ -303,7 +303,7 @@ public class EditorCannonball : BaseClassGameController
 	/// The marker is offset by (-2,-3) and drawn larger than the 41-unit button so it frames it. It
 	/// is hidden while help or the detail view is showing.
 	/// </summary>
-	override public void markSelectedButton(int xPos,int yPos)
+	public virtual void markSelectedButton(int xPos,int yPos)
 	{
 		if (currentAction != "help" && !detailViewCamBg.enabled) {
 			
@@ -311,7 +311,7 @@ public class EditorCannonball : BaseClassGameController
 		}
 	}
 	
-	override public void OnBullseyeHit(float points)
+	override public void OnBullseyeHit(int points)
 	{
 		bullseyeHit=true;
 	}
@@ -366,7 +366,7 @@ public class EditorCannonball : BaseClassGameController
 	/// from the bottom and GUI counts from the top, hence Screen.height - y. The -64 centers the
 	/// 128 texture.
 	/// </summary>
-	override public void PlayGUI()
+	public virtual void PlayGUI()
 	{
 		if (!gameIsPaused) {
 			if (Input.GetMouseButton(0) ) {
@@ -495,7 +495,7 @@ public class EditorCannonball : BaseClassGameController
 	/// The action in use is saved so StopPlaying can restore it. In scale mode the ghost is a real
 	/// level object picked for scaling rather than a temporary copy, so it must not be destroyed.
 	/// </summary>
-	override public void StartPlaying()
+	public virtual void StartPlaying()
 	{
 		playing=true;
 		preSwitchToTestingOrHelpAction=currentAction;
@@ -517,7 +517,7 @@ public class EditorCannonball : BaseClassGameController
 	/// previousTryAimingPoint.x = 0 means "no previous try" to PlayGUI. The aimGun calls reset it
 	/// for a fresh first shot after the simulation state is ended.
 	/// </summary>
-	override public void StopPlaying()
+	public virtual void StopPlaying()
 	{
 		wasPlayingInPreviousFrame = false;
 		previousTryAimingPoint.x = 0;
@@ -538,7 +538,7 @@ public class EditorCannonball : BaseClassGameController
 	/// A slot whose label is exactly "Slot N: empty" acts like New Map. That text comes from
 	/// LoadSaveSlotInfo, so both must use the same wording.
 	/// </summary>
-	override public void LoadGameWindow(int id)
+	public virtual void LoadGameWindow(int id)
 	{
 		if (GUILayout.Button ("New Map")) {
 			DeleteLevel();
@@ -619,7 +619,7 @@ public class EditorCannonball : BaseClassGameController
 	/// The ids reset before import so ImportString can raise them to the highest stored id.
 	/// Clearing the level runs before parsing because ImportString appends to LevelObjectsParent.
 	/// </summary>
-	override public void LoadScene(int saveSlot)
+	public virtual void LoadScene(int saveSlot)
 	{
 		objectsWithConnectedBodiesOnLoad = null;
 		objectsWithConnectedBodiesOnLoad = new ArrayList();
@@ -656,7 +656,7 @@ public class EditorCannonball : BaseClassGameController
 	/// unattached. "0" and "1" are the cannon and the bullseye, looked up under the non-deletable
 	/// parent. Every other id is found by global name, so object names must be unique scene-wide.
 	/// </summary>
-	override public void setupJointConnectionsOnMapLoad()
+	public virtual void setupJointConnectionsOnMapLoad()
 	{
 		int arrLength = objectsWithConnectedBodiesOnLoad.Count;
 
@@ -710,7 +710,7 @@ public class EditorCannonball : BaseClassGameController
 	/// scaleY, scaleZ, extra, geometryType. Types 0 and 1 move the existing cannon and bullseye.
 	/// Type 10 is a drawn block, 8 a rope, and other types index placementPrefabs.
 	/// </summary>
-	override public void ImportString(string importString)
+	public virtual void ImportString(string importString)
 	{
 		int loadSceneTempSpawnedObjectIdLocal=0;
 		int prefabNr=0;
@@ -879,7 +879,7 @@ public class EditorCannonball : BaseClassGameController
 		}	
 	}
 	
-	override public void LoadSaveSlotInfo()
+	public virtual void LoadSaveSlotInfo()
 	{
 		saveSlotInfo1 = "Slot 1: " + PlayerPrefs.GetString("saveSlotInfo1");
 		saveSlotInfo2 = "Slot 2: " + PlayerPrefs.GetString("saveSlotInfo2");
@@ -904,7 +904,7 @@ public class EditorCannonball : BaseClassGameController
 		hasSaved = false;
 	}
 	
-	override public void SendFeedbackWindow(int id)
+	public virtual void SendFeedbackWindow(int id)
 	{
 		GUILayout.Label("This is a preview version of the upcoming free cannonball editor expansion. \nGive it a try, hope you like it. \nCheck for updates and send feedback to influence how this evolves =)");
 	
@@ -918,7 +918,7 @@ public class EditorCannonball : BaseClassGameController
 		}
 	}
 
-	override public void SaveGameWindow(int id)
+	public virtual void SaveGameWindow(int id)
 	{
 		// The first state asks for a name, the second picks a slot, and hasSaved shows the
 		// confirmation. An empty title keeps the dialog in the naming state.
@@ -978,7 +978,7 @@ public class EditorCannonball : BaseClassGameController
 	/// Truncates toward negative infinity at three decimals: 1.23456 -&gt; 1.234 and -1.2345 -&gt;
 	/// -1.235. This keeps the save strings short.
 	/// </summary>
-	override public float CutOffPrecision(float myStr)
+	public virtual float CutOffPrecision(float myStr)
 	{
 		return Mathf.Floor((float)(myStr * 1000)) / 1000;
 	}
@@ -987,7 +987,7 @@ public class EditorCannonball : BaseClassGameController
 	/// Old chunks of this slot are deleted first, so a save with fewer objects doesn't leave stale
 	/// chunks that LoadScene would still read.
 	/// </summary>
-	override public void SaveScene(int saveSlot, string title)
+	public virtual void SaveScene(int saveSlot, string title)
 	{
 		PlayerPrefs.SetInt("editorCannonballLastEditedMap", saveSlot);
 		
@@ -1076,7 +1076,7 @@ public class EditorCannonball : BaseClassGameController
 	/// The index selects placementPrefabs: 2 crate, 4 barrel, 5 stone wheel, 6 and 9 motor wheels,
 	/// 7 mine, 8 rope. It resets scaling to 1 and drops any ghost.
 	/// </summary>
-	override public void SelectTool(int i)
+	public virtual void SelectTool(int i)
 	{
 		currentPlacement=i;
 		setCurrentAction("place");
@@ -1088,7 +1088,7 @@ public class EditorCannonball : BaseClassGameController
 	/// The empty action is never recorded as previous, so a zoom press (which sets "") can be
 	/// undone by restoring previousCurrentAction.
 	/// </summary>
-	public override void setCurrentAction(string newCurrentAction)
+	public virtual void setCurrentAction(string newCurrentAction)
 	{	
 		movingObject=false;
 		if (currentAction != string.Empty) previousCurrentAction=currentAction;
@@ -1096,7 +1096,7 @@ public class EditorCannonball : BaseClassGameController
 		currentAction=newCurrentAction;
 	}
 	
-	override public void EditGUI()
+	public virtual void EditGUI()
 	{
 		if (!gameIsPaused) {
 			
@@ -1277,14 +1277,14 @@ public class EditorCannonball : BaseClassGameController
 		}
 	}
 	
-	override public void ChangeColor(Color col, int i)
+	public virtual void ChangeColor(Color col, int i)
 	{
 		currentColorNr = i;
         currentColor = col;
 		if (ghostObject && !(col == null) ) ghostObject.BroadcastMessage("Colorize", col);
 	}
 	
-	override public void deleteTempObjects()
+	public virtual void deleteTempObjects()
 	{
 		foreach (Transform child in tempObjectsContainer) {
 			Destroy(child.gameObject);
@@ -1295,7 +1295,7 @@ public class EditorCannonball : BaseClassGameController
 	/// Resets the id counter to 1. Only LevelObjectsParent children go; the cannon and the bullseye
 	/// survive. Destroy is deferred to the end of the frame.
 	/// </summary>
-	override public void DeleteLevel()
+	public virtual void DeleteLevel()
 	{
 		placingObjectRightNow=false;
 		usedZoomButtons=false;
@@ -1310,7 +1310,7 @@ public class EditorCannonball : BaseClassGameController
 	/// The hit zones use Input.mousePosition, which counts y from the bottom, so Screen.height - 52
 	/// is the top strip of 52 units. Retina sizes are doubled: 432x52 becomes 864x104.
 	/// </summary>
-	override public bool mouseIsInEdtitingToolsButtonRect()
+	public virtual bool mouseIsInEdtitingToolsButtonRect()
 	{
 		Rect buttonLeft;
 		Rect buttonRight;
@@ -1333,7 +1333,7 @@ public class EditorCannonball : BaseClassGameController
 	/// Despite the GUI drawing the zoom buttons at the bottom, in mouse coordinates (y from the
 	/// bottom) these rects cover the bottom-left and bottom-right corners.
 	/// </summary>
-	override public bool mouseIsInZoomButtonsRect()
+	public virtual bool mouseIsInZoomButtonsRect()
 	{
 		Rect buttonLeft = new Rect(0,0,editGUIZoomOutButtonRect.width,editGUIZoomOutButtonRect.height);
 		Rect buttonRight = new Rect(Screen.width - editGUIZoomInButtonRect.width,0 ,editGUIZoomInButtonRect.width,editGUIZoomInButtonRect.height);
@@ -1348,7 +1348,7 @@ public class EditorCannonball : BaseClassGameController
 	/// original to restore. Un-highlighting destroys the ghost instead if it is only a temporary
 	/// copy in tempObjectsContainer.
 	/// </summary>
-	override public void highlightGhostObject(bool shouldHighlight)
+	public virtual void highlightGhostObject(bool shouldHighlight)
 	{
 		if (shouldHighlight) {
 			if (ghostObject) {
@@ -1735,7 +1735,7 @@ public class EditorCannonball : BaseClassGameController
 	/// local x up with p1-&gt;p2. Length is measured in container space, e.g. (0,0) to (3,4) gives
 	/// center (1.5,2) and x scale 5.
 	/// </summary>
-	override public void resizeRuntimeDrawnBox(GameObject blockContainer, GameObject newLedge, Vector3 p1, Vector3 p2)
+	public virtual void resizeRuntimeDrawnBox(GameObject blockContainer, GameObject newLedge, Vector3 p1, Vector3 p2)
 	{
 		Vector3 newCubeCenter = (p1 + p2) * 0.5f;
 		blockContainer.transform.position = newCubeCenter;
@@ -1754,7 +1754,7 @@ public class EditorCannonball : BaseClassGameController
 	/// circles. Drags of 0.125 units or less on both axes return null, so callers get null for a
 	/// click.
 	/// </summary>
-	override public Transform CreateBox(Vector3 p1, Vector3 p2, string currentAction, int overrideId, int overrideIdDragger1, int overrideIdDragger2)
+	public virtual Transform CreateBox(Vector3 p1, Vector3 p2, string currentAction, int overrideId, int overrideIdDragger1, int overrideIdDragger2)
 	{
 		if ( Mathf.Abs(p1.x-p2.x)<=0.125f && Mathf.Abs(p1.y-p2.y)<=0.125f ) return null;
 		Vector2 p1ForStore = new Vector2(CutOffPrecision(p1.x), CutOffPrecision(p1.y));
@@ -1827,7 +1827,7 @@ public class EditorCannonball : BaseClassGameController
 	/// Uses layer mask -5, every layer but 2 (Ignore Raycast), so ghosts are skipped. On a miss it
 	/// returns the last hit point, with z always 0.
 	/// </summary>
-	override public Vector3 MousePoint() {
+	public virtual Vector3 MousePoint() {
 		Ray ray = myCam.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit = new RaycastHit();
 		if (Physics.Raycast(ray, out hit, 100, -5)) {

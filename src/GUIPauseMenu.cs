@@ -488,7 +488,7 @@ public class GUIPauseMenu : MenuScreenBaseClass
 	/// Waits a frame, starts a quarter-second fade to the empty scene, then waits 0.55 seconds so
 	/// the fade can finish.
 	/// </summary>
-	public override System.Collections.IEnumerator switchToStart ()
+	public System.Collections.IEnumerator switchToStart ()
 	{
 		GUITexture pauseButton = (GUITexture) pauseController.gameObject.GetComponent(typeof(GUITexture));
 		isInEditorMode				= false;

@@ -64,7 +64,7 @@ public class GameControllerPlayground : BaseClassGameController
 	 * reset the location of games objects and enable the player to
 	 * give the game another try
 	 */
-    public override IEnumerator reloadLevelForNextTry()
+    public IEnumerator reloadLevelForNextTry()
     {
         // Restarts the level clock, so time for this try is measured from the reset.
         offsetTime = Time.time;

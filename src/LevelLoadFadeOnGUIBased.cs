@@ -36,6 +36,7 @@ public class LevelLoadFadeOnGUIBased : MonoBehaviour {
 		if (!guiControllerStandardGUI) {
 			guiControllerStandardGUI = FindObjectOfType(typeof(StandardGUI)) as StandardGUI;
 		}
+		if (!guiController) guiController = guiControllerStandardGUI;
 	}
 
 	//everything that is driven from outside comes here, since cannot call co-routines from the inspector...

@@ -85,9 +85,9 @@ public class MenuLevelSelectionList : MenuScreenBaseClass {
 			
 		
 		alreadyTriggeredSwitchToNextScene = false;
-		// Fails here if the scroller object has no ListScrollerLevelSelect, because initialize is
-		// called on it below.
-		listScrollerScript = listScrollerGO.GetComponent("ListScrollerLevelSelect") as ListScrollerLevelSelect;
+		// Fails here if the scroller object has no StandardGUI, whose level list is the scroller that
+		// is initialized below.
+		listScrollerScript = listScrollerGO.GetComponent("StandardGUI") as StandardGUI;
 	if(!globalGameController)
 			globalGameController = GameController.GetInstance();
 		
@@ -95,11 +95,11 @@ public class MenuLevelSelectionList : MenuScreenBaseClass {
 		offsetAtGameModeWithName = gameMode.challengeModeLabelName;
 		
 		currentLyShownListIndex = 0;
-		listScrollerScript.initialize();
+		listScrollerScript.initializeLevelSelectionListMenu();
 	}
 	
 	public GameObject listScrollerGO;
-	public ListScrollerLevelSelect listScrollerScript;
+	public StandardGUI listScrollerScript;
 	
 	private GameController globalGameController;
 	
@@ -210,7 +210,7 @@ public class MenuLevelSelectionList : MenuScreenBaseClass {
 	
 	public void onHighscoreResultsArrived(UnityScript.Lang.Array resultArray) {
 		if(listScrollerScript){
-			listScrollerScript.initialize();
+			listScrollerScript.initializeLevelSelectionListMenu();
 		}
 	}
 }

@@ -67,4 +67,22 @@ public class MenuScreenBaseClass : MonoBehaviour {
 			// Waits for the end of the frame; nothing else is done with the collected objects.
 			yield return new WaitForEndOfFrame();
 		}
+
+		// Unity messages and the hooks that the menu screens override.
+		public virtual void Awake () {}
+		public virtual void Start () {}
+		public virtual void OnEnable () {}
+		public virtual void DidPause ( bool paused ) {}
+		public virtual Rect MultiplyRectBy ( Rect myRect, float factor ) { return new Rect(myRect.x * factor, myRect.y * factor, myRect.width * factor, myRect.height * factor); }
+		public virtual void writeTextWithOutline ( string textToWrite, Rect posRec ) {}
+		public virtual void writeHeaderTextWithOutline ( string textToWrite, Rect posRec ) {}
+		public virtual void writeSmallTextWithOutline ( string textToWrite, Rect posRec ) {}
+		public virtual void writeButtonLabelWithOutline ( string textToWrite, Rect posRec ) {}
+		public virtual void writeTextWithOutlineBlueLabelVersion ( string textToWrite, Rect posRec ) {}
+		public virtual void writeTextWithOutlineRedLabelVersion ( string textToWrite, Rect posRec ) {}
+		public virtual void drawLoadingText () {}
+		public virtual void drawModeCompletedGUI () {}
+		public virtual void drawPauseMenu () {}
+		public virtual void getAudioSource () {}
+		public virtual void switchToStart () {}
 }

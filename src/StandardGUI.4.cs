@@ -1,10 +1,9 @@
 using System;
 using UnityEngine;
 
-[Serializable]
 public partial class StandardGUI : MonoBehaviour
 {
-	public override void drawCreditsMenu()
+	public void drawCreditsMenu()
 	{
 		infoSwipeControl.controlEnabled = true;
 		Rect titleRect;
@@ -182,7 +181,7 @@ public partial class StandardGUI : MonoBehaviour
 		}
 	}
 	
-	public override void drawLevelSelectionPagingGUIKitStyle()
+	public void drawLevelSelectionPagingGUIKitStyle()
 	{
 		levelSelectionSwipeControl.controlEnabled = true;
 		Rect titleRect;
@@ -320,7 +319,7 @@ public partial class StandardGUI : MonoBehaviour
 		GUI.enabled = true;
 	}
 
-	public override void drawPauseButton()
+	public void drawPauseButton()
 	{
 		// The pause button is hidden completely once the background is fully opaque, and fades out
 		// as the background fades in.
@@ -359,7 +358,7 @@ public partial class StandardGUI : MonoBehaviour
 		}
 	}
 
-	public override void drawPopupWindow()
+	public void drawPopupWindow()
 	{
 		GUI.enabled = true;
 		// The Yes and No handlers each clear their message after sending it, so it cannot be sent
@@ -393,18 +392,18 @@ public partial class StandardGUI : MonoBehaviour
 		GUI.enabled = false;
 	}
 
-	public override void initializeLevelSelectionListMenu()
+	public void initializeLevelSelectionListMenu()
 	{
 		panelWidth = levelSelectionListScrollAreaRect.width;
 		initialized = true;
 	}
 
-    public override void TapScroller(GUITexture content, double width, double height)
+    public void TapScroller(GUITexture content, double width, double height)
     {
         panelWidth = levelSelectionListScrollAreaRect.width;
     }
 
-    public override GUITexture GetContent()
+    public GUITexture GetContent()
     {
         return _content;
     }
@@ -567,13 +566,13 @@ public partial class StandardGUI : MonoBehaviour
 		_scrollBarV_Height = scrollAreaHeight * Mathf.Max(0, scrollAreaHeight / _contentHeight);
 	}
 
-    public override void showErrorMessage(string incomingErrorMessage)
+    public void showErrorMessage(string incomingErrorMessage)
     {
         errorMessage = incomingErrorMessage;
         hasErrorToShow = true;
     }
 
-    public override void levelSelectionListMenuOnEnable()
+    public void levelSelectionListMenuOnEnable()
     {
         var gameMode = globalGameController.chosenGameMode;
         audioSource = globalGameController.GetComponent(typeof(AudioSource)) as AudioSource;
@@ -595,7 +594,7 @@ public partial class StandardGUI : MonoBehaviour
         _scrollBarV_Height = scrollAreaHeight * Mathf.Max(0, scrollAreaHeight / _contentHeight);
     }
 
-    public override void DoScrollAreaLeaderboard()
+    public void DoScrollAreaLeaderboard()
     {
         // dataProviderArray must hold at least buttonCount entries. Null entries are skipped
         // without drawing anything.

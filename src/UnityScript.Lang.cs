@@ -464,7 +464,7 @@ public partial class StandardGUI : MonoBehaviour {
         scrollBarVHeight = scrollAreaHeight * Mathf.Max(0, scrollAreaHeight / contentHeight);
         if (Input.GetMouseButtonDown(0)) this.handleMouseDownLeaderboard();
         if (Input.GetMouseButtonUp(0)) this.handleMouseUpLeaderboard();
-        if (shouldHandleMouseMove) this.handleMouseMoveLeaderboard();
+        if (shouldhandleMouseMoveLeaderboard) this.handleMouseMoveLeaderboard();
         diff.y = Input.mousePosition.y - lastPos.y;
         diff.x = Input.mousePosition.x - lastPos.x;
         lastPos.y = Input.mousePosition.y;

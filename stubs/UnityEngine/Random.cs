@@ -1,0 +1,86 @@
+// Part of the headless stand-in of the Unity engine API.
+using System;
+
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static int s_Seed;
+		static uint s0, s1, s2, s3;
+
+		static Random() { InitState(0); }
+
+		public static int seed { get { return s_Seed; } set { InitState(value); } }
+
+		public static void InitState(int newSeed)
+		{
+			s_Seed = newSeed;
+			s0 = (uint)newSeed;
+			s1 = s0 * 1812433253u + 1u;
+			s2 = s1 * 1812433253u + 1u;
+			s3 = s2 * 1812433253u + 1u;
+			if ((s0 | s1 | s2 | s3) == 0u) s3 = 1u;
+		}
+
+		static uint Next()
+		{
+			uint t = s0 ^ (s0 << 11);
+			s0 = s1; s1 = s2; s2 = s3;
+			s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
+			return s3;
+		}
+
+		public static float value { get { return (Next() & 0x7FFFFFu) / 8388607f; } }
+
+		public static float Range(float min, float max) { return min + (max - min) * value; }
+
+		public static int Range(int min, int max)
+		{
+			if (min == max) return min;
+			if (min < max) return (int)(min + (long)(Next() % (uint)((long)max - min)));
+			return (int)(min - (long)(Next() % (uint)((long)min - max)));
+		}
+
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Vector3 onUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do v = insideUnitSphere; while (v.sqrMagnitude < 1e-4f);
+				return v.normalized;
+			}
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				Vector2 v;
+				do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Quaternion rotation
+		{
+			get
+			{
+				float u1 = value, u2 = value * Mathf.PI * 2f, u3 = value * Mathf.PI * 2f;
+				float a = Mathf.Sqrt(1f - u1), b = Mathf.Sqrt(u1);
+				return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
+			}
+		}
+
+		public static Quaternion rotationUniform { get { return rotation; } }
+	}
+}

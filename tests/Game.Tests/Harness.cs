@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine is one static world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the program as the host does, with its own PlayerPrefs folder for each test.</summary>
+public abstract class Harness : IDisposable
+{
+	protected readonly string prefsDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	protected Harness() { Environment.SetEnvironmentVariable("GAME_PREFS_DIR", prefsDir); }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		if (Directory.Exists(prefsDir)) Directory.Delete(prefsDir, true);
+	}
+
+	protected static string Start(string scene = null) { return Host.Start(scene); }
+	protected static string Run(params string[] commands)
+	{
+		string said = "";
+		foreach (string c in commands) said += Host.Run(c);
+		return said;
+	}
+	protected static string ScreenShown() { return Host.ScreenText(); }
+	protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+}
