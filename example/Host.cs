@@ -65,6 +65,7 @@ public static class Host
 		var sb = new StringBuilder();
 		sb.AppendLine("scene " + Application.loadedLevelName + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
 		foreach (var r in GUIRecorder.Last) sb.AppendLine(r.ToString());
+		if (TouchScreenKeyboard.current != null) sb.AppendLine("Keyboard open \"" + TouchScreenKeyboard.current.text + "\" (type TEXT to enter)");
 		foreach (GUIElement e in GUIElement.AllVisible())
 		{
 			Rect r = e.GetScreenRect();

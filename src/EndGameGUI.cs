@@ -24,7 +24,7 @@ public class EndGameGUI : MonoBehaviour {
         	Application.LoadLevel(NextLevel);
 		}
 		else {
-			displayDuration -= Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) displayDuration -= Time.deltaTime;
 			
 			// A 400x70 label placed 197 left of and 22 above screen centre.
 			GUI.Label (new Rect (Screen.width/2 - 197, Screen.height/2  - 22, 400, 70), Display, "mainMenuTitle");

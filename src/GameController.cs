@@ -82,7 +82,7 @@ public class GameController : MonoBehaviour
 		AddMode("test chamber", "testChamberVelsaVex", "_challengesTestChamberVelsaVex", 1, false, true, "Arrange the objects, then watch what happens.");
 		AddMode("explosives", "testChamberExplosives", "SBStage1", 1, false, true, "Watch the bomb test.");
 		AddMode("car crash", "car crash", "_challengesCarCrash", 1, true, true, "Arrange the obstacles, then press GO FOR IT.");
-		AddMode("high rise", "high rise", "_challengesHighRise", 1, true, true, "Arrange the objects, then watch what happens.");
+		AddMode("high rise", "high rise", "_challengesHighRise", 1, true, true, "Steer the bouncing ball up from platform to platform; a long fall ends the round.");
 		Blackbox.amountOfModesShownInModeSelectionList = challengeModesInfoList.length;
 		chosenGameMode = (GameMode)challengeModesInfoList[0];
 		targetChallengeSceneName = chosenGameMode.targetChallengeSceneName;
@@ -169,8 +169,6 @@ public class GameController : MonoBehaviour
 	{
 		chosenGameMode = (GameMode)challengeModesInfoHashList[id];
 		targetChallengeSceneName = chosenGameMode.targetChallengeSceneName;
-		Blackbox.chosenChallengeModeLabelName = chosenGameMode.challengeModeLabelName;
-		Blackbox.currentGameModeIsInOwnScene = chosenGameMode.currentGameModeIsInOwnScene;
 		currentLevel = currentAttemptNum = 1;
 		creditsAlreadyUsed = 0;
 		pointsGottenThisLevel = totalScoreThisChallenge = 0;
@@ -212,11 +210,13 @@ public class GameController : MonoBehaviour
 	/// <summary>Starts the chosen mode at currentLevel: its root in this scene, else its own scene through the fade.</summary>
 	public IEnumerator SwitchToChallengeGOByChallengeModeName(string rootOrSceneName)
 	{
-		setPause(false);
 		hidePreviousMenuScreen();
 		hideCurrentMenuScreen();
 		HideLevelSelectionMenu();
 		HideChallengeSelectionMenu();
+		setPause(false);
+		Blackbox.chosenChallengeModeLabelName = chosenGameMode.challengeModeLabelName;
+		Blackbox.currentGameModeIsInOwnScene = chosenGameMode.currentGameModeIsInOwnScene;
 		hideWheelchairBob();
 		foreach (GameObject other in challengeRoots) if (other && other.name != rootOrSceneName) HideChallengeRoot(other);
 		GameObject root = ChallengeRoot(rootOrSceneName);
@@ -254,6 +254,21 @@ public class GameController : MonoBehaviour
 	}
 
 	public void LoadLevelNumber(int level) { levelLoadFadeOnGUIBased.FadeAndLoadLevelWithLevelInt(level, Color.black, 0.5f); }
+
+	// A plain load of "_backToEmptyScene" returns to the main menu too; the fade's own load reopens it itself.
+	public virtual void OnLevelWasLoaded(int level)
+	{
+		// Not for a title that this load has just built (its Start opens the menu), nor during the fade.
+		if (Application.loadedLevelName != "_backToEmptyScene" || Blackbox.gameStateSceneSwitchTriggered || !menuCamera) return;
+		Blackbox.currentGameModeIsInOwnScene = false;
+		resetCamera();
+		StandardGUI gui = FindObjectOfType(typeof(StandardGUI)) as StandardGUI;
+		if (!gui) return;
+		gui.cams = new Camera[0];
+		gui.SetupCameras();
+		gui.menuClosedByGameController = false;
+		gui.ShowMenu();
+	}
 
 	public void resetCamera()
 	{
@@ -307,6 +322,40 @@ public class GameController : MonoBehaviour
 		PlayerPrefs.SetInt(chosenGameMode.unlockedLevelsPlayerPrefsVarname, chosenGameMode.unlockedLevelsCount);
 	}
 
-	public void bringUpScoreSubmissionKeyboard() { inShowingKeyboardForScoreSubmitMode = true; }
+	// the score submission: a name on the touch-screen keyboard, then the run's score to the highscore server
+	private TouchScreenKeyboard scoreSubmitKeyboard;
+
+	public void bringUpScoreSubmissionKeyboard()
+	{
+		inShowingKeyboardForScoreSubmitMode = true;
+		scoreSubmitKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.Default, false, false, false);
+	}
+
+	public virtual void Update()
+	{
+		if (scoreSubmitKeyboard == null || scoreSubmitKeyboard.active) return;
+		TouchScreenKeyboard keyboard = scoreSubmitKeyboard;
+		scoreSubmitKeyboard = null;
+		if (keyboard.wasCanceled || scoreSubmitAlreadyTriggered) { inShowingKeyboardForScoreSubmitMode = false; return; }
+		scoreSubmitAlreadyTriggered = true;
+		HSController hs = GetComponent<HSController>();
+		hs.StartCoroutine(hs.postScore(keyboard.text, totalScoreThisChallenge, "", currentLevel, chosenGameMode.hSListIdName, "", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), Blackbox.geklautesSpiel ? "1" : "0",
+			(int)Time.realtimeSinceStartup, currentAttemptNum, chosenGameMode.unlockedLevelsCount, 0, (int)hsStatsCurrentModeCollectible1Count, (int)hsStatsCurrentModeCollectible2Count, 0, 0, 0));
+	}
+
+	/// <summary>The score is on the server: the run ends and the list of its mode comes up.</summary>
+	public IEnumerator onHighscoreSubmittingSuccess(string result)
+	{
+		inShowingKeyboardForScoreSubmitMode = false;
+		yield return StartCoroutine(triggerQuitToMain());
+		SetApplicationState(ApplicationState.inHighscoreListMenu);
+	}
+
+	/// <summary>The server refused the score or could not be reached: the run's screen comes back with the error, and publishing can be tried again.</summary>
+	public void onHighscoreSubmittingError(string error)
+	{
+		inShowingKeyboardForScoreSubmitMode = scoreSubmitAlreadyTriggered = false;
+		if (currentGameModeController) currentGameModeController.DisplayMessage("could not publish the score: " + error);
+	}
 	public void hideAdmobView() { AdView.Hide(); }
 }

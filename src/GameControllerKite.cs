@@ -258,9 +258,10 @@ public class GameControllerKite : BaseClassGameController {
 			viewSwitcher.view3 = camAimingViewPosInLevels[currentLevel - 1];	
 		}
 		
-		// All level objects are switched off first and the current container is switched on last,
-		// so it ends active even if the broad switch-off covers it.
+		// All level objects are switched off first and the current container is switched on last;
+		// the container of all levels itself stays on, so the current level inside it is active.
 		allLevelObjectsContainer.SetActiveRecursively(false);
+		allLevelObjectsContainer.active = true;
 		
 		GameObject currentContainer = currentLevelsObjectsContainer[currentLevel - 1] as GameObject;
 		currentContainer.SetActiveRecursively(true);
@@ -324,6 +325,7 @@ public class GameControllerKite : BaseClassGameController {
 		BroadcastMessage("resetLevelObjectsOnLevelReload");
 		
 		allLevelObjectsContainer.SetActiveRecursively(false);
+		allLevelObjectsContainer.active = true;
 		
 		GameObject currentContainer = currentLevelsObjectsContainer[currentLevel - 1] as GameObject;
 		currentContainer.SetActiveRecursively(true);
@@ -940,7 +942,6 @@ public override	void triggerNextLevel () {
 	}
 	
 	public override void handleDrawingQuitSubmitScoreButton(){
-		alreadyTriggeredSwitchToNextScene = true;
 	}
 	
 	
@@ -994,9 +995,9 @@ public override	void triggerNextLevel () {
 	
 	public override void OnGUI() {
 		
-		// Nothing is drawn while a scene switch is pending, time is frozen, the game is paused or
-		// instructions are shown.
-		if (Blackbox.gameStateSceneSwitchTriggered || Time.timeScale == 0 || Blackbox.gameStateGameIsPaused || Blackbox.gameStateShouldShowInstructionMenu) return;
+		// Nothing is drawn while a scene switch is pending, the game is paused or instructions are
+		// shown. The end-of-attempts screen draws while time is frozen.
+		if (Blackbox.gameStateSceneSwitchTriggered || Blackbox.gameStateGameIsPaused || Blackbox.gameStateShouldShowInstructionMenu) return;
 		
 		 GUI.skin = GUI.skin = guiControllerStandardGUI.mySkin; // OK, this line means your loosing the previous theme & using the GUI skin is assigned to "mySkin" theme.
 		 

@@ -56,7 +56,7 @@ public class GameControllerPlayground : BaseClassGameController
         // 64) becomes (8, 8, 128, 128).
         if (Screen.width == 960 || Blackbox.retinaDevice) retryButtonRect = MultiplyRectBy(retryButtonRect, 2);
         if (!guiController) guiController = FindObjectOfType(typeof(StandardGUI)) as StandardGUI;
-        applicationState = ApplicationState.none;
+        globalGameController = GameController.GetInstance();
         globalGameController.currentGameModeController = this;
     }
 
@@ -246,7 +246,7 @@ public class GameControllerPlayground : BaseClassGameController
         ragdollReplacementRootDefaultPosition = ragdollReplacementRoot.transform.position;
         ragdollReplacementRootDefaultRotation = ragdollReplacementRoot.transform.rotation;
 
-        viewSwitcher = (CameraCTRLViewSwitcherCannonball)Camera.main.GetComponent("CameraCTRLViewSwitcher");
+        viewSwitcher = (CameraCTRLViewSwitcherCannonball)Camera.main.GetComponent("CameraCTRLViewSwitcherCannonball");
         applicationState = ApplicationState.preThrowShowTip1;
 
         if (globalGameController)

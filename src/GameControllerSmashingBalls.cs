@@ -34,6 +34,7 @@ public class GameControllerSmashingBalls : MonoBehaviour {
     Physics.gravity = new Vector3(0, -40f, 0);
     isGameOver = false;
     points = 0;
+    timeAtWhichLastIncreasedLevel = Time.time;
   }
 
   public void setGameOver(){
@@ -65,7 +66,7 @@ public class GameControllerSmashingBalls : MonoBehaviour {
   }
 
   public void Update(){
-    // The first rise comes once Time.time passes 9. Level n runs at 1 + 0.1n, so level 5 is 1.5.
+    // The first rise comes 10 s after Start. Level n runs at 1 + 0.1n, so level 5 is 1.5.
     // Time.time speeds up with it, so 10 game seconds then take about 6.7 real seconds.
     if(Time.time > timeAtWhichLastIncreasedLevel + timespanToNextLevelIncrease){
       timeAtWhichLastIncreasedLevel = Time.time;

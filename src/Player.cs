@@ -109,7 +109,7 @@ public class Player : MonoBehaviour {
 			// sensitivity 0.3 gives 0.7 + (0.5 - 0.7) * 0.9 = 0.52.
 			float maxTilt = Mathf.Lerp(1 - Blackbox.accelerometerSensitivitySmashingBalls, 0.50f, 0.9f);
 
-			if (accelx < 0.5f || accelx > 0.05f)
+			if (accelx < -0.05f || accelx > 0.05f)
 				steer = -Mathf.Clamp(accelx, -maxTilt, maxTilt) * (1 / maxTilt);
 			else steer = 0;
 			

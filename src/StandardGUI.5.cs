@@ -19,7 +19,9 @@ public partial class StandardGUI : MonoBehaviour
 		SetupCameras();
 		if (Camera.main) mainMenuTitleCamTargetPosX = Camera.main.transform.position.x;
 		StartCoroutine(Tween(1, t => currentFaderOpacity = 1 - t));
+		// The main menu stands from the start, behind the fader.
 		matPos[0] = Vector3.zero;
+		guiOpacity[0] = 1;
 		ShowMenu();
 	}
 

@@ -20,7 +20,7 @@ public static partial class Scenes
 
 	static Texture2D MenuTex(string name) { return new Texture2D(4, 4) { name = name }; }
 
-	// As the engine's serializer does, every style field holds a style; the textures of the inspector are placeholders named for their field.
+	// As the engine's serializer does, every style field holds a style; each texture field gets a placeholder named for the field.
 	static T Inspected<T>(T c, GUISkin skin) where T : Component
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -53,6 +53,7 @@ public static partial class Scenes
 		var root = new GameObject("_GameController");
 		root.AddComponent<AudioSource>();
 		GameController gc = root.AddComponent<GameController>();
+		root.AddComponent<HSController>();
 
 		GameObject sound = MenuChild(root, "AudioController");
 		sound.AddComponent<AudioSource>();
@@ -107,7 +108,7 @@ public static partial class Scenes
 
 		// The in-game pause: its controller on the pause button, and the pause menu.
 		gc.pauseButton = MenuChild(root, "PauseButton");
-		gc.pauseButton.AddComponent<GUITexture>();
+		gc.pauseButton.AddComponent<GUITexture>().enabled = false;
 		gc.pauseButton.AddComponent<PauseController>();
 		gc.guiPauseMenuGO = MenuChild(root, "GameObjectGUIPauseMenu");
 		gc.guiPauseMenuScript = Inspected(gc.guiPauseMenuGO.AddComponent<GUIPauseMenu>(), skin);
@@ -145,5 +146,6 @@ public static partial class Scenes
 	}
 
 	// The menu objects stay loaded across scenes, so returning here adds nothing.
-	static void BackToEmpty() { }
+	// The empty scene under the menu. Reached from a mode scene that was started on its own, it brings the title's objects.
+	static void BackToEmpty() { if (!Object.FindObjectOfType<GameController>()) Title(); }
 }

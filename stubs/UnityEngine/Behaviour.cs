@@ -115,7 +115,8 @@ namespace UnityEngine
 			switch (waitFor)
 			{
 				case null: return phase == Engine.Phase.Update;
-				case WaitForSeconds _: return phase == Engine.Phase.Update && Time.time >= resumeAt;
+				// Within float noise of the time, so that equal waits started a frame apart end a frame apart.
+				case WaitForSeconds _: return phase == Engine.Phase.Update && Time.time >= resumeAt - 1e-3f;
 				case WaitForFixedUpdate _: return phase == Engine.Phase.Fixed;
 				case WaitForEndOfFrame _: return phase == Engine.Phase.EndOfFrame;
 				case Coroutine c: return phase == Engine.Phase.Update && c.done;

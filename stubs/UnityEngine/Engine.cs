@@ -38,7 +38,7 @@ namespace UnityEngine
 			foreach (GameObject g in GameObject.all.ToArray()) g.DestroyNow();
 			GameObject.all.Clear(); behaviours.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); scenes.Clear();
 			pendingLevel = null; loading = 0; inFrame = false;
-			Application.ResetState(); Time.ResetState(); Input.ResetState(); PlayerPrefs.Reload(); GUI.ResetState(); AudioSource.playedAtPoint.Clear();
+			Application.ResetState(); Time.ResetState(); Input.ResetState(); PlayerPrefs.Reload(); GUI.ResetState(); AudioSource.playedAtPoint.Clear(); Physics.ResetState();
 		}
 
 		internal static void RequestLoad(string name, bool additive)
@@ -192,11 +192,7 @@ namespace UnityEngine
 			if (!any && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
-		internal static bool IsNamed(Type t, string name)
-		{
-			for (; t != null; t = t.BaseType) if (t.Name == name || t.FullName == name) return true;
-			return false;
-		}
+		internal static bool IsNamed(Type t, string name) { return t.Name == name || t.FullName == name; }
 
 		internal static Type FindType(string name)
 		{

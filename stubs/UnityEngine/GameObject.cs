@@ -82,6 +82,8 @@ namespace UnityEngine
 		}
 		public Component AddComponent(Type t)
 		{
+			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
+				if (!GetComponent(r.type)) AddComponent(r.type);
 			Component c = AddInternal((Component)Activator.CreateInstance(t));
 			if (c is MonoBehaviour) FillSerializedFields(c);
 			if (activeInHierarchy && wasActive) c.Activate();

@@ -87,7 +87,8 @@ namespace UnityEngine
 			return Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
 		}
 
-		// The buttons of the default input settings: Fire1 is the left mouse button or left Ctrl, Jump is space.
+		// The buttons of the default input settings: Fire1 is the left mouse button or left Ctrl, Jump is space;
+		// and the project's own: View1..View10 are the number keys 1..9 and 0.
 		static bool Button(string name, Func<KeyCode, bool> key, Func<int, bool> mouse)
 		{
 			switch (name)
@@ -96,7 +97,7 @@ namespace UnityEngine
 				case "Fire2": return mouse(1) || key(KeyCode.LeftAlt);
 				case "Fire3": return mouse(2) || key(KeyCode.LeftCommand);
 				case "Jump": return key(KeyCode.Space);
-				default: return false;
+				default: return name.StartsWith("View") && int.TryParse(name.Substring(4), out int n) && n >= 1 && n <= 10 && key(KeyCode.Alpha0 + n % 10);
 			}
 		}
 		public static bool GetButton(string name) { return Button(name, GetKey, GetMouseButton); }

@@ -12,6 +12,7 @@ namespace UnityEngine
 		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
 		public Rigidbody connectedBody { get { return body; } set { body = value; bound = false; } }
 
+		internal override void OnCloned() { bound = false; }
 		// A joint lives on a body: adding one adds the body too.
 		internal override void Activate() { if (!go.GetComponent<Rigidbody>()) go.AddComponent<Rigidbody>(); }
 		internal Rigidbody own { get { return go.GetComponent<Rigidbody>(); } }

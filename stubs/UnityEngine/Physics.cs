@@ -44,7 +44,7 @@ namespace UnityEngine
 		static Dictionary<(int, int), Touch> touching = new Dictionary<(int, int), Touch>();
 
 		sealed class Touch { public Collider a, b; public bool trigger; public Vector3 rel, point, normal; }
-		sealed class Entry { public Collider c; public Rigidbody rb; public Bounds box; public bool mover; }
+		sealed class Entry { public Collider c; public Rigidbody rb; public Bounds box; public Vector3 lo, hi; public bool mover; }
 
 		internal static void ResetState()
 		{
@@ -145,11 +145,10 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++) if (i != k && (a.min[i] >= b.max[i] || a.max[i] <= b.min[i])) return false;
 			return true;
 		}
-		static bool Touching(Bounds a, Bounds b)
+		const float Eps = 1e-3f;
+		static bool Touching(Entry a, Entry b)
 		{
-			const float eps = 1e-3f;
-			for (int i = 0; i < 3; i++) if (a.min[i] > b.max[i] + eps || a.max[i] < b.min[i] - eps) return false;
-			return true;
+			return a.lo.x <= b.hi.x + Eps && a.hi.x >= b.lo.x - Eps && a.lo.y <= b.hi.y + Eps && a.hi.y >= b.lo.y - Eps && a.lo.z <= b.hi.z + Eps && a.hi.z >= b.lo.z - Eps;
 		}
 
 		// One fixed step: springs, integration, contacts pushed apart, fixed and locking joints, then the messages.
@@ -213,20 +212,23 @@ namespace UnityEngine
 			}
 			var now = new Dictionary<(int, int), Touch>();
 			var solid = new List<(Entry, Entry, Touch)>();
-			for (int i = 0; i < entries.Count; i++)
+			foreach (var m in moves) Sweep(m.rb, m.rb.v * dt, entries, carried, linked, now);
+			// A sweep along x: only boxes whose x ranges meet are tested.
+			var order = entries.Where(e => !e.rb || e.rb.detectCollisions).OrderBy(e => e.box.min.x).ToList();
+			foreach (Entry e in order) { e.lo = e.box.min; e.hi = e.box.max; }
+			for (int i = 0; i < order.Count; i++)
 			{
-				Entry A = entries[i];
-				if (!A.mover || (A.rb && !A.rb.detectCollisions)) continue;
-				for (int k = 0; k < entries.Count; k++)
+				Entry A = order[i];
+				for (int k = i + 1; k < order.Count && order[k].lo.x <= A.hi.x + Eps; k++)
 				{
-					Entry B = entries[k];
-					if (k == i || (B.mover && k < i) || (B.rb && !B.rb.detectCollisions)) continue;
+					Entry B = order[k];
+					if (!A.mover && !B.mover) continue;
 					if (A.rb && B.rb && (A.rb == B.rb || linked.Contains(Key(A.rb, B.rb)))) continue;
-					if (!Touching(A.box, B.box) || Ignored(A.c, B.c)) continue;
+					if (!Touching(A, B) || Ignored(A.c, B.c)) continue;
 					bool trigger = A.c.isTrigger || B.c.isTrigger;
 					if (!trigger && !(A.rb && A.rb.Dynamic) && !(B.rb && B.rb.Dynamic)) continue;
 					var t = new Touch { a = A.c, b = B.c, trigger = trigger, rel = Vel(B) - Vel(A) };
-					t.point = (Vector3.Max(A.box.min, B.box.min) + Vector3.Min(A.box.max, B.box.max)) * 0.5f;
+					t.point = (Vector3.Max(A.lo, B.lo) + Vector3.Min(A.hi, B.hi)) * 0.5f;
 					if (!trigger) solid.Add((A, B, t));
 					now[Key(A.c, B.c)] = t;
 				}
@@ -261,6 +263,33 @@ namespace UnityEngine
 			}
 			foreach (var kv in prev)
 				if (!now.ContainsKey(kv.Key) && kv.Value.a.Live && kv.Value.b.Live) Notify(kv.Value, "Exit");
+		}
+
+		// A body that moves far for its size is swept from where it was: it stops at the first solid box on its
+		// way, and touches the triggers that it passes before that. Boxes that it only touches do not stop it.
+		static void Sweep(Rigidbody rb, Vector3 d, List<Entry> entries, Dictionary<Rigidbody, List<Entry>> carried, HashSet<(int, int)> linked, Dictionary<(int, int), Touch> now)
+		{
+			float len = d.magnitude;
+			if (len < 0.02f || !rb.detectCollisions || !carried.TryGetValue(rb, out List<Entry> all)) return;
+			List<Entry> own = all.Where(e => e.rb == rb).ToList();
+			if (own.Count == 0) return;
+			Bounds body = own[0].box;
+			foreach (Entry e in own) body.Encapsulate(e.box);
+			Vector3 size = body.size;
+			if (len < 0.5f * Mathf.Min(size.x, Mathf.Min(size.y, size.z))) return;
+			var ray = new Ray(body.center - d, d);
+			float stop = len;
+			var passed = new List<(Entry, float)>();
+			foreach (Entry e in entries)
+			{
+				if (e.rb && (e.rb == rb || !e.rb.detectCollisions || linked.Contains(Key(e.rb, rb)))) continue;
+				if (own.Any(o => Ignored(o.c, e.c)) || !Slab(new Bounds(e.box.center, e.box.size + size - Vector3.one * 0.01f), ray, len, out float t, out int k)) continue;
+				if (e.c.isTrigger || own.All(o => o.c.isTrigger)) passed.Add((e, t));
+				else stop = Mathf.Min(stop, t);
+			}
+			foreach (var (e, t) in passed)
+				if (t <= stop) now[Key(own[0].c, e.c)] = new Touch { a = own[0].c, b = e.c, trigger = true, rel = Vel(e) - rb.v, point = ray.GetPoint(t) };
+			if (stop < len) Shift(rb, d * ((stop - len) / len), carried);
 		}
 
 		static Vector3 Vel(Entry e) { return e.rb ? e.rb.v : e.c is CharacterController cc ? cc.velocity : Vector3.zero; }
@@ -306,9 +335,12 @@ namespace UnityEngine
 			float jn = -(1f + e) * vn / (ia + ib);
 			Vector3 vt = rv - n * vn;
 			float vtm = vt.magnitude, jt = 0f;
-			if (vtm > 1e-6f) { jt = Mathf.Min(vtm / (ia + ib), (Friction(A.c) + Friction(B.c)) * 0.5f * jn); vt /= vtm; }
-			if (ia > 0f) ra.v += (n * jn - vt * jt) * ia;
-			if (ib > 0f) rb.v -= (n * jn - vt * jt) * ib;
+			// A sphere rolls along what it touches, so it loses no speed to sliding friction.
+			if (vtm > 1e-6f && !(A.c is SphereCollider) && !(B.c is SphereCollider)) { jt = Mathf.Min(vtm / (ia + ib), (Friction(A.c) + Friction(B.c)) * 0.5f * jn); vt /= vtm; }
+			// Contact also slows spinning, so that a body comes to rest on what it lies on.
+			float spin = 1f - Mathf.Min(1f, 5f * dt);
+			if (ia > 0f) { ra.v += (n * jn - vt * jt) * ia; ra.w *= spin; ra.asleep = false; }
+			if (ib > 0f) { rb.v -= (n * jn - vt * jt) * ib; rb.w *= spin; rb.asleep = false; }
 			return n;
 		}
 

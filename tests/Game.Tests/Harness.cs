@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +13,17 @@ public abstract class Harness : IDisposable
 {
 	protected readonly string prefsDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
-	protected Harness() { Environment.SetEnvironmentVariable("GAME_PREFS_DIR", prefsDir); }
+	// The game's static fields as a fresh start has them (Blackbox's flags, the singletons), put back before each test.
+	static readonly (FieldInfo field, object value)[] freshStatics = typeof(GameController).Assembly.GetTypes()
+		.Where(t => !t.IsGenericTypeDefinition)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsInitOnly && !f.IsLiteral).Select(f => (f, f.GetValue(null))).ToArray();
+
+	protected Harness()
+	{
+		Environment.SetEnvironmentVariable("GAME_PREFS_DIR", prefsDir);
+		foreach (var (field, value) in freshStatics) field.SetValue(null, value);
+	}
 
 	public void Dispose()
 	{

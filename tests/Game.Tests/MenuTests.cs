@@ -24,7 +24,7 @@ public class MenuTests : Harness
 	}
 
 	// A mode's tile is the empty button right above its label.
-	static string ClickMode(string label) { return Click("Label", label, 0.5f, -0.5f); }
+	static string ClickMode(string label, int frames = 40) { return Click("Label", label, 0.5f, -0.5f, frames); }
 
 	static string StartAtTitle()
 	{
@@ -73,7 +73,7 @@ public class MenuTests : Harness
 		Assert.False(Shows("Label", "kite"));
 		StartAtTitle();
 		Click("Button", "Play");
-		string said = ClickMode("car crash");
+		string said = ClickMode("car crash", 80);
 		Assert.Contains("FadeAndLoadLevel(),level:_challengesCarCrash", said);
 	}
 

@@ -7,12 +7,12 @@ using UnityEngine;
 using UnityScript.Lang;
 
 /// <summary>
-/// Runs one level through string states in applicationState: three intro camera views, aiming,
+/// Runs one level through the states in applicationState: three intro camera views, aiming,
 /// flight, landing, then the end-of-level screens. Per-player values live on the global
 /// GameController, which this component reads at Start and writes back before any scene load.
 /// </summary>
 [Serializable]
-public class GameControllerStaircase : MonoBehaviour
+public class GameControllerCannonball : BaseClassGameController
 {
     // Coordinates the challenges
 
@@ -23,14 +23,12 @@ public class GameControllerStaircase : MonoBehaviour
 
     public GameObject[] currentLevelsObjectsContainer;
 
-    private string applicationState = "preShootInitPhase";
-
     public virtual void Awake()
     {
     }
 
 
-    private string previousApplicationState = "preShootInitPhase";
+    private ApplicationState previousApplicationState = ApplicationState.preShootInitPhase;
     private MessageDisplayer messageDisplayer;
     public GUIText guiDistanceTravelled;
     private CameraCTRLViewSwitcherCannonball viewSwitcher;
@@ -61,8 +59,6 @@ public class GameControllerStaircase : MonoBehaviour
         return instance;
     }
 
-    private bool gameIsPaused;
-
     private PauseController pauseController;
     public GameObject[] ingameGuiElements;
     public GameObject pauseGui;
@@ -70,14 +66,11 @@ public class GameControllerStaircase : MonoBehaviour
     public GUIStyle systemmessagefont;
 
     private string applicationPhase;
-    private bool alreadyTriggeredSwitchToNextScene;
 
     private CameraScrollingCannonball cameraScrollingScript;
 
     public bool ShowNextTryGuiButton;
     public Vector3 powMeterTargetPosition;
-
-    private bool scoreAlreadySubmitted;
 
     public GameObject guiIphoneKeyboardForScoreSubmit;
     public bool inShowingKeyboardForScoreSubmitMode;
@@ -90,7 +83,6 @@ public class GameControllerStaircase : MonoBehaviour
 
     public Texture textureLabelLoading;
 
-    private bool shouldDisplayTopHud;
     private bool shouldDisplayTopPointsHud;
     private bool shouldDisplayCurrentAttemptPointResult;
     public Texture powMeterLabel;
@@ -103,7 +95,6 @@ public class GameControllerStaircase : MonoBehaviour
     public Texture labelHeaderAllLevelsWon;
     public Texture labelHeaderLevelLost;
 
-    public float powUnfilledPercentage = 100;
     private string powFillMode = "fill";
 
     //UI Buttons
@@ -122,7 +113,6 @@ public class GameControllerStaircase : MonoBehaviour
 
     private int currentAttemptNum;
     private int totalShotsAvailableThisLevel;
-    private int currentLevel;
     private int totalLevelsAvailable = 10;
     private long pointsGottenThisLevel = 0;
     private long totalScoreThisChallenge = 0;
@@ -143,7 +133,7 @@ public class GameControllerStaircase : MonoBehaviour
 
 
     //functions
-    public GameControllerStaircase()
+    public GameControllerCannonball()
     {
     }
 
@@ -158,6 +148,7 @@ public class GameControllerStaircase : MonoBehaviour
 
         creditsAlreadyUsed = (int)globalGameController.creditsAlreadyUsed;
         totalCreditsAvailable = (int)globalGameController.totalCreditsAvailable;
+        targetPointsRequiredThisLevel = (int)targetPointsequiredInLevels[currentLevel - 1];
     }
 
     public virtual IEnumerator OnCameraReachedTargetViewPosition()
@@ -165,22 +156,22 @@ public class GameControllerStaircase : MonoBehaviour
         // Update switches to idleWait in the same frame that it starts a camera move, so by the
         // time this callback runs the current state is idleWait. The previous state tells which
         // step started the move.
-        if (previousApplicationState == "preShootInitPhase")
+        if (previousApplicationState == ApplicationState.preShootInitPhase)
         {
             yield return new WaitForSeconds(0.25f);
 
-            SetApplicationState("preShootInitPhase2");
+            SetApplicationState(ApplicationState.preShootInitPhase2);
         }
-        else if (previousApplicationState == "preShootInitPhase2")
+        else if (previousApplicationState == ApplicationState.preShootInitPhase2)
         {
             yield return new WaitForSeconds(0.5f);
-            SetApplicationState("preShootInitPhase3");
+            SetApplicationState(ApplicationState.preShootInitPhase3);
         }
-        else if (previousApplicationState == "preShootInitPhase3")
+        else if (previousApplicationState == ApplicationState.preShootInitPhase3)
         {
-            SetApplicationState("aimingPhase");
+            SetApplicationState(ApplicationState.aimingPhase);
         }
-        else if (previousApplicationState == "OnAfterCurrentAttemptHasEnded")
+        else if (previousApplicationState == ApplicationState.OnAfterCurrentAttemptHasEnded)
         {
             // Stops pending Invoke calls (message deletions, a delayed attempt end) before the
             // current scene is reloaded for the next shot.
@@ -202,8 +193,8 @@ public class GameControllerStaircase : MonoBehaviour
             // Setting the state twice makes both previousApplicationState and applicationState
             // equal this value. When the camera reaches view 3, OnCameraReachedTargetViewPosition
             // then takes the reload branch.
-            SetApplicationState("OnAfterCurrentAttemptHasEnded");
-            SetApplicationState("OnAfterCurrentAttemptHasEnded");
+            SetApplicationState(ApplicationState.OnAfterCurrentAttemptHasEnded);
+            SetApplicationState(ApplicationState.OnAfterCurrentAttemptHasEnded);
 
         }
         else
@@ -223,7 +214,7 @@ public class GameControllerStaircase : MonoBehaviour
 
             // Freezes scaled time, which covers physics, Invoke and WaitForSeconds, while the end
             // screen is up. timeScale is global and persists across scene loads, so the quit
-            // buttons and Start set it back to 1.
+            // buttons, the retry and Start set it back to 1.
             Time.timeScale = 0f;
         }
     }
@@ -242,7 +233,7 @@ public class GameControllerStaircase : MonoBehaviour
         shouldDisplayCurrentAttemptPointResult = true;
     }
 
-    public virtual void OnCrateHit(int result)
+    public override void OnCrateHit(int result)
     {
         pointsGottenThisAttempt = result;
 
@@ -255,12 +246,13 @@ public class GameControllerStaircase : MonoBehaviour
     }
 
 
-    public virtual void OnBullseyeHit(int result)
+    public override void OnBullseyeHit(int result)
     {
         pointsGottenThisAttempt = result;
 
         pointsGottenThisLevel = globalGameController.pointsGottenThisLevel += pointsGottenThisAttempt;
 
+        bullseyeHit = true;
         string message = "nice shot! (+" + result + ")";
         DisplayMessage(message);
 
@@ -278,6 +270,15 @@ public class GameControllerStaircase : MonoBehaviour
 
         getPlayerVarsFromGlobalGameController();
 
+        // Only the chosen level's objects are on; its bullseye is the shot's target.
+        for (int i = 0; i < currentLevelsObjectsContainer.Length; i++)
+            currentLevelsObjectsContainer[i].SetActiveRecursively(i == currentLevel - 1);
+        target = bullseyeTargetsInLevels[currentLevel - 1];
+
+        aimgun = cannonObject.GetComponent(typeof(AimGun)) as AimGun;
+        pauseController = FindObjectOfType(typeof(PauseController)) as PauseController;
+        viewSwitcher = Camera.main.GetComponent(typeof(CameraCTRLViewSwitcherCannonball)) as CameraCTRLViewSwitcherCannonball;
+        viewSwitcher.OnSceneEnabled();
     }
 
     public virtual void disablePauseButton()
@@ -323,7 +324,7 @@ public class GameControllerStaircase : MonoBehaviour
             Debug.Log(applicationState);
             // Update leaves aimingPhase for idleWait in the same frame. Checking the previous
             // state as well keeps aiming enabled after a pause taken during aiming.
-            if (applicationState == "aimingPhase" || previousApplicationState == "aimingPhase")
+            if (applicationState == ApplicationState.aimingPhase || previousApplicationState == ApplicationState.aimingPhase)
                 aimgun.enabled = true;
 
             ingameGuiElementsLength = ingameGuiElements.Length;
@@ -766,7 +767,7 @@ public class GameControllerStaircase : MonoBehaviour
 
             // Skipping is offered only while the shot is in flight and the end screen is not
             // showing.
-            if (applicationState == "bobFlyingPhase" && showOnAfterAllAttemptsThisLevelHaveEndedGUI == false)
+            if (applicationState == ApplicationState.bobFlyingPhase && showOnAfterAllAttemptsThisLevelHaveEndedGUI == false)
             {
                 if (GUI.Button(new Rect(54, 276, 197, 29), "", customGuiStyleSkipAttemptButtonStyle) && !alreadyTriggeredSwitchToNextScene)
                 {
@@ -803,7 +804,7 @@ public class GameControllerStaircase : MonoBehaviour
 
                 // The power meter shows only during aiming, which is idleWait entered from
                 // aimingPhase.
-                if (applicationState == "idleWait" && previousApplicationState == "aimingPhase")
+                if (applicationState == ApplicationState.idleWait && previousApplicationState == ApplicationState.aimingPhase)
                 {
                     GUI.DrawTexture(new Rect(20, 232, 55, 32), powMeterLabel, ScaleMode.StretchToFill, true, 0);
 
@@ -876,7 +877,7 @@ public class GameControllerStaircase : MonoBehaviour
         }
     }
 
-    public virtual void SetApplicationState(String stateName)
+    public override void SetApplicationState(ApplicationState stateName)
     {
         // The previous state is recorded because the camera callback, the pause resume and the
         // power meter all branch on it.
@@ -901,6 +902,7 @@ public class GameControllerStaircase : MonoBehaviour
 
         globalGameController.currentAttemptNum = 1;
         CancelInvoke();
+        Time.timeScale = 1;
         globalGameController.LoadLevelNumber((int)Application.loadedLevel);
     }
 
@@ -908,40 +910,41 @@ public class GameControllerStaircase : MonoBehaviour
     {
         // In idleWait the state changes only from outside Update, through the camera callback, the
         // attempt-end logic or other scripts. Each setup state runs once and then returns here.
-        if (applicationState == "idleWait")
+        if (applicationState == ApplicationState.idleWait)
             return;
 
-        if (applicationState == "preShootInitPhase")
+        if (applicationState == ApplicationState.preShootInitPhase)
         {
             shouldDisplayTopHud = false;
             shouldDisplayTopPointsHud = false;
             viewSwitcher.StartCoroutine_Auto(viewSwitcher.triggerSwitchView(1));
-            SetApplicationState("idleWait");
+            SetApplicationState(ApplicationState.idleWait);
         }
-        else if (applicationState == "preShootInitPhase2")
+        else if (applicationState == ApplicationState.preShootInitPhase2)
         {
             viewSwitcher.StartCoroutine_Auto(viewSwitcher.triggerSwitchView(2));
-            SetApplicationState("idleWait");
+            SetApplicationState(ApplicationState.idleWait);
         }
-        else if (applicationState == "preShootInitPhase3")
+        else if (applicationState == ApplicationState.preShootInitPhase3)
         {
             shouldDisplayTopHud = true;
             shouldDisplayTopPointsHud = true;
             viewSwitcher.StartCoroutine_Auto(viewSwitcher.triggerSwitchView(3));
-            SetApplicationState("idleWait");
+            SetApplicationState(ApplicationState.idleWait);
         }
-        else if (applicationState == "aimingPhase")
+        else if (applicationState == ApplicationState.aimingPhase)
         {
             aimgun.enabled = true;
-            SetApplicationState("idleWait");
+            playing = true;
+            SetApplicationState(ApplicationState.idleWait);
         }
-        else if (applicationState == "bobFlyingPhase")
+        else if (applicationState == ApplicationState.bobFlyingPhase)
         {
             shouldDisplayTopHud = false;
         }
-        else if (applicationState == "bobHasLandedAfterThrow")
+        else if (applicationState == ApplicationState.bobHasLandedAfterThrow)
         {
-            SetApplicationState("idleWait");
+            SetApplicationState(ApplicationState.idleWait);
             // Uses the same shot check as OnAfterCurrentAttemptHasEnded. The last shot ends the
             // level automatically after 1 second instead of waiting for a tap.
             if (totalShotsAvailableThisLevel > globalGameController.currentAttemptNum)
