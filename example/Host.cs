@@ -52,9 +52,10 @@ public static class Host
 				if (TouchScreenKeyboard.current != null) TouchScreenKeyboard.current.Type(text); else GUI.TypeText(text);
 				Engine.Step(2);
 				break;
+			case "scroll": Input.SetScrollWheel(F(p[1])); Engine.Frame(); break;
 			case "tilt": Input.acceleration = new Vector3(F(p[1]), F(p[2]), F(p[3])); Engine.Frame(); break;
 			case "wait": Engine.Step(p.Length > 1 ? int.Parse(p[1]) : 1); break;
-			default: output.AppendLine("commands: screen, click X Y, press X Y, drag X Y, release X Y, key NAME, type TEXT, tilt X Y Z, wait N, quit"); break;
+			default: output.AppendLine("commands: screen, click X Y, press X Y, drag X Y, release X Y, key NAME, type TEXT, tilt X Y Z, scroll N, wait N, quit"); break;
 		}
 		return Flush();
 	}
@@ -68,6 +69,7 @@ public static class Host
 		if (TouchScreenKeyboard.current != null) sb.AppendLine("Keyboard open \"" + TouchScreenKeyboard.current.text + "\" (type TEXT to enter)");
 		foreach (GUIElement e in GUIElement.AllVisible())
 		{
+			if (e is GUITexture gt && gt.color.a <= 0f) continue;
 			Rect r = e.GetScreenRect();
 			string what = e is GUIText t ? "GUIText \"" + t.text + "\"" : "GUITexture " + (((GUITexture)e).texture ? ((GUITexture)e).texture.name : "none");
 			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0},{2:0} {3:0}x{4:0})", what, r.x, Screen.height - r.yMax, r.width, r.height));

@@ -6,7 +6,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Console.Write(Host.Start(args.Length > 0 ? args[0] : null));
-		Console.WriteLine("ready; type a command (screen, click X Y, press/drag/release X Y, key NAME, type TEXT, tilt X Y Z, wait N, quit)");
+		Console.WriteLine("ready; type a command (screen, click X Y, press/drag/release X Y, key NAME, type TEXT, tilt X Y Z, scroll N, wait N, quit)");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

@@ -19,6 +19,7 @@ public static partial class Scenes
 		Engine.RegisterScene("SBStage2", SBStage2);
 		Engine.RegisterScene("SBStage3", SBStage3);
 		Engine.RegisterScene("_challengesCannonball", Cannonball);
+		Engine.RegisterScene("_challengesCannonballEditor", CannonballEditor);
 		Engine.RegisterScene(PlatformerRouterScene, PlatformerRouter);
 		Engine.RegisterScene(PlatformerLevels[0], PlatformerLevel1);
 		Engine.RegisterScene(PlatformerLevels[1], PlatformerLevel2);

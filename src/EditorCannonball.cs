@@ -89,6 +89,7 @@ public class EditorCannonball : BaseClassGameController
 	public Texture2D selectedButtonMarker;
 	Vector2 selectedButtonMarkerPos = new Vector2(0,0);
 	bool inShowingKeyboardForMapnameEntryMode=false;
+	TouchScreenKeyboard mapnameKeyboard;
 	/// <summary>
 	/// Offset from the click point to the ghost object's origin, stored on press. Update adds it
 	/// back each frame so the object doesn't jump to center under the pointer.
@@ -840,10 +841,10 @@ public class EditorCannonball : BaseClassGameController
 					Transform dragger2 = spawnedLocal.Find("2");
 					dragger1.gameObject.name=split1part1array[0];
 					dragger2.gameObject.name=split1part2array[0];
-					// The second dragger's id is the largest of the rope's three ids, since they
-					// are allocated in order, so it raises the counter.
-					loadSceneTempSpawnedObjectId=(int)Mathf.Max(loadSceneTempSpawnedObjectId, UnityBuiltins.parseFloat(split1part2array[0]));
 				}
+				// The second dragger's id is the largest of the rope's or block's three ids, since
+				// they are allocated in order, so it raises the counter.
+				loadSceneTempSpawnedObjectId=(int)Mathf.Max(loadSceneTempSpawnedObjectId, UnityBuiltins.parseFloat(split1part2array[0]));
 				
 				
 				bool isFirst = true;
@@ -1194,6 +1195,7 @@ public class EditorCannonball : BaseClassGameController
 				selectedButtonMarkerPos = new Vector2(buttonRectSaveMap.x,buttonRectSaveMap.y);
 				inShowingKeyboardForMapnameEntryMode=true;
 				LoadSaveSlotInfo();
+				mapnameKeyboard = TouchScreenKeyboard.Open(newSlotTitle);
 				preSwitchToTestingOrHelpAction    =currentAction;
 				setCurrentAction("save");
 				if (ghostObject) {
@@ -1265,6 +1267,8 @@ public class EditorCannonball : BaseClassGameController
 			
 			if (GUI.Button(buttonRectPlay,string.Empty,customButton)) StartPlaying();
 			
+			// The name typed on the keyboard becomes the title, and the save window opens once it closes.
+			if (inShowingKeyboardForMapnameEntryMode && !mapnameKeyboard.active) { if (!mapnameKeyboard.wasCanceled) newSlotTitle = mapnameKeyboard.text; inShowingKeyboardForMapnameEntryMode = false; }
 			GUILayout.BeginVertical();
 				// "showSendFeedbackWindow" goes straight to "move", so the feedback window is
 				// never opened from here.

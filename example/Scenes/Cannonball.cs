@@ -23,7 +23,7 @@ public static partial class Scenes
 		return g.transform;
 	}
 
-	static void Cannonball()
+	static void CannonballLayers()
 	{
 		LayerMask.SetLayerName(CannonballPlayerLayer, LayerNames.LAYERNAME_PLAYER);
 		LayerMask.SetLayerName(CannonballTargetLayer, LayerNames.LAYERNAME_PLAYERFINAL);
@@ -31,6 +31,38 @@ public static partial class Scenes
 		LayerMask.SetLayerName(12, LayerNames.LAYERNAME_PLAYERRAGDOLL);
 		LayerMask.SetLayerName(14, LayerNames.LAYERNAME_PROJECTILEBOB);
 		LayerMask.SetLayerName(15, LayerNames.LAYERNAME_GAMEFINISHED);
+	}
+
+	// The projectile, Bob rolled up, with a model whose bones the ragdoll takes over by name; both inactive, as prefabs.
+	static BobCannonBallProjectileControl CannonballShot(BaseClassGameController controller, out GameObject ragdoll)
+	{
+		GameObject bob = CannonballPart("BobProjectile", null, new Vector3(0, -100, 0), 14);
+		bob.AddComponent<SphereCollider>().radius = 0.4f;
+		Rigidbody bobBody = bob.AddComponent<Rigidbody>();
+		bob.AddComponent<AudioSource>();
+		BobCannonBallProjectileControl flight = bob.AddComponent<BobCannonBallProjectileControl>();
+		flight.gameControllerThisChallenge = controller;
+		flight.myModel = CannonballPart("BobModel", bob, bob.transform.position, 14);
+		CannonballPart("spine", flight.myModel, bob.transform.position, 14);
+		bob.SetActive(false);
+
+		// The ragdoll that takes over at the first contact.
+		ragdoll = CannonballPart("BobRagdoll", null, new Vector3(0, -200, 0), CannonballPlayerLayer);
+		ragdoll.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.6f);
+		Rigidbody ragdollBody = ragdoll.AddComponent<Rigidbody>();
+		ragdoll.AddComponent<AudioSource>();
+		ragdoll.AddComponent<PlayerControls>().hurtSound = new AudioClip { name = "bobHurt" };
+		CannonballRagdollControl landing = ragdoll.AddComponent<CannonballRagdollControl>();
+		landing.gameControllerThisChallenge = controller;
+		landing.ragdollSpineTransform = CannonballPart("spine", ragdoll, ragdoll.transform.position, CannonballPlayerLayer).transform;
+		landing.mySplineRigidybody = ragdollBody;
+		ragdoll.SetActive(false);
+		return flight;
+	}
+
+	static void Cannonball()
+	{
+		CannonballLayers();
 		var skin = new GUISkin { name = "cannonballSkin" };
 
 		CannonballPart("Ground", null, new Vector3(-20, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(80, 1, 10);
@@ -46,28 +78,8 @@ public static partial class Scenes
 		controller.ingameGuiElements = new GameObject[0];
 		Inspected(controller, skin);
 
-		// The projectile: Bob rolled up, with a model whose bones the ragdoll takes over by name.
-		GameObject bob = CannonballPart("BobProjectile", null, new Vector3(0, -100, 0), 14);
-		bob.AddComponent<SphereCollider>().radius = 0.4f;
-		Rigidbody bobBody = bob.AddComponent<Rigidbody>();
-		bob.AddComponent<AudioSource>();
-		BobCannonBallProjectileControl flight = bob.AddComponent<BobCannonBallProjectileControl>();
-		flight.gameControllerThisChallenge = controller;
-		flight.myModel = CannonballPart("BobModel", bob, bob.transform.position, 14);
-		CannonballPart("spine", flight.myModel, bob.transform.position, 14);
-		bob.SetActive(false);
-
-		// The ragdoll that takes over at the first contact.
-		GameObject ragdoll = CannonballPart("BobRagdoll", null, new Vector3(0, -200, 0), CannonballPlayerLayer);
-		ragdoll.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1.2f, 0.6f);
-		Rigidbody ragdollBody = ragdoll.AddComponent<Rigidbody>();
-		ragdoll.AddComponent<AudioSource>();
-		ragdoll.AddComponent<PlayerControls>().hurtSound = new AudioClip { name = "bobHurt" };
-		CannonballRagdollControl landing = ragdoll.AddComponent<CannonballRagdollControl>();
-		landing.gameControllerThisChallenge = controller;
-		landing.ragdollSpineTransform = CannonballPart("spine", ragdoll, ragdoll.transform.position, CannonballPlayerLayer).transform;
-		landing.mySplineRigidybody = ragdollBody;
-		ragdoll.SetActive(false);
+		BobCannonBallProjectileControl flight = CannonballShot(controller, out GameObject ragdoll);
+		Rigidbody bobBody = flight.GetComponent<Rigidbody>();
 
 		// One container per level: the bullseye, further off level by level, and a crate in front of it.
 		const int levels = 10;

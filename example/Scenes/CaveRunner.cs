@@ -28,7 +28,8 @@ public static partial class Scenes
 
 		GameObject runner = RunnerPart("PlayerCaveRunner", new Vector3(0, 1, 0), new Vector3(1, 2, 1));
 		runner.tag = "PlayerCaveRunner";
-		runner.AddComponent<BoxCollider>();
+		// The runner slides along what it touches rather than sticking to walls.
+		runner.AddComponent<BoxCollider>().material = new PhysicMaterial("runner") { dynamicFriction = 0, staticFriction = 0, frictionCombine = PhysicMaterialCombine.Minimum };
 		runner.AddComponent<Rigidbody>().freezeRotation = true;
 		runner.AddComponent<PlayerControlsCaveRunner>();
 

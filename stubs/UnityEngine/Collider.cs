@@ -2,9 +2,12 @@
 
 namespace UnityEngine
 {
+	public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
+
 	public class PhysicMaterial : Object
 	{
 		public float bounciness, dynamicFriction = 0.6f, staticFriction = 0.6f;
+		public PhysicMaterialCombine frictionCombine;
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
 	}

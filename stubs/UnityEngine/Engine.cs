@@ -38,6 +38,8 @@ namespace UnityEngine
 			foreach (GameObject g in GameObject.all.ToArray()) g.DestroyNow();
 			GameObject.all.Clear(); behaviours.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); scenes.Clear();
 			pendingLevel = null; loading = 0; inFrame = false;
+			// The player writes and reads numbers the same way on every machine ("" + 1.5f is "1.5").
+			System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 			Application.ResetState(); Time.ResetState(); Input.ResetState(); PlayerPrefs.Reload(); GUI.ResetState(); AudioSource.playedAtPoint.Clear(); Physics.ResetState();
 		}
 

@@ -24,6 +24,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> keysSet = new HashSet<KeyCode>();
 		static readonly bool[] mouseSet = new bool[3];
 		static Vector3 mouseSetPos, mousePrevPos;
+		static float scrollSet, scrollNow;
 		static Touch[] touchList = new Touch[0];
 
 		public static Vector3 mousePosition { get; private set; }
@@ -39,6 +40,8 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool down) { mouseSet[button] = down; }
 		public static void SetKey(KeyCode key, bool down) { if (down) keysSet.Add(key); else keysSet.Remove(key); }
 		public static void SetTouches(params Touch[] t) { touchList = t ?? new Touch[0]; }
+		/// <summary>A turn of the mouse wheel, read as the "Mouse ScrollWheel" axis in the next frame only.</summary>
+		public static void SetScrollWheel(float delta) { scrollSet = delta; }
 
 		internal static void BeginFrame()
 		{
@@ -48,13 +51,14 @@ namespace UnityEngine
 			keysNow.Clear(); keysNow.UnionWith(keysSet);
 			mousePrevPos = mousePosition;
 			mousePosition = mouseSetPos;
+			scrollNow = scrollSet; scrollSet = 0f;
 		}
 		internal static void ResetState()
 		{
 			Array.Clear(mouseNow, 0, 3); Array.Clear(mousePrev, 0, 3); Array.Clear(mouseSet, 0, 3);
 			keysNow.Clear(); keysPrev.Clear(); keysSet.Clear();
 			mouseSetPos = mousePrevPos = Vector3.zero; mousePosition = Vector3.zero;
-			touchList = new Touch[0]; acceleration = Vector3.zero;
+			touchList = new Touch[0]; acceleration = Vector3.zero; scrollSet = scrollNow = 0f;
 		}
 
 		public static bool GetMouseButton(int b) { return mouseNow[b]; }
@@ -112,6 +116,7 @@ namespace UnityEngine
 				case "Vertical": return (GetKey(KeyCode.UpArrow) || GetKey(KeyCode.W) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) || GetKey(KeyCode.S) ? 1f : 0f);
 				case "Mouse X": return (mousePosition.x - mousePrevPos.x) * 0.1f;
 				case "Mouse Y": return (mousePosition.y - mousePrevPos.y) * 0.1f;
+				case "Mouse ScrollWheel": return scrollNow;
 				default: return 0f;
 			}
 		}

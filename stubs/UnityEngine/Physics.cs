@@ -295,6 +295,15 @@ namespace UnityEngine
 		static Vector3 Vel(Entry e) { return e.rb ? e.rb.v : e.c is CharacterController cc ? cc.velocity : Vector3.zero; }
 		static float Bounce(Collider c) { return c.sharedMaterial ? c.sharedMaterial.bounciness : 0f; }
 		static float Friction(Collider c) { return c.sharedMaterial ? c.sharedMaterial.dynamicFriction : 0.6f; }
+		// Of the two materials' rules the higher-ranked one combines the frictions: average, minimum, multiply, maximum.
+		static float Friction(Collider a, Collider b)
+		{
+			PhysicMaterialCombine ca = a.sharedMaterial ? a.sharedMaterial.frictionCombine : 0, cb = b.sharedMaterial ? b.sharedMaterial.frictionCombine : 0;
+			int[] rank = { 0, 2, 1, 3 };
+			PhysicMaterialCombine m = rank[(int)ca] >= rank[(int)cb] ? ca : cb;
+			float fa = Friction(a), fb = Friction(b);
+			return m == PhysicMaterialCombine.Minimum ? Mathf.Min(fa, fb) : m == PhysicMaterialCombine.Multiply ? fa * fb : m == PhysicMaterialCombine.Maximum ? Mathf.Max(fa, fb) : (fa + fb) * 0.5f;
+		}
 
 		// Pushes A and B apart along the axis that their motion most likely crossed this step, and stops
 		// or bounces their approach on it, with friction across it. Returns the normal from B to A.
@@ -336,7 +345,7 @@ namespace UnityEngine
 			Vector3 vt = rv - n * vn;
 			float vtm = vt.magnitude, jt = 0f;
 			// A sphere rolls along what it touches, so it loses no speed to sliding friction.
-			if (vtm > 1e-6f && !(A.c is SphereCollider) && !(B.c is SphereCollider)) { jt = Mathf.Min(vtm / (ia + ib), (Friction(A.c) + Friction(B.c)) * 0.5f * jn); vt /= vtm; }
+			if (vtm > 1e-6f && !(A.c is SphereCollider) && !(B.c is SphereCollider)) { jt = Mathf.Min(vtm / (ia + ib), Friction(A.c, B.c) * jn); vt /= vtm; }
 			// Contact also slows spinning, so that a body comes to rest on what it lies on.
 			float spin = 1f - Mathf.Min(1f, 5f * dt);
 			if (ia > 0f) { ra.v += (n * jn - vt * jt) * ia; ra.w *= spin; ra.asleep = false; }
