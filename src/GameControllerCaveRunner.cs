@@ -61,7 +61,7 @@ public class GameControllerCaveRunner : MonoBehaviour
 			// The banner enters at the right edge, and OnGUI slides it 10 px left per call until
 			// it passes -Screen.width.
 			LevelUpPosX = (float)Screen.width;
-			CurrentLevelUpText = LevelUpText[Random.Range(0, LevelUpText.Length - 1)];
+			CurrentLevelUpText = LevelUpText[Random.Range(0, LevelUpText.Length)];
 			Shake shake = Camera.main.GetComponent("Shake") as Shake;
 			shake.ob = LevelUpRumble;
 			PlayerControlsCaveRunner playerControls = Player.GetComponent("PlayerControlsCaveRunner") as PlayerControlsCaveRunner;

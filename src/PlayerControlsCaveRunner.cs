@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The cave runner. On the ground and when it jumps it runs along z at Speed, which climbs back to MaxSpeed at a
-/// quarter of MaxSpeed a second; in the air it keeps the speed it had. It follows the pointer sideways (across the screen is 3 m left to 3 m right), TurnDamping setting how fast.
-/// A click jumps, twice at most before it lands again: JumpState counts the jumps, 4 means none are left; the
-/// jump is JumpChange times as high while JumpChangeTime lasts. After a hit the turning stays damped for
-/// HitAnimationTime. It writes the metres run and the gems picked up into the GameControllerCaveRunner, and
-/// ends the level once it has fallen 15 m below where it started.
+/// The cave runner. It runs along z at Speed, which climbs back to MaxSpeed at a quarter of MaxSpeed a second, and
+/// follows the pointer sideways (across the screen is 3 m left to 3 m right), TurnDamping setting how fast. A
+/// click jumps, twice at most before it lands again: JumpState counts the jumps, 4 means none are left; the jump is
+/// JumpChange times as high while JumpChangeTime lasts. After a hit the turning stays damped for HitAnimationTime.
+/// It writes the metres run and the gems picked up into the GameControllerCaveRunner, and ends the level once it
+/// has fallen 15 m below where it started.
 /// </summary>
 [System.Serializable]
 public class PlayerControlsCaveRunner : MonoBehaviour
@@ -63,15 +63,14 @@ public class PlayerControlsCaveRunner : MonoBehaviour
 		Speed = Mathf.MoveTowards(Speed, MaxSpeed, MaxSpeed * 0.25f * Time.deltaTime);
 		Vector3 v = rigidbody.velocity;
 		v.x = ((Input.mousePosition.x / Screen.width - 0.5f) * 6 - transform.position.x) * TurnDamping;
+		v.z = Speed;
 		if (v.y <= 0 && Physics.Raycast(transform.position, Vector3.down, collider.bounds.extents.y + 0.1f))
 		{
-			v.z = Speed;
 			JumpState = 0;
 		}
 		if (jump && JumpState < 2)
 		{
 			v.y = 10 * JumpChange;
-			v.z = Speed;
 			JumpState++;
 		}
 		jump = false;

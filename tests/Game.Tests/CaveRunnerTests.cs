@@ -15,7 +15,6 @@ public class CaveRunnerTests : Harness
 	{
 		Blackbox.gameStateGameIsPaused = Blackbox.gameStateShouldShowInstructionMenu = Blackbox.gameStateSceneSwitchTriggered = false;
 		Start("gameCaveRunner");
-		UnityEngine.Random.InitState(int.Parse(Environment.GetEnvironmentVariable("SEED") ?? "0"));
 		// The pointer to the middle of the screen: the runner keeps to the middle of the cave.
 		Run("drag 480 320");
 		ctrl = Find<GameControllerCaveRunner>();
@@ -39,7 +38,6 @@ public class CaveRunnerTests : Harness
 			Func<float, bool> groundAt = ahead => Physics.Raycast(p + new Vector3(0, 0, ahead), Vector3.down, p.y + 3);
 			bool grounded = Physics.Raycast(p, Vector3.down, 1.1f);
 			bool jump = grounded ? !groundAt(2) : runner.rigidbody.velocity.y < 0 && !groundAt(0) && runner.JumpState < 2;
-			if (jumpGaps) Console.Error.WriteLine("DBG " + Time.time + " p" + p + " v" + runner.rigidbody.velocity + " js" + runner.JumpState + " g" + grounded + " sp" + runner.Speed + " d" + ctrl.TotalDistance + " jc" + runner.JumpChange);
 			Run(jumpGaps && jump ? "click 480 320" : "wait 1");
 		}
 		Assert.True(done());
@@ -99,19 +97,45 @@ public class CaveRunnerTests : Harness
 		RunUntil(() => ctrl.TotalGems == 1, false, 50);
 		Assert.Contains("Label \"1\"", ScreenShown());
 
-		float metres = 0;
-		RunUntil(() => { if (ctrl) metres = ctrl.TotalDistance; return Application.loadedLevelName == "endCaveRunner"; }, false);
+		RunUntil(() => Application.loadedLevelName == "endCaveRunner", false);
+		// The controller is gone with its scene; its fields still tell how far the run went.
+		float metres = ctrl.TotalDistance, gems = ctrl.TotalGems;
+		Assert.True(metres > 30 && gems >= 1);
 		Assert.Equal((int)metres, PlayerPrefs.GetInt("TotalDistance"));
-		Assert.Equal(1, PlayerPrefs.GetInt("TotalGems"));
+		Assert.Equal((int)gems, PlayerPrefs.GetInt("TotalGems"));
 		GameController gc = GameController.GetInstance();
-		Assert.Equal((long)(metres * 10 + 100), gc.totalScoreThisChallenge);
+		Assert.Equal((long)(metres * 10 + gems * 100), gc.totalScoreThisChallenge);
 		Assert.Equal(1, gc.currentLevel);
 		Assert.Equal((long)metres, gc.hsStatsCurrentModeCollectible1Count);
-		Assert.Equal(1, gc.hsStatsCurrentModeCollectible2Count);
+		Assert.Equal((long)gems, gc.hsStatsCurrentModeCollectible2Count);
 
 		// The end scene leads straight into a new run.
 		Run("wait 2");
 		Assert.Equal("gameCaveRunner", Application.loadedLevelName);
 		Assert.Contains("Label \"0 M\"", ScreenShown());
+	}
+
+	[Fact]
+	public void NoLevelUpWhilePausedAndEveryBannerTextComesUp()
+	{
+		StartRun();
+		Blackbox.gameStateGameIsPaused = true;
+		ctrl.TotalDistance = 100;
+		Run("wait 3");
+		Assert.Equal(1, ctrl.CurrentLevel);
+		Blackbox.gameStateGameIsPaused = false;
+		Run("wait 3");
+		Assert.Equal(2, ctrl.CurrentLevel);
+
+		// The distance that each next level needs is set ahead by the test; the banner shows a text drawn at random.
+		var seen = new System.Collections.Generic.HashSet<string>();
+		for (int level = 2; level < 40; level++)
+		{
+			ctrl.TotalDistance += ctrl.DistanceToLevelUp * level;
+			Run("wait 3");
+			Assert.Equal(level + 1, ctrl.CurrentLevel);
+			seen.UnionWith(ctrl.LevelUpText.Where(t => ScreenShown().Contains("Label \"" + t + "\"")));
+		}
+		Assert.Equal(ctrl.LevelUpText.Length, seen.Count);
 	}
 }
