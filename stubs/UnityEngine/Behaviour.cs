@@ -27,8 +27,8 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		internal int guiDepth;
-		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
+		internal List<Coroutine> coroutines = new List<Coroutine>();
+		internal List<Engine.Invocation> invokes = new List<Engine.Invocation>();
 		public bool useGUILayout = true;
 
 		internal override void Activate()
@@ -52,8 +52,8 @@ namespace UnityEngine
 		internal override void OnCloned()
 		{
 			awoken = started = false;
-			typeof(MonoBehaviour).GetField("coroutines", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(this, new List<Coroutine>());
-			typeof(MonoBehaviour).GetField("invokes", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(this, new List<Engine.Invocation>());
+			coroutines = new List<Coroutine>();
+			invokes = new List<Engine.Invocation>();
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)

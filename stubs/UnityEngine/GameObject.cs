@@ -8,7 +8,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal static readonly List<GameObject> all = new List<GameObject>();
-		internal readonly List<Component> components = new List<Component>();
+		internal List<Component> components = new List<Component>();
 		internal bool selfActive = true, dontDestroy, wasActive;
 		public string tag = "Untagged";
 		public int layer;
@@ -206,7 +206,7 @@ namespace UnityEngine
 		internal GameObject CloneTree(Dictionary<object, object> map, Transform parent)
 		{
 			var g = (GameObject)ShallowCopy(map);
-			typeof(GameObject).GetField("components", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(g, new List<Component>());
+			g.components = new List<Component>();
 			g.wasActive = false; g.dontDestroy = false;
 			all.Add(g);
 			foreach (Component c in components)

@@ -98,7 +98,7 @@ namespace UnityEngine
 			for (Type t = o.GetType(); t != null && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.Name == "components" || f.Name == "children" || f.Name == "go" || f.Name == "parent") continue;
+					if (f.Name == "components" || f.Name == "children" || f.Name == "go" || f.Name == "parent_") continue;
 					object v = f.GetValue(o);
 					if (v == null) continue;
 					if (v is Object && map.TryGetValue(v, out object r)) f.SetValue(o, r);
