@@ -210,6 +210,7 @@ public class GameController : MonoBehaviour
 	/// <summary>Starts the chosen mode at currentLevel: its root in this scene, else its own scene through the fade.</summary>
 	public IEnumerator SwitchToChallengeGOByChallengeModeName(string rootOrSceneName)
 	{
+		bool leavingOwnScene = Blackbox.currentGameModeIsInOwnScene;
 		hidePreviousMenuScreen();
 		hideCurrentMenuScreen();
 		HideLevelSelectionMenu();
@@ -226,6 +227,15 @@ public class GameController : MonoBehaviour
 			if (menuCamera) menuCamera.gameObject.SetActive(false);
 			yield return levelLoadFadeOnGUIBased.StartCoroutine(levelLoadFadeOnGUIBased.FadeAndLoadLevel(rootOrSceneName, Color.black, 0.5f));
 			yield break;
+		}
+		if (leavingOwnScene)
+		{
+			// A mode of this scene, chosen in another mode's own scene: that scene goes first, quietly, and the menu camera comes back.
+			Blackbox.gameStateSceneSwitchTriggered = true;
+			Application.LoadLevel("_backToEmptyScene");
+			yield return null;
+			Blackbox.gameStateSceneSwitchTriggered = false;
+			resetCamera();
 		}
 		root.SetActiveRecursively(true);
 		shouldShowPauseButton = true;

@@ -124,6 +124,7 @@ public partial class StandardGUI : MonoBehaviour
 	{
 		mainMenuOn = true;
 		pauseMenuOn = false;
+		alreadyTriggeredSwitchToNextScene = false;
 		currentMenuName = "menuMain";
 		if (titleMainMenuScrollSceneInAndOut) StartCoroutine(AnimateCamera(mainMenuTitleCamTargetPosX, 1, 0.5f));
 		StartCoroutine(AnimateBars(tileMainMenuTopBarY, tileMainMenuBottomBarY, 0.5f));

@@ -3,7 +3,7 @@ using UnityEngine;
 
 // The title scene "_menuTitleScreen": one root that GameController keeps across scene loads, holding the
 // controller, the GUI kit menu (StandardGUI), the MenuScreenBaseClass screens, the pause menu, the fader,
-// the menu camera and models, and the roots of the modes that play in this scene.
+// the menu camera, music and models, and the roots of the modes that play in this scene.
 public static partial class Scenes
 {
 	// A root of a mode that plays in this scene gets its objects here, from the builder of that mode.
@@ -58,6 +58,9 @@ public static partial class Scenes
 		GameObject sound = MenuChild(root, "AudioController");
 		sound.AddComponent<AudioSource>();
 		sound.AddComponent<AudioController>().sounds = new[] { null, new AudioClip { name = "click" }, new AudioClip { name = "hit" } };
+		GameObject music = MenuChild(root, "Music");
+		music.AddComponent<AudioSource>().clip = new AudioClip { name = "music" };
+		music.AddComponent<audioSettingsAdopter>();
 
 		GameObject camGO = MenuChild(root, "Main Camera");
 		camGO.tag = "MainCamera";

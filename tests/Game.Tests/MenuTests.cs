@@ -54,6 +54,9 @@ public class MenuTests : Harness
 		StartAtTitle();
 		Click("Button", "Settings");
 		Assert.True(Shows("Slider", "0.25") && Shows("Slider", "0.5"));
+		AudioSource music = Find<audioSettingsAdopter>().audio;
+		Assert.True(music.isPlaying);
+		Assert.Equal(0.5f, music.volume, 2);
 	}
 
 	[Fact]
@@ -154,6 +157,21 @@ public class MenuTests : Harness
 		Assert.Contains("_backToEmptyScene", said);
 		Assert.Equal("_backToEmptyScene", Application.loadedLevelName);
 		Assert.True(Shows("Button", "Play"));
+		// A level was started from the list: the leaderboard still has its arrows.
+		Click("Button", "Info");
+		Click("Button", "Leaderboard");
+		Assert.Equal(2, Drawn("Button", "").Length);
+		Click("Button", "Back");
+		Click("Button", "Back");
+		// From a mode in its own scene into a mode of this scene: that scene goes, the chosen mode starts.
+		Click("Button", "Play");
+		ClickMode("car crash", 120);
+		Click("Button", "pauseButtonTexture");
+		Click("Button", "play different mode");
+		said = Click("Button", "modeButton1");
+		Assert.DoesNotContain("Exception", said);
+		Assert.Null(GameObject.Find("Car"));
+		Assert.Same(Find<GameControllerKite>(), GameController.GetInstance().currentGameModeController);
 	}
 
 	[Fact]
