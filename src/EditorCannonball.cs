@@ -1173,8 +1173,8 @@ public class EditorCannonball : BaseClassGameController
 			
 			if (GUI.Button(buttonRectDeleteObject,string.Empty,customButton)) {
 				selectedButtonMarkerPos = new Vector2(buttonRectDeleteObject.x,buttonRectDeleteObject.y);
+				if (ghostObject) { if (currentAction!="scale") Destroy(ghostObject.gameObject); else ghostObject=null; }
 				setCurrentAction("delete");
-				if (ghostObject) Destroy(ghostObject.gameObject);
 			}
 			
 			if (GUI.Button(buttonRectLoadMap,string.Empty,customButton)) {

@@ -339,7 +339,7 @@ public class GameController : MonoBehaviour
 		if (keyboard.wasCanceled || scoreSubmitAlreadyTriggered) { inShowingKeyboardForScoreSubmitMode = false; return; }
 		scoreSubmitAlreadyTriggered = true;
 		HSController hs = GetComponent<HSController>();
-		hs.StartCoroutine(hs.postScore(keyboard.text, totalScoreThisChallenge, "", currentLevel, chosenGameMode.hSListIdName, "", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), Blackbox.geklautesSpiel ? "1" : "0",
+		hs.StartCoroutine(hs.postScore(keyboard.text, totalScoreThisChallenge + pointsGottenThisLevel, "", currentLevel, chosenGameMode.hSListIdName, "", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), Blackbox.geklautesSpiel ? "1" : "0",
 			(int)Time.realtimeSinceStartup, currentAttemptNum, chosenGameMode.unlockedLevelsCount, 0, (int)hsStatsCurrentModeCollectible1Count, (int)hsStatsCurrentModeCollectible2Count, 0, 0, 0));
 	}
 

@@ -267,6 +267,7 @@ public class GameControllerCannonball : BaseClassGameController
         // Needs a GameObject named "_GameController" carrying a GameController. Without it, the
         // next line throws on a null reference.
         globalGameController = GameObject.Find("_GameController").GetComponent<GameController>();
+        globalGameController.currentGameModeController = this;
 
         getPlayerVarsFromGlobalGameController();
 
@@ -383,9 +384,9 @@ public class GameControllerCannonball : BaseClassGameController
             shouldDisplayTopPointsHud = false;
 
             //increment unlocked level count if needed, if playerprefs has somehow been deleted, it will still set the new level
-            if (globalGameController.chosenGameMode.unlockedLevelsCount < globalGameController.currentLevel + 1)
+            if (globalGameController.chosenGameMode.unlockedLevelsCount < currentLevel + 1)
             {
-                globalGameController.chosenGameMode.unlockedLevelsCount = globalGameController.currentLevel + 1;
+                globalGameController.chosenGameMode.unlockedLevelsCount = currentLevel + 1;
                 PlayerPrefs.SetInt(globalGameController.chosenGameMode.unlockedLevelsPlayerPrefsVarname,
                     globalGameController.chosenGameMode.unlockedLevelsCount);
             }
@@ -721,10 +722,11 @@ public class GameControllerCannonball : BaseClassGameController
     /// Each added message schedules exactly one removal 2.5 seconds later, oldest first. The list
     /// therefore empties 2.5 seconds after the last message.
     /// </summary>
-    public virtual void DisplayMessage(object message)
+    public override void DisplayMessage(object message)
     {
         messages.Add(message);
         UpdateDisplay();
+        shouldDisplayCurrentAttemptPointResult = true;
         Invoke("DeleteOldestMessage", 2.5f);
     }
 

@@ -75,6 +75,7 @@ public static partial class Scenes
 		controller.pauseGui.SetActive(false);
 		controller.guiIphoneKeyboardForScoreSubmit = CannonballPart("ScoreSubmitKeyboard", root, Vector3.zero);
 		controller.guiIphoneKeyboardForScoreSubmit.SetActive(false);
+		controller.guiIphoneKeyboardForScoreSubmit.AddComponent<ScoreSubmitKeyboard>();
 		controller.ingameGuiElements = new GameObject[0];
 		Inspected(controller, skin);
 

@@ -49,7 +49,7 @@ public class CannonballTests : Harness
 		Click("Label", "cannonball", -0.5f);
 	}
 
-	static void StartLevel(int level)
+	internal static void StartLevel(int level)
 	{
 		ChooseCannonball();
 		Click("Button", "Level " + level);
@@ -143,8 +143,8 @@ public class CannonballTests : Harness
 		Assert.Equal(205, GameController.GetInstance().pointsGottenThisLevel);
 	}
 
-	[Fact]
-	public void EnoughPointsWinTheLevelUnlockTheNextAndMoveOn()
+	// Level 1 won with two bullseyes and a short shot, 400 points, up to its end screen.
+	internal static void WinLevel1()
 	{
 		StartLevel(1);
 		float[] shots = { OnBullseye, OnBullseye, Short };
@@ -155,10 +155,17 @@ public class CannonballTests : Harness
 			UntilLanded();
 		}
 		Run("wait 60");
+	}
+
+	[Fact]
+	public void EnoughPointsWinTheLevelUnlockTheNextAndMoveOn()
+	{
+		WinLevel1();
 		Assert.True(Shows("Label", "let's try another") && Shows("Label", "points this level: 400 total score: 400"));
 		Assert.Equal(2, PlayerPrefs.GetInt("unlockedLevels_cannonball"));
 		NextTry();
 		Assert.True(Shows("Label", "level: 2") && Shows("Label", "points: 0 / 300"));
+		Assert.Equal(2, PlayerPrefs.GetInt("unlockedLevels_cannonball"));
 		Assert.Same(Controller.bullseyeTargetsInLevels[1], Controller.target);
 
 		// A new start lists level 2 as open.

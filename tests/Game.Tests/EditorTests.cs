@@ -70,6 +70,9 @@ public class EditorTests : Harness
 		Run("click " + At(0, 1), "wait 2");
 		Click("Slider", "1", 0.5f, 0.99f);
 		Near(Vector3.one * 2, wheel.localScale);
+		// Delete next leaves the scaled wheel alone.
+		Tool(Delete);
+		Assert.True(wheel);
 
 		// A static and a movable block, drawn by dragging; both ends are lifted 0.2.
 		Tool(StaticBlock);

@@ -164,6 +164,49 @@ public class HighscoreTests : Harness
 		Assert.False(Shows("Eve"));
 	}
 
+	// The cannonball's end screen publishes the run's score; a refused publish brings the end screen back.
+	[Fact]
+	public void TheCannonballsEndScreenPublishesTheRunsScoreAndARefusalBringsTheScreenBack()
+	{
+		Rect publish = new Rect(124, 226, 256, 29);
+		RestartServer("another secret");
+		try
+		{
+			CannonballTests.WinLevel1();
+			ClickAt(publish, 5);
+			Assert.NotNull(TouchScreenKeyboard.current);
+			Assert.False(Shows("let's try another"));
+			Run("type Eve");
+			Assert.True(WaitToShow("let's try another"));
+		}
+		finally { RestartServer(null); }
+		ClickAt(publish, 5);
+		Run("type Ann");
+		Assert.True(WaitToShow("Label \"Ann\""));
+		Assert.True(Shows("cannonball mode top 100") && Shows("400"));
+	}
+
+	// The cannonball runs in its own scene: a refused publish from its pause menu says so there too, and continue goes on.
+	[Fact]
+	public void ARefusedPublishInTheCannonballSaysSoAndContinueGoesOn()
+	{
+		RestartServer("another secret");
+		try
+		{
+			CannonballTests.StartLevel(1);
+			GameController.GetInstance().totalScoreThisChallenge = 200;
+			Click("Button", "pauseButtonTexture", 5);
+			Click("Button", "quit and publish my score", 5);
+			Run("type Eve");
+			Assert.True(WaitToShow("could not publish the score: 403 Forbidden"));
+		}
+		finally { RestartServer(null); }
+		float stopped = Time.time;
+		Click("Button", "pauseButtonTexture", 5);
+		Click("Button", "continue");
+		Assert.True(Time.time > stopped);
+	}
+
 	[Fact]
 	public void TheLeftArrowWrapsToTheLastModeWhoseIdHasASpace()
 	{
