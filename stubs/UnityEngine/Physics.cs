@@ -31,12 +31,11 @@ namespace UnityEngine
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { GameObject g = gameObject; return g != null ? g.transform : null; } }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5, AllLayers = -1;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public static float bounceThreshold = 2f;
 		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
@@ -57,11 +56,6 @@ namespace UnityEngine
 		{
 			if (!a || !b) return;
 			if (ignore) ignored.Add(Key(a, b)); else ignored.Remove(Key(a, b));
-		}
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-		{
-			if (ignore) { layerIgnore[a] |= 1 << b; layerIgnore[b] |= 1 << a; }
-			else { layerIgnore[a] &= ~(1 << b); layerIgnore[b] &= ~(1 << a); }
 		}
 		static bool Ignored(Collider a, Collider b) { return ignored.Contains(Key(a, b)) || (layerIgnore[a.gameObject.layer & 31] >> b.gameObject.layer & 1) != 0; }
 		static bool InMask(Collider c, int mask) { return (mask >> (c.gameObject.layer & 31) & 1) != 0; }
@@ -122,13 +116,8 @@ namespace UnityEngine
 			hitInfo = hits.Count > 0 ? hits[0] : default(RaycastHit);
 			return hits.Count > 0;
 		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray, out RaycastHit h, distance, layerMask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, direction), out RaycastHit h, distance, layerMask); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Cast(ray, distance, layerMask).ToArray(); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return RaycastAll(new Ray(origin, direction), distance, layerMask); }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) { return Linecast(start, end, out RaycastHit h, layerMask); }
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) { return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask); }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
 		{
 			return Colliders().Where(c => InMask(c, layerMask) && c.bounds.SqrDistance(position) <= radius * radius).ToArray();
