@@ -2,17 +2,15 @@
 namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+	public enum CollisionDetectionMode { Continuous }
 
 	public class Rigidbody : Component
 	{
 		internal Vector3 v, w, accel, angAccel;
 		internal bool asleep;
 		bool kinematic;
-		public float mass = 1f, drag, angularDrag = 0.05f, sleepVelocity = 0.14f, maxAngularVelocity = 7f;
+		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
 		public bool useGravity = true, freezeRotation, detectCollisions = true;
-		public RigidbodyInterpolation interpolation;
 		public CollisionDetectionMode collisionDetectionMode;
 		public Vector3 centerOfMass;
 
@@ -20,7 +18,6 @@ namespace UnityEngine
 
 		// A kinematic body keeps no velocity of its own, as in the engine.
 		public Vector3 velocity { get { return v; } set { if (kinematic) return; v = value; asleep = false; } }
-		public Vector3 angularVelocity { get { return w; } set { if (kinematic) return; w = value; asleep = false; } }
 		public bool isKinematic
 		{
 			get { return kinematic; }
@@ -31,11 +28,9 @@ namespace UnityEngine
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 		public void MovePosition(Vector3 p) { transform.position = p; asleep = false; }
-		public void MoveRotation(Quaternion q) { transform.rotation = q; asleep = false; }
 
 		public void Sleep() { asleep = true; v = w = accel = angAccel = Vector3.zero; }
 		public void WakeUp() { asleep = false; }
-		public bool IsSleeping() { return asleep; }
 
 		float InvMass { get { return 1f / Mathf.Max(mass, 1e-7f); } }
 		// A plain scalar inertia: that of a cube as big as the body's colliders.
@@ -64,8 +59,6 @@ namespace UnityEngine
 			}
 		}
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(f), mode); }
-		public void AddRelativeForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeForce(new Vector3(x, y, z), mode); }
 
 		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force)
 		{
@@ -80,14 +73,6 @@ namespace UnityEngine
 			}
 		}
 		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
-		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { AddTorque(transform.TransformDirection(t), mode); }
-		public void AddRelativeTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeTorque(new Vector3(x, y, z), mode); }
-
-		public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode = ForceMode.Force)
-		{
-			AddForce(f, mode);
-			AddTorque(Vector3.Cross(p - worldCenterOfMass, f), mode);
-		}
 
 		// A radius of 0 reaches everywhere with the full force; otherwise the force falls off linearly.
 		public void AddExplosionForce(float force, Vector3 at, float radius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
