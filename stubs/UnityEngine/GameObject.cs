@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal bool selfActive = true, dontDestroy, wasActive;
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
@@ -23,7 +22,6 @@ namespace UnityEngine
 			foreach (Type t in types) AddComponent(t);
 			if (Engine.loading == 0) BecameActive();
 		}
-		GameObject(bool bare) { }
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
@@ -115,7 +113,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => Live(c) && Engine.IsNamed(c.GetType(), type)); }
 		public Component[] GetComponents(Type t) { return components.Where(c => Live(c) && t.IsInstanceOfType(c)).ToArray(); }
-		public T[] GetComponents<T>() where T : Component { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 		public Component GetComponentInChildren(Type t)
 		{
 			foreach (Transform tr in transform.AllInTree())
@@ -129,7 +126,6 @@ namespace UnityEngine
 			return transform.AllInTree().Where(tr => includeInactive || tr.gameObject.activeInHierarchy).SelectMany(tr => tr.gameObject.GetComponents(t)).ToArray();
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren(typeof(T)).Cast<T>().ToArray(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public Component GetComponentInParent(Type t)
 		{
 			for (Transform tr = transform; tr != null; tr = tr.parent) { Component c = tr.gameObject.GetComponent(t); if (c) return c; }
@@ -146,25 +142,18 @@ namespace UnityEngine
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
 
-		public bool CompareTag(string t) { return tag == t; }
 		public void SendMessage(string m) { Engine.Send(new[] { this }, m, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string m, object v) { Engine.Send(new[] { this }, m, v, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string m, SendMessageOptions o) { Engine.Send(new[] { this }, m, null, false, o); }
 		public void SendMessage(string m, object v, SendMessageOptions o) { Engine.Send(new[] { this }, m, v, true, o); }
 		public void BroadcastMessage(string m) { BroadcastMessage(m, null, SendMessageOptions.RequireReceiver, false); }
 		public void BroadcastMessage(string m, object v) { BroadcastMessage(m, v, SendMessageOptions.RequireReceiver, true); }
 		public void BroadcastMessage(string m, SendMessageOptions o) { BroadcastMessage(m, null, o, false); }
-		public void BroadcastMessage(string m, object v, SendMessageOptions o) { BroadcastMessage(m, v, o, true); }
 		void BroadcastMessage(string m, object v, SendMessageOptions o, bool hasArg)
 		{
 			Engine.Send(transform.AllInTree().Select(t => t.gameObject), m, v, hasArg, o);
 		}
-		public void SendMessageUpwards(string m) { SendMessageUpwards(m, null, SendMessageOptions.RequireReceiver, false); }
-		public void SendMessageUpwards(string m, object v) { SendMessageUpwards(m, v, SendMessageOptions.RequireReceiver, true); }
 		public void SendMessageUpwards(string m, object v, SendMessageOptions o) { SendMessageUpwards(m, v, o, true); }
-		public void SendMessageUpwards(string m, SendMessageOptions o) { SendMessageUpwards(m, null, o, false); }
 		void SendMessageUpwards(string m, object v, SendMessageOptions o, bool hasArg)
 		{
 			var list = new List<GameObject>();
@@ -237,6 +226,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
+	public enum PrimitiveType { Sphere, Capsule, Cube }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }
