@@ -5,16 +5,12 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int s_Seed;
 		static uint s0, s1, s2, s3;
 
 		static Random() { InitState(0); }
 
-		public static int seed { get { return s_Seed; } set { InitState(value); } }
-
 		public static void InitState(int newSeed)
 		{
-			s_Seed = newSeed;
 			s0 = (uint)newSeed;
 			s1 = s0 * 1812433253u + 1u;
 			s2 = s1 * 1812433253u + 1u;
@@ -60,27 +56,5 @@ namespace UnityEngine
 				return v.normalized;
 			}
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				Vector2 v;
-				do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-				return v;
-			}
-		}
-
-		public static Quaternion rotation
-		{
-			get
-			{
-				float u1 = value, u2 = value * Mathf.PI * 2f, u3 = value * Mathf.PI * 2f;
-				float a = Mathf.Sqrt(1f - u1), b = Mathf.Sqrt(u1);
-				return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
-			}
-		}
-
-		public static Quaternion rotationUniform { get { return rotation; } }
 	}
 }
