@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+	public enum TouchPhase { }
+	public enum DeviceOrientation { }
 
 	public struct Touch
 	{
@@ -29,17 +29,13 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; set; }
-		public static DeviceOrientation deviceOrientation = DeviceOrientation.LandscapeLeft;
-		public static bool multiTouchEnabled = true;
 		public static int touchCount { get { return touchList.Length; } }
-		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
 
 		// The host's side: what the player does before the next frame.
 		public static void SetMousePosition(float x, float y) { mouseSetPos = new Vector3(x, y, 0f); }
 		public static void SetMouseButton(int button, bool down) { mouseSet[button] = down; }
 		public static void SetKey(KeyCode key, bool down) { if (down) keysSet.Add(key); else keysSet.Remove(key); }
-		public static void SetTouches(params Touch[] t) { touchList = t ?? new Touch[0]; }
 		/// <summary>A turn of the mouse wheel, read as the "Mouse ScrollWheel" axis in the next frame only.</summary>
 		public static void SetScrollWheel(float delta) { scrollSet = delta; }
 
@@ -67,10 +63,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return keysNow.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return keysNow.Contains(k) && !keysPrev.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return !keysNow.Contains(k) && keysPrev.Contains(k); }
-		public static bool GetKey(string k) { return GetKey(KeyFor(k)); }
-		public static bool GetKeyDown(string k) { return GetKeyDown(KeyFor(k)); }
 		public static bool GetKeyUp(string k) { return GetKeyUp(KeyFor(k)); }
-		public static bool anyKey { get { return keysNow.Count > 0 || mouseNow.Any(b => b); } }
 		public static bool anyKeyDown { get { return keysNow.Except(keysPrev).Any() || Enumerable.Range(0, 3).Any(GetMouseButtonDown); } }
 		public static void ResetInputAxes() { keysSet.Clear(); keysNow.Clear(); Array.Clear(mouseSet, 0, 3); Array.Clear(mouseNow, 0, 3); }
 
@@ -120,7 +113,6 @@ namespace UnityEngine
 				default: return 0f;
 			}
 		}
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 	}
 
 	public enum KeyCode
