@@ -27,10 +27,8 @@ namespace UnityEngine
 
 		/// <summary>Registers the builder of a scene; its index is the registration order.</summary>
 		public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
-		public static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.Key); } }
 		internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
 		internal static string SceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].Key : null; }
-		internal static int SceneCount { get { return scenes.Count; } }
 
 		/// <summary>Destroys every object and forgets the scenes, time and input: a fresh player.</summary>
 		public static void Reset()
