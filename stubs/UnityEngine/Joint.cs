@@ -1,15 +1,14 @@
 // Headless stand-in of the engine: joints, which hold their data; fixed, spring and locking joints act simply.
 namespace UnityEngine
 {
-	public enum ConfigurableJointMotion { Locked, Limited, Free }
+	public enum ConfigurableJointMotion { Locked, Free }
 
 	public class Joint : Component
 	{
 		Rigidbody body;
 		internal Vector3 held, heldLocal;
 		internal bool bound;
-		public Vector3 anchor, axis = Vector3.right;
-		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
+		public Vector3 anchor;
 		public Rigidbody connectedBody { get { return body; } set { body = value; bound = false; } }
 
 		internal override void OnCloned() { bound = false; }
@@ -19,7 +18,6 @@ namespace UnityEngine
 	}
 
 	public class FixedJoint : Joint { }
-	public class HingeJoint : Joint { }
 
 	public class SpringJoint : Joint
 	{
