@@ -16,7 +16,5 @@ namespace UnityEngine
 			o.name = path;
 			return o;
 		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static void UnloadUnusedAssets() { }
 	}
 }
