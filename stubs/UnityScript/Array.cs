@@ -28,8 +28,6 @@ namespace UnityScript.Lang
 			}
 		}
 
-		public int Count { get { return items.Count; } }
-
 		public object this[int index]
 		{
 			get { return items[index]; }
@@ -38,9 +36,6 @@ namespace UnityScript.Lang
 
 		public void Add(object value) { items.Add(value); }
 		public int push(object value) { items.Add(value); return items.Count; }
-		public int Push(object value) { return push(value); }
-		public void RemoveAt(int index) { items.RemoveAt(index); }
-		public void Clear() { items.Clear(); }
 
 		public object Shift()
 		{
@@ -48,14 +43,6 @@ namespace UnityScript.Lang
 			object first = items[0];
 			items.RemoveAt(0);
 			return first;
-		}
-
-		public object Pop()
-		{
-			if (items.Count == 0) return null;
-			object last = items[items.Count - 1];
-			items.RemoveAt(items.Count - 1);
-			return last;
 		}
 
 		public string Join(string separator)
