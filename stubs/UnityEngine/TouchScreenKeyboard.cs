@@ -1,7 +1,7 @@
 // Headless stand-in of the engine: the on-screen keyboard; the host types its text.
 namespace UnityEngine
 {
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum TouchScreenKeyboardType { Default }
 
 	public class TouchScreenKeyboard
 	{
