@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		internal static void RequestLoad(string name, bool additive)
 		{
-			if (SceneIndex(name) < 0) { Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
+			if (SceneIndex(name) < 0) { Debug.LogError("no scene registered as " + name); return; }
 			if (inFrame) { pendingLevel = name; pendingAdditive = additive; }
 			else Load(name, additive);
 		}
@@ -189,7 +189,7 @@ namespace UnityEngine
 				foreach (Component c in g.components.ToArray())
 					if (c is MonoBehaviour b && !b.destroyed) any |= Call(b, name, arg, hasArg);
 			}
-			if (!any && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+			if (!any && o == SendMessageOptions.RequireReceiver) Debug.LogError("nothing receives " + name);
 		}
 
 		internal static bool IsNamed(Type t, string name) { return t.Name == name || t.FullName == name; }

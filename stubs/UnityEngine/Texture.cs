@@ -18,8 +18,8 @@ namespace UnityEngine
 
 		void Check(int x, int y, int bw, int bh, int count)
 		{
-			if (x < 0 || y < 0 || bw < 0 || bh < 0 || x + bw > w || y + bh > h) throw new ArgumentException("Texture rectangle is out of bounds (" + x + "+" + bw + " > " + w + " or " + y + "+" + bh + " > " + h + ")");
-			if (count < bw * bh) throw new ArgumentException("Array size must be at least width*height");
+			if (x < 0 || y < 0 || bw < 0 || bh < 0 || x + bw > w || y + bh > h) throw new ArgumentException("block " + x + "," + y + " " + bw + "x" + bh + " lies outside the " + w + "x" + h + " texture");
+			if (count < bw * bh) throw new ArgumentException("too few colors for the block");
 		}
 
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
