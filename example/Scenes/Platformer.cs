@@ -38,14 +38,16 @@ public static partial class Scenes
 		player.AddComponent<CharacterController>();
 		player.AddComponent<Controller2D>();
 
-		PlatformerBox("Ground", new Vector3(2, -0.5f, 0), new Vector3(16, 1, 2));
+		PlatformerBox("Ground", new Vector3(10, -0.5f, 0), new Vector3(32, 1, 2));
 		PlatformerBox("WallLeft", new Vector3(-6.5f, 3, 0), new Vector3(1, 6, 2));
-		GameObject pad = PlatformerBox("JumpPad", new Vector3(-3, 0.5f, 0), new Vector3(1, 1, 2), true);
+		// The way runs past the spikes onto the jump pad, which throws the player over the wall onto the enemy's
+		// block, then down past the moving platform to the end.
+		GameObject pad = PlatformerBox("JumpPad", new Vector3(10.5f, 0.5f, 0), new Vector3(1, 1, 2), true);
 		pad.AddComponent<AudioSource>();
 		pad.AddComponent<Jumppad>();
 
-		// An enemy on a ledge with a wall at its left end.
-		PlatformerBox("EnemyLedge", new Vector3(15, 2.5f, 0), new Vector3(6, 1, 2));
+		// An enemy on a block too high to jump onto, with a wall at its left end.
+		PlatformerBox("EnemyLedge", new Vector3(15, 1.5f, 0), new Vector3(6, 3, 2));
 		PlatformerBox("EnemyWall", new Vector3(12.5f, 4.5f, 0), new Vector3(1, 3, 2));
 		// The prefab is kept under an inactive holder; its clones come out active.
 		var prefabs = new GameObject("Prefabs");
@@ -75,7 +77,7 @@ public static partial class Scenes
 		dialog.gSkin = PlatformerSkin();
 		dialog.text = new[] { "Run with the arrows,#jump with Space.", "Reach the flag!" };
 
-		GameObject end = PlatformerBox("LevelEnd", new Vector3(7, 1, 0), new Vector3(1, 2, 2), true);
+		GameObject end = PlatformerBox("LevelEnd", new Vector3(25, 1, 0), new Vector3(1, 2, 2), true);
 		end.AddComponent<AudioSource>();
 		EndLevelHardcore2DPlatformer endLevel = end.AddComponent<EndLevelHardcore2DPlatformer>();
 		endLevel.nextLevel = nextLevel;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 // The own scene of the "smashingBalls" mode: the controller, the player standing in the balls' lane with its
-// trigger, its dummy model, the camera that casts the splatter, the floor, and the balls on layer 16 that roll
-// in from the left.
+// trigger and its controls, its dummy model, the camera that casts the splatter, the floor, and the balls on layer 16
+// that roll in from the left.
 public static partial class Scenes
 {
 	static GameObject BallsBox(string name, Vector3 position, Vector3 scale)
@@ -43,6 +43,12 @@ public static partial class Scenes
 
 		GameObject player = BallsBox("Player", new Vector3(0, 1, 0), new Vector3(1, 2, 1));
 		player.collider.isTrigger = true;
+		// The arrow keys run and Space jumps, under the scene's gravity, well over the biggest ball (12 across); the
+		// controller's height, doubled by the player's scale, spans the player's box.
+		player.AddComponent<CharacterController>().height = 1;
+		Controller2D controls = player.AddComponent<Controller2D>();
+		controls.jumpHeight = 20;
+		controls.gravity = 40;
 		playerColliderWithBallsHandler hits = player.AddComponent<playerColliderWithBallsHandler>();
 		hits.splatterHandler = camGO.GetComponent<splatterCast>();
 		hits.gameController = ctrl;

@@ -15,9 +15,11 @@ public class ExplosivesTests : Harness
 	}
 	static GameObject Named(string name) { return GameObject.Find(name); }
 	static float Flat(Vector3 a, Vector3 b) { a.y = b.y = 0; return Vector3.Distance(a, b); }
-	static bool WaitFor(System.Func<bool> done, int frames)
+	// What WaitFor's frames printed.
+	string printed = "";
+	bool WaitFor(System.Func<bool> done, int frames)
 	{
-		for (int i = 0; i < frames && !done(); i++) Run("wait 1");
+		for (int i = 0; i < frames && !done(); i++) printed += Run("wait 1");
 		return done();
 	}
 	static int Count<T>() where T : Object { return Object.FindObjectsOfType<T>().Length; }
@@ -84,6 +86,8 @@ public class ExplosivesTests : Harness
 			Assert.Contains("GUIText \"Test Successful\"", ScreenShown());
 			Assert.True(WaitFor(() => Application.loadedLevelName == step[1], 250));
 		}
+		// Started from the title, as README starts them, the stages hand on to the next without a fault.
+		Assert.DoesNotContain("Exception", printed);
 	}
 
 	static Color Pixel(Texture2D t, int x, int y) { return t.GetPixels(x, y, 1, 1)[0]; }

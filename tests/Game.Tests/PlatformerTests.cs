@@ -44,9 +44,9 @@ public class PlatformerTests : Harness
 		Assert.True(jumped > start.y + 1.5f, "jumped to " + jumped);
 		Run("wait 50");
 		Assert.Equal(start.y, Player.transform.position.y, 2);
-		// The pad sits at x -3; its 15 units lift far higher than a jump's 2.5.
+		// The pad sits at x 10.5; its 15 units lift far higher than a jump's 2.5.
 		float top = 0f;
-		Press("LeftArrow", 60, () => Player.transform.position.y > start.y + 0.5f);
+		Press("RightArrow", 80, () => Player.transform.position.y > start.y + 0.5f);
 		for (int i = 0; i < 80; i++) { Run("wait 1"); top = Mathf.Max(top, Player.transform.position.y); }
 		Assert.Equal(start.y + 15f, top, 0);
 	}
@@ -108,19 +108,33 @@ public class PlatformerTests : Harness
 		Assert.Null(Typed());
 	}
 
+	// Plays a level as README tells: right onto the pad and on in the air over the wall onto the enemy's block, a
+	// punch for the enemy, then right past the moving platform to the end. Returns the enemy as the way left it.
+	static EnemyIA1Hardcore2DPlatformer PlayLevel()
+	{
+		GameObject player = Player;
+		var enemy = Find<EnemyIA1Hardcore2DPlatformer>();
+		Press("RightArrow", 120, () => player.transform.position.x > 13.6f);
+		Assert.True(player.transform.position.y > 6f, "at " + player.transform.position);
+		Run("wait 60");
+		Assert.Equal(4f, player.transform.position.y, 1);
+		Press("LeftControl", 60, () => !enemy);
+		Press("RightArrow", 250, () => !player.activeSelf);
+		Assert.False(player.activeSelf);
+		return enemy;
+	}
+
 	[Fact]
-	public void ReachingTheEndHidesThePlayerAndLoadsTheNextLevelThenTheEndScreenShowsForItsDuration()
+	public void TheWayPassesThePadThePunchedEnemyAndThePlatformToTheEndThenTheNextLevelAndTheEndScreen()
 	{
 		StartLevel();
-		GameObject player = Player;
-		Press("RightArrow", 80, () => !player.activeSelf);
-		Assert.False(player.activeSelf);
+		Assert.False(PlayLevel());
+		Assert.Single(Object.FindObjectsOfType<GameObject>(), g => g.name == "explosao(Clone)");
 		Run("wait 27");
 		Assert.Equal(Scenes.PlatformerLevels[0], Application.loadedLevelName);
 		Run("wait 5");
 		Assert.Equal(Scenes.PlatformerLevels[1], Application.loadedLevelName);
-		player = Player;
-		Press("RightArrow", 80, () => !player.activeSelf);
+		PlayLevel();
 		Run("wait 32");
 		Assert.Equal(Scenes.PlatformerEndScene, Application.loadedLevelName);
 		Assert.Contains("Label \"You made it! Thanks for playing.\"", ScreenShown());
@@ -131,21 +145,16 @@ public class PlatformerTests : Harness
 	}
 
 	[Fact]
-	public void OnlyThePlayerIsThrownByThePadOrEndsTheLevelAndAPunchBlowsUpTheEnemy()
+	public void OnlyThePlayerIsThrownByThePadOrEndsTheLevel()
 	{
 		StartLevel();
 		var enemy = Find<EnemyIA1Hardcore2DPlatformer>();
-		enemy.transform.position = new Vector3(-3, 1, 0);
+		enemy.transform.position = new Vector3(10.5f, 1, 0);
 		Run("wait 10");
 		Assert.True(enemy.transform.position.y < 1.5f);
-		enemy.transform.position = new Vector3(7, 1, 0);
+		enemy.transform.position = new Vector3(25, 1, 0);
 		Run("wait 40");
 		Assert.Equal(Scenes.PlatformerLevels[0], Application.loadedLevelName);
 		Assert.True(enemy.gameObject.activeSelf);
-		// A punch reaches the enemy just in front of the player.
-		enemy.transform.position = Player.transform.position + new Vector3(1.2f, 0, 0);
-		Run("key LeftControl");
-		Assert.False(enemy);
-		Assert.Single(Object.FindObjectsOfType<GameObject>(), g => g.name == "explosao(Clone)");
 	}
 }

@@ -19,16 +19,27 @@ public class SmashingBallsTests : Harness
 		Run(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", f(1) + f(3) / 2, f(2) + f(4) * fy), "wait " + frames);
 	}
 
-	static void RunUntil(Func<bool> done, int frames = 1500)
+	// Runs frame by frame until done; given the player, it jumps with Space over each ball about to reach it.
+	static void RunUntil(Func<bool> done, int frames = 1500, GameObject dodging = null)
 	{
-		for (int i = 0; i < frames && !done(); i++) Run("wait 1");
+		for (int i = 0; i < frames && !done(); i++) Run(dodging && BallComing(dodging) ? "key Space" : "wait 1");
 		Assert.True(done());
+	}
+
+	// Whether the player stands and a ball low enough to hit it will reach it within 0.6 s, when a jump is well above it.
+	static bool BallComing(GameObject player)
+	{
+		Bounds p = player.collider.bounds;
+		return player.GetComponent<CharacterController>().isGrounded && UnityEngine.Object.FindObjectsOfType<smashingBallsBallHandler>()
+			.Any(b => { Bounds o = b.collider.bounds; return o.min.y < p.max.y && p.min.x - o.max.x > -0.5f && p.min.x - o.max.x < 0.6f * b.rigidbody.velocity.x; });
 	}
 
 	// Returns the controller, and the time at which its scene was loaded.
 	static GameControllerSmashingBalls StartFromModeSelection(out float loadedAt)
 	{
 		Blackbox.gameStateGameIsPaused = Blackbox.gameStateShouldShowInstructionMenu = Blackbox.gameStateSceneSwitchTriggered = false;
+		// The balls' sizes and launches are random: a fixed seed plays the same run each time.
+		UnityEngine.Random.InitState(0);
 		Start();
 		Run("wait 40");
 		ClickOn("Button", "Play");
@@ -39,17 +50,10 @@ public class SmashingBallsTests : Harness
 		return Find<GameControllerSmashingBalls>();
 	}
 
-	// No script moves the player: the test steps it out of the balls' lane, or back into it.
-	static void StepAside(GameControllerSmashingBalls ctrl, bool aside)
-	{
-		ctrl.playerGO.transform.position = new Vector3(0, 1, aside ? 30 : 0);
-	}
-
 	[Fact]
 	public void ABallPastTheRightEdgeScoresAndComesBackAndTheLevelRisesEveryTenSeconds()
 	{
 		GameControllerSmashingBalls ctrl = StartFromModeSelection(out float t0);
-		StepAside(ctrl, true);
 		// Watched frame by frame: the ball furthest right until the point, where it is then, and the level shown.
 		smashingBallsBallHandler[] balls = UnityEngine.Object.FindObjectsOfType<smashingBallsBallHandler>();
 		smashingBallsBallHandler back = null;
@@ -61,14 +65,14 @@ public class SmashingBallsTests : Harness
 			if (Time.time >= t0 + 9.9f) at9 = at9 ?? ScreenShown();
 			if (Time.time >= t0 + 10.2f) at10 = at10 ?? ScreenShown();
 			return backAfterPoint != null && at10 != null;
-		});
+		}, 1500, ctrl.playerGO);
 		Assert.Contains("Level: 1", at9);
 		Assert.Contains("Level: 2", at10);
 		Assert.Contains("Score: 1", backAfterPoint);
 		Assert.EndsWith("False True 1", backAfterPoint);
-		RunUntil(() => back.renderer.enabled, 600);
+		RunUntil(() => back.renderer.enabled, 600, ctrl.playerGO);
 
-		RunUntil(() => Time.time >= t0 + 20.3f);
+		RunUntil(() => Time.time >= t0 + 20.3f, 1500, ctrl.playerGO);
 		Assert.Contains("Level: 3", ScreenShown());
 		Assert.Equal(1.3f, Time.timeScale, 3);
 	}
@@ -78,9 +82,7 @@ public class SmashingBallsTests : Harness
 	{
 		PlayerPrefs.SetFloat("SoundLevel", 0.5f);
 		GameControllerSmashingBalls ctrl = StartFromModeSelection(out float t0);
-		StepAside(ctrl, true);
-		RunUntil(() => ctrl.points == 1);
-		StepAside(ctrl, false);
+		RunUntil(() => ctrl.points == 1, 1500, ctrl.playerGO);
 		RunUntil(() => ctrl.isGameOver);
 
 		Assert.False(ctrl.playerGO.activeSelf || ctrl.dummyPlayerGO.activeSelf);
