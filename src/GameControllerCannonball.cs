@@ -229,8 +229,6 @@ public class GameControllerCannonball : BaseClassGameController
 
         string message = "ring passed (+" + result + ")";
         DisplayMessage(message);
-
-        shouldDisplayCurrentAttemptPointResult = true;
     }
 
     public override void OnCrateHit(int result)
@@ -241,8 +239,6 @@ public class GameControllerCannonball : BaseClassGameController
 
         string message = "crate hit bullseye (+" + result + ")";
         DisplayMessage(message);
-
-        shouldDisplayCurrentAttemptPointResult = true;
     }
 
 
@@ -255,8 +251,6 @@ public class GameControllerCannonball : BaseClassGameController
         bullseyeHit = true;
         string message = "nice shot! (+" + result + ")";
         DisplayMessage(message);
-
-        shouldDisplayCurrentAttemptPointResult = true;
     }
 
     public virtual void Start()

@@ -39,7 +39,6 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public static float bounceThreshold = 2f;
 		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
-		static readonly int[] layerIgnore = new int[32];
 		static Dictionary<(int, int), Touch> touching = new Dictionary<(int, int), Touch>();
 
 		sealed class Touch { public Collider a, b; public bool trigger; public Vector3 rel, point, normal; }
@@ -48,7 +47,7 @@ namespace UnityEngine
 		internal static void ResetState()
 		{
 			gravity = new Vector3(0f, -9.81f, 0f); bounceThreshold = 2f;
-			ignored.Clear(); Array.Clear(layerIgnore, 0, 32); touching.Clear();
+			ignored.Clear(); touching.Clear();
 		}
 
 		static (int, int) Key(Object a, Object b) { return a.id < b.id ? (a.id, b.id) : (b.id, a.id); }
@@ -57,7 +56,7 @@ namespace UnityEngine
 			if (!a || !b) return;
 			if (ignore) ignored.Add(Key(a, b)); else ignored.Remove(Key(a, b));
 		}
-		static bool Ignored(Collider a, Collider b) { return ignored.Contains(Key(a, b)) || (layerIgnore[a.gameObject.layer & 31] >> b.gameObject.layer & 1) != 0; }
+		static bool Ignored(Collider a, Collider b) { return ignored.Contains(Key(a, b)); }
 		static bool InMask(Collider c, int mask) { return (mask >> (c.gameObject.layer & 31) & 1) != 0; }
 
 		static List<Collider> Colliders()
