@@ -126,8 +126,6 @@ public class AimGun : MonoBehaviour {
 			bulletOffsetMarker = gameObject;
 		}
 
-		setupProjectilesAndRagdollReplacements();
-		
 		if(playingWithScrollingCameraMode || inNonEditorCannonballMode){  // this has to be done independant of being in level editor or not
 			gameControllerThisChallenge = GameControllerCannonball.GetInstance() as BaseClassGameController;
 			
@@ -136,6 +134,8 @@ public class AimGun : MonoBehaviour {
 			// we need to make sure not to Instantiate until the level is fully loaded
 			Invoke("setReadyAfterSceneLoad", 0.75f );
 		}
+		
+		setupProjectilesAndRagdollReplacements();
 		
 	}
 

@@ -307,7 +307,8 @@ public class BobCannonBallProjectileControl : MonoBehaviour {
 			
 				if(dist<5)
 				{
-					if(!inLevelEditor) //only for the non-editor version
+					if(!inLevelEditor 
+						&& gameControllerThisChallenge.focussedProjectile==gameObject) //only for the non-editor version
 					{
 						cameraScrollingScript.enabled = false;
 						cameraCTRLViewSwitcher.StartCoroutine(cameraCTRLViewSwitcher.triggerSwitchView(2));

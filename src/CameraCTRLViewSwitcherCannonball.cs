@@ -28,6 +28,7 @@ public class CameraCTRLViewSwitcherCannonball : MonoBehaviour {
 		canMove = true;
 		gameController = GameControllerCannonball.GetInstance();
 		
+		currentView = 3;
 		transform.position = view3.position;
 		transform.rotation = view3.rotation;
 	

@@ -52,12 +52,12 @@ public class CameraControl : MonoBehaviour {
 			cameraHorz = -Input.GetAxis ("Horizontal");
 
 			if(cameraVert != 0){
-				// Dividing by timeScale keeps keyboard panning at the same speed while the game is
-				// slowed; a timeScale of 0 gives an infinite step.
-				transform.Translate(Vector3.up * cameraVert * 5 * (Time.deltaTime/Time.timeScale));
+				// Unscaled time keeps keyboard panning at the same speed while the game is slowed or
+				// paused.
+				transform.Translate(Vector3.up * cameraVert * 5 * Time.unscaledDeltaTime);
 			}
 			if(cameraHorz != 0){
-				transform.Translate(Vector3.right * cameraHorz * 5 * (Time.deltaTime/Time.timeScale));
+				transform.Translate(Vector3.right * cameraHorz * 5 * Time.unscaledDeltaTime);
 			}
 			
 			// OTHERWISE CONTROL BY MOUSE WHEEL

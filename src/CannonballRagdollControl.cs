@@ -56,6 +56,7 @@ public class CannonballRagdollControl : MonoBehaviour {
 	public virtual IEnumerator resetLevelObjectsOnLevelReload(bool repositionLevelObjectsHardReset) {
 		imActive = false;
 		alreadyTriggeredNextTryButton = false;
+		myRigidbody.isKinematic = true;
 		if (repositionLevelObjectsHardReset) repositionMe ();
 		yield return null;
 		myRigidbody.isKinematic = false; 
@@ -108,7 +109,7 @@ public class CannonballRagdollControl : MonoBehaviour {
 			if (gameControllerThisChallenge==null || gameControllerThisChallenge.applicationState !=ApplicationState.bobHasLandedAfterThrow ||  bobHurtSoundPlayedIterations <5) {
 				playerControl = (PlayerControls)GetComponent(typeof(PlayerControls));
 				if (playerControl) playerControl.OnCollisionEnter (null); 
-				else if (Time.time > lastHitSoundPlayedTime + 0.5f) if(AudioController.inst) lastHitSoundPlayedTime = Time.time;
+				else if (Time.time > lastHitSoundPlayedTime + 0.5f) if(AudioController.inst) { AudioController.inst.PlaySound(2); lastHitSoundPlayedTime = Time.time; }
 				bobHurtSoundPlayedIterations++;
 			}
 

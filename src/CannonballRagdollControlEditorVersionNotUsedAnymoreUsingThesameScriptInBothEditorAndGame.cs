@@ -96,7 +96,7 @@ public class CannonballRagdollControlEditorVersionNotUsedAnymoreUsingThesameScri
 			if (gameControllerThisChallenge==null || gameControllerThisChallenge.applicationState !=ApplicationState.bobHasLandedAfterThrow ||  bobHurtSoundPlayedIterations <5) {
 				playerControl = (PlayerControls)GetComponent(typeof(PlayerControls)) as PlayerControls;
 				if (playerControl) playerControl.OnCollisionEnter (null); 
-				else if (Time.time > lastHitSoundPlayedTime + 0.5f) if(AudioController.inst) lastHitSoundPlayedTime = Time.time;
+				else if (Time.time > lastHitSoundPlayedTime + 0.5f) if(AudioController.inst) { AudioController.inst.PlaySound(2); lastHitSoundPlayedTime = Time.time; }
 				bobHurtSoundPlayedIterations++;
 			}
 		}

@@ -153,7 +153,7 @@ public class EditorCannonball : BaseClassGameController
             instance = (EditorCannonball)FindObjectOfType(typeof(EditorCannonball));
             if (!instance)
                Debug.Log ("There needs to be one active EditorCannonball script on a GameObject in your scene.");
-			return null;
+			return instance;
         }else  
             return instance;
     }
@@ -1494,7 +1494,7 @@ public class EditorCannonball : BaseClassGameController
 										} else {
 											Vector3 camPosition = myCam.transform.position;
 											camPosition.z = Mathf.Max(camPosition.z - 0.125f, 4);
-											camPosition.z = Mathf.Min(camPosition.z - 0.125f, 64);
+											camPosition.z = Mathf.Min(camPosition.z, 64);
 											myCam.transform.position = camPosition;
 										}
 	

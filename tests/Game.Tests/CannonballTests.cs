@@ -209,6 +209,19 @@ public class CannonballTests : Harness
 		Assert.DoesNotContain("Button \"\" (151,115 210x100)", ScreenShown());
 	}
 
+	// A cannon whose controller is not wired finds the level's own before it sets up its ragdolls, and fires.
+	[Fact]
+	public void ACannonWithoutItsControllerWiredFindsItAndFires()
+	{
+		ChooseCannonball();
+		Click("Button", "Level 1", frames: 0);
+		Until(() => Find<AimGun>());
+		Find<AimGun>().gameControllerThisChallenge = null;
+		UntilAiming();
+		Shoot(OnBullseye);
+		Assert.NotNull(Controller.focussedProjectile);
+	}
+
 	[Fact]
 	public void PauseWhileAimingHoldsTheCannonUntilContinued()
 	{

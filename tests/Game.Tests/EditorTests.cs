@@ -225,6 +225,11 @@ public class EditorTests : Harness
 		Assert.Equal(crateAt, crate.position);
 		Assert.Equal(wheelAt, wheel.position);
 		Assert.True(crate.rigidbody.isKinematic);
+
+		// Played again, the pool's ragdoll that was falling when stopped comes back at rest.
+		Tool(Play);
+		Run("wait 30", "click " + At(-3, 6), "wait 1");
+		Assert.All(UnityEngine.Object.FindObjectsOfType<CannonballRagdollControl>(), r => Assert.True(r.rigidbody.velocity.magnitude < 1, r.rigidbody.velocity.ToString()));
 	}
 
 	[Fact]
@@ -262,5 +267,21 @@ public class EditorTests : Harness
 		Assert.Equal(15f, cam.orthographicSize);
 		for (int i = 0; i < 10; i++) Run("scroll 1");
 		Assert.Equal(2f, cam.orthographicSize);
+
+		// Paused, the keys still pan at the same speed.
+		Run("key P");
+		Assert.Equal(0f, Time.timeScale);
+		at = cam.transform.position;
+		Run("key LeftArrow");
+		Assert.Equal(at.x - 0.1f, cam.transform.position.x, 3);
+		Run("key P");
+
+		// A perspective camera zooms in by moving along z, 0.125 a frame, down to 4.
+		cam.orthographic = false;
+		Run("press 930 610", "wait 7");
+		Assert.Equal(19f, cam.transform.position.z);
+		Run("wait 200");
+		Assert.Equal(4f, cam.transform.position.z);
+		Run("release 930 610");
 	}
 }
