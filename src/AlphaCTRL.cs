@@ -39,9 +39,9 @@ public class AlphaCTRL : MonoBehaviour
 	{
 		while(guiText.material.color.a > 0) {
 			color = guiText.material.color;
-			color.a = 0;
-			// Each frame closes a fadeSpeed*deltaTime share of the remaining gap.
-			guiText.material.color = Color.Lerp(guiText.material.color, color, fadeSpeed*Time.deltaTime);
+			// Alpha falls by fadeSpeed a second and stops at 0 exactly, so the loop ends.
+			color.a = Mathf.MoveTowards(color.a, 0, fadeSpeed*Time.deltaTime);
+			guiText.material.color = color;
 			yield return null;
 		}
 	}
@@ -50,8 +50,8 @@ public class AlphaCTRL : MonoBehaviour
 	{
 		while(guiText.material.color.a < 1.0f) {
 			color = guiText.material.color;
-			color.a = 1.0f;
-			guiText.material.color = Color.Lerp(guiText.material.color, color, fadeSpeed*Time.deltaTime);
+			color.a = Mathf.MoveTowards(color.a, 1.0f, fadeSpeed*Time.deltaTime);
+			guiText.material.color = color;
 			yield return null;
 		}
 	}

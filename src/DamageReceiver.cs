@@ -11,6 +11,7 @@ public class DamageReceiver : MonoBehaviour {
 	public Rigidbody deadReplacement;
 	private Rigidbody instantiatedDeadReplacement;
 
+	private float initHitPoints;
 	private Vector3 initPosition;
 	private Quaternion initRotation;
 	private Rigidbody myRigidbody;
@@ -18,6 +19,7 @@ public class DamageReceiver : MonoBehaviour {
 
 
 	public virtual void Awake() {
+		initHitPoints = hitPoints;
 		initPosition = transform.position;
 		initRotation = transform.rotation;
 		myRigidbody = (Rigidbody)GetComponentInChildren(typeof(Rigidbody));
@@ -67,6 +69,7 @@ public class DamageReceiver : MonoBehaviour {
 		if(emitter)
 			emitter.emit = false;
 		myRigidbody.isKinematic = true;
+		hitPoints = initHitPoints;
 		
 		if(repositionLevelObjectsHardReset){
 			transform.position	= initPosition;

@@ -19,12 +19,13 @@ public class EndGameGUI : MonoBehaviour {
 		else //If no skin is assigned...
 			Debug.Log("StartMenuGUI : GUI Skin object missing!");
 		
-		// The countdown runs inside OnGUI; at zero the level named by NextLevel loads.
+		// The countdown runs inside OnGUI, in play only (edit mode draws the label alone); at zero
+		// the level named by NextLevel loads.
 		if(displayDuration <= 0){
         	Application.LoadLevel(NextLevel);
 		}
 		else {
-			if (Event.current.type == EventType.Repaint) displayDuration -= Time.deltaTime;
+			if (Event.current.type == EventType.Repaint && Application.isPlaying) displayDuration -= Time.deltaTime;
 			
 			// A 400x70 label placed 197 left of and 22 above screen centre.
 			GUI.Label (new Rect (Screen.width/2 - 197, Screen.height/2  - 22, 400, 70), Display, "mainMenuTitle");

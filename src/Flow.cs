@@ -5,7 +5,7 @@ public class Flow : MonoBehaviour
 	private float CurrentOffset;
 	
 	public void Update () {
-		GetComponent<Renderer>().material.mainTextureScale = new Vector2(CurrentOffset,CurrentOffset);
+		GetComponent<Renderer>().material.mainTextureOffset = new Vector2(CurrentOffset,CurrentOffset);
 		CurrentOffset += Offset;
 		// Per-frame step, not time-scaled; resets to 0 once past 1.
 		if(CurrentOffset>1) CurrentOffset = 0;

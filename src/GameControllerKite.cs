@@ -229,10 +229,11 @@ public class GameControllerKite : BaseClassGameController {
 	
 		currentLevel = globalGameController.currentLevel;
 		
-		// A level of 0 is treated as level 1, so the table lookups below stay in range.
+		// A level of 0 is treated as level 1, here and in the global controller that each reload
+		// reads it from, so the table lookups stay in range.
 		if (currentLevel == 0) {
 			Debug.Log("didn't know level!!");
-			currentLevel = 1;
+			currentLevel = globalGameController.currentLevel = 1;
 		}
 		
 		

@@ -127,7 +127,7 @@ public class PaintOnTexture : MonoBehaviour {
 			if (paintNormalMap) {
 				renderer.material.SetTexture("_BumpMap", texToReturn);
 			} else {
-				renderer.sharedMaterial.mainTexture = texToReturn;
+				renderer.material.mainTexture = texToReturn;
 			}
 		}
 		

@@ -186,6 +186,18 @@ public class ExplosivesTests : Harness
 	}
 
 	[Fact]
+	public void PaintingAWallLeavesAnotherOfTheSameMaterialClean()
+	{
+		Start("SBStage3");
+		GameObject wall = Named("PaintWall");
+		Renderer other = ((GameObject)Object.Instantiate(wall, new Vector3(0, 3, 40), Quaternion.identity)).renderer;
+		Texture paper = other.sharedMaterial.mainTexture;
+		Run("press " + At(new Vector3(0, 3, 14.8f)), "wait 3", "release " + At(new Vector3(0, 3, 14.8f)));
+		Assert.NotSame(paper, wall.renderer.sharedMaterial.mainTexture);
+		Assert.Same(paper, other.sharedMaterial.mainTexture);
+	}
+
+	[Fact]
 	public void PaintingCropsAtTheEdgesAndSkipsOtherColliders()
 	{
 		Start("SBStage3");

@@ -77,6 +77,29 @@ public class SmashingBallsTests : Harness
 		Assert.Equal(1.3f, Time.timeScale, 3);
 	}
 
+	// Plays until a ball rolls on the floor after game time "from", then returns its acceleration along x over two frames.
+	static float Push(GameControllerSmashingBalls ctrl, float from)
+	{
+		smashingBallsBallHandler ball = null;
+		RunUntil(() => Time.time > from && (ball = UnityEngine.Object.FindObjectsOfType<smashingBallsBallHandler>().FirstOrDefault(b =>
+			b.renderer.enabled && b.transform.position.x > -30 && b.transform.position.x < 30 && Mathf.Abs(b.rigidbody.velocity.y) < 0.01f)) != null, 2000, ctrl.playerGO);
+		float v = ball.rigidbody.velocity.x, t = Time.fixedTime;
+		Run("wait 2");
+		return (ball.rigidbody.velocity.x - v) / (Time.fixedTime - t);
+	}
+
+	[Fact]
+	public void TheBallsPushHarderAsTheRunGoesOn()
+	{
+		UnityEngine.Random.InitState(0);
+		Start(Scene);
+		GameControllerSmashingBalls ctrl = Find<GameControllerSmashingBalls>();
+		// At difficulty 1 a ball gains 4.5 to 5.2 a second; every 3 s the difficulty adds 1.5 to that.
+		Assert.InRange(Push(ctrl, 0f), 4.5f, 5.2f);
+		Assert.True(Push(ctrl, 20f) > 9f);
+		Assert.False(ctrl.isGameOver);
+	}
+
 	[Fact]
 	public void ABallThatHitsThePlayerEndsTheRunAndTryAgainStartsAfresh()
 	{
