@@ -101,17 +101,18 @@ public class GameControllerSmashingBalls : MonoBehaviour {
             gameOverText = "Bummer, Game Over";
           }
           // Four faded grey copies, each offset by one pixel, form an outline behind the white
-          // text drawn last.
-          GUI.Label(new Rect(Screen.width/2 - 131, Screen.height/2 - 10, 300, 200), gameOverText, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
-          GUI.Label(new Rect(Screen.width/2 - 129, Screen.height/2 - 10, 300, 200), gameOverText, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
-          GUI.Label(new Rect(Screen.width/2 - 129, Screen.height/2 - 8, 300, 200), gameOverText, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
-          GUI.Label(new Rect(Screen.width/2 - 131, Screen.height/2 - 8, 300, 200), gameOverText, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
+          // text drawn last. The skin style is used only when a StandardGUI was found.
+          GUIStyle gameOverStyle = guiController ? GUI.skin.GetStyle("challengeSelectionButtonLabelStyle") : GUI.skin.label;
+          GUI.Label(new Rect(Screen.width/2 - 131, Screen.height/2 - 10, 300, 200), gameOverText, gameOverStyle);
+          GUI.Label(new Rect(Screen.width/2 - 129, Screen.height/2 - 10, 300, 200), gameOverText, gameOverStyle);
+          GUI.Label(new Rect(Screen.width/2 - 129, Screen.height/2 - 8, 300, 200), gameOverText, gameOverStyle);
+          GUI.Label(new Rect(Screen.width/2 - 131, Screen.height/2 - 8, 300, 200), gameOverText, gameOverStyle);
           int alpha = 1;
           Color col2 = GUI.color;
           col2.a = alpha;
           GUI.color = col2;
           GUI.color = Color.white;
-          GUI.Label(new Rect(Screen.width/2-130, Screen.height/2 - 9, 300, 200), gameOverText, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
+          GUI.Label(new Rect(Screen.width/2-130, Screen.height/2 - 9, 300, 200), gameOverText, gameOverStyle);
           GUI.color = Color.white;
 
           GUI.SetNextControlName("RetryButton");

@@ -107,7 +107,7 @@ public class Obstacle : MonoBehaviour
 	}
 
 	void OnTriggerExit(Collider collision) {
-		if (Player) {
+		if (collision.tag == "PlayerCaveRunner" && Player) {
 			PlayerControlsCaveRunner player = Player.GetComponent("PlayerControlsCaveRunner") as PlayerControlsCaveRunner;
 			player.JumpState = 4;
 		}

@@ -26,8 +26,7 @@ public class PointerCTRL : MonoBehaviour
         Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit mouseRayHit;
         mouseRayHit = new RaycastHit();
-        // When the ray misses, mouseRayHit keeps its default, so a click spawns the bomb at the
-        // world origin.
+        // When the ray misses, mouseRayHit keeps its default, with no collider, and no bomb is spawned.
         if (Physics.Raycast(mouseRay, out mouseRayHit))
         {
             if (mouseRayHit.transform.tag == "Floor")
@@ -39,7 +38,7 @@ public class PointerCTRL : MonoBehaviour
         // Fires on release, not press.
         if (Input.GetButtonUp("Fire1"))
         {
-            if (canFire)
+            if (canFire && mouseRayHit.collider)
             {
                 Instantiate(singularityBomb, mouseRayHit.point, Quaternion.identity);
             }

@@ -81,7 +81,7 @@ public class RagdollMode1 : MonoBehaviour
 			{
 				// Gives the connected body's centre of mass in world space, then makes it local to
 				// the dragger, since SpringJoint.anchor is in the dragger's own space.
-				Vector3 anchor = transform.TransformDirection(hit.rigidbody.centerOfMass) + hit.rigidbody.transform.position;
+				Vector3 anchor = hit.rigidbody.transform.TransformPoint(hit.rigidbody.centerOfMass);
 				anchor = springJoint.transform.InverseTransformPoint(anchor);
 				springJoint.anchor = anchor;
 			}
@@ -146,7 +146,7 @@ public class RagdollMode1 : MonoBehaviour
 		//Check if attached to the center of mass
 		if(attachToCenterOfMass)
 		{	
-			Vector3 anchor = transform.TransformDirection(defaultRB.rigidbody.centerOfMass) + defaultRB.rigidbody.transform.position;
+			Vector3 anchor = defaultRB.rigidbody.transform.TransformPoint(defaultRB.rigidbody.centerOfMass);
 			anchor = springJoint.transform.InverseTransformPoint(anchor);
 			springJoint.anchor = anchor;
 		}

@@ -22,7 +22,7 @@ public class SmoothFollowActiveJump : MonoBehaviour {
 		// With t = camSpeed * deltaTime, the default 5 at 60 fps moves about 8% of the gap each
 		// frame. That makes the lag frame-rate dependent, and t at or above 1 snaps straight to
 		// the target.
-		transform.position = Vector3.Slerp(transform.position, targetPos, camSpeed * Time.deltaTime);
+		transform.position = Vector3.Lerp(transform.position, targetPos, camSpeed * Time.deltaTime);
 	}
 	
 	/// <summary>
