@@ -259,10 +259,10 @@ public class GUIChallengeSelectionMenuOld : MenuScreenBaseClass
 			if(currentModeInfo.shouldShowInModeSelectionList)
 			{
 				countVar++;
-				// countVar wraps only once it exceeds gridColumnCount, so each row holds
-				// gridColumnCount+1 items; with 4 columns, visible items 0 to 4 share row 0 and
-				// the sixth starts row 1.
-				if(countVar>gridColumnCount)
+				// countVar wraps once it reaches gridColumnCount, so each row holds
+				// gridColumnCount items; with 4 columns, visible items 0 to 3 share row 0 and
+				// the fifth starts row 1.
+				if(countVar>=gridColumnCount)
 				{
 					countVar=0;
 					countVar2++;

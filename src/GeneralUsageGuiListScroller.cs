@@ -230,7 +230,7 @@ public class GeneralUsageGuiListScroller : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		contentHeight = 100 * levelSelectionListScrollAreaRect.height;
+		contentHeight = buttonCount * levelSelectionListScrollAreaRect.height;
 		if (!this.gameObject.active)
 		{
 			return;

@@ -97,6 +97,7 @@ public class LevelLoadFadeOnGUIBased : MonoBehaviour {
 			fadeTextureContainerGO.layer = 13;
 			// The coroutine runs on this new persistent "Fade" object rather than on the caller.
 			fadeLevelLoadFade = fadeTextureContainerGO.AddComponent(typeof(LevelLoadFadeOnGUIBased)) as LevelLoadFadeOnGUIBased;
+			fadeLevelLoadFade.fadeTexture = fadeTexture;
 			fadeTextureContainerGO.AddComponent(typeof(GUITexture));
 			fadeTextureContainerGO.transform.position = new Vector3(0.5f, 0.5f, 1000.0f);
 			fadeTextureContainerGO.guiTexture.texture = fadeTexture;
@@ -110,18 +111,18 @@ public class LevelLoadFadeOnGUIBased : MonoBehaviour {
 
 	public virtual IEnumerator  DoFadeWithLevelInt ( int level ,   float fadeLength ,   bool destroyTexture   ){
 		DontDestroyOnLoad(transform.gameObject);
-		//set the guitext alpha...
-		if(guiText){	Color startColor = guiText.material.color; startColor.a = 0; guiText.material.color = startColor;	currentFadeValue = 0;}
+		//set the guitexture alpha...
+		if(guiTexture){	Color startColor = guiTexture.color; startColor.a = 0; guiTexture.color = startColor;	currentFadeValue = 0;}
 		float  time  =  0;
 		//then fade in...
 		while( time < fadeLength ){
 			time += Time.deltaTime;
-			if(guiText){	Color fadeInColor = guiText.material.color; fadeInColor.a = Mathf.InverseLerp(0, fadeLength, time); guiText.material.color = fadeInColor;	}
+			if(guiTexture){	Color fadeInColor = guiTexture.color; fadeInColor.a = Mathf.InverseLerp(0, fadeLength, time); guiTexture.color = fadeInColor;	}
 			currentFadeValue = Mathf.InverseLerp(0, fadeLength, time);
 			yield return null;
 		}
 		//show loading screen:
-		if(guiText){		Color loadingColor = guiText.material.color; loadingColor.a = 1; guiText.material.color = loadingColor;		}
+		if(guiTexture){		Color loadingColor = guiTexture.color; loadingColor.a = 1; guiTexture.color = loadingColor;		}
 		currentFadeValue = 1;
 		// Waits one frame at full alpha so the opaque overlay is drawn before LoadLevel switches
 		// the scene.
@@ -131,12 +132,12 @@ public class LevelLoadFadeOnGUIBased : MonoBehaviour {
 		time = 0;
 		while( time < fadeLength ){
 			time += Time.deltaTime;
-			if(guiText){	Color fadeOutColor = guiText.material.color; fadeOutColor.a = Mathf.InverseLerp(fadeLength, 0, time); guiText.material.color = fadeOutColor;	}
+			if(guiTexture){	Color fadeOutColor = guiTexture.color; fadeOutColor.a = Mathf.InverseLerp(fadeLength, 0, time); guiTexture.color = fadeOutColor;	}
 			currentFadeValue = Mathf.InverseLerp(fadeLength, 0, time);
 			yield return null;
 		}
 		//end loading screen
-		if(guiText){		Color endColor = guiText.material.color; endColor.a = 0; guiText.material.color = endColor;		}
+		if(guiTexture){		Color endColor = guiTexture.color; endColor.a = 0; guiTexture.color = endColor;		}
 		currentFadeValue = 0;
 		yield return null;
 	}

@@ -124,7 +124,7 @@ public class MenuMainInfoOld : MenuScreenBaseClass {
 			audioSource.Play();
 			alreadyTriggeredSwitchToNextScene = true;	
 			// Opens the default mail client with the subject filled in.
-			Application.OpenURL("mailto:support@gamestudio.example?subject=stuntmanbob+cannonbal+editor");
+			Application.OpenURL("mailto:support@gamestudio.example?subject=stuntmanbob%20cannonbal%20editor");
 		} 
 		writeTextWithOutline( "send feedback", new Rect(Screen.width/2 + 41, Screen.height/2+90 + 10, 220, 100));
 	}

@@ -144,8 +144,8 @@ public class MenuScreenMainInfo : MenuScreenBaseClass
 			
 			alreadyTriggeredSwitchToNextScene = true;
 			// Opens the platform mail client with a prefilled subject; spaces in the subject are
-			// written as '+'.
-			Application.OpenURL("mailto:support@studio.example?subject=stuntmanbob+cannonbal+editor");
+			// written as %20, since mail URLs do not read '+' as a space.
+			Application.OpenURL("mailto:support@studio.example?subject=stuntmanbob%20cannonbal%20editor");
 		}
 		writeTextWithOutline("send feedback", new Rect(Screen.width / 2 + 41, Screen.height / 2 + 100, 220, 100));
 	}

@@ -26,7 +26,7 @@ public class PauseController : MonoBehaviour
 	}
 	
 	public virtual void  onLevelCompleted ( bool completed  ){
-		levelCompleted = true;
+		levelCompleted = completed;
 	}
 	
 	public virtual void  onKilled ( bool killed  ){

@@ -207,11 +207,11 @@ public partial class StandardGUI : MonoBehaviour
 			// For a 480 high screen with an 80 unit grid item, the first term is -240 + 80 + 20 =
 			// -140; taking the larger value keeps the list top from rising above that.
 			float min_y = Mathf.Max(-Screen.height / 2 + gridItemHeight + 20, -(scrollAreaHeight / 2) + 20);
-			scrollAreaHeight = max_y - min_y;
+			// The area ends 40 units above max_y, leaving a margin above the back button; the group
+			// and the scroll limits both use this height.
+			scrollAreaHeight = max_y - min_y - 40;
 			leaderboardListScrollAreaRect.width = scrollAreaWidth;
-			// The group is 40 units shorter than the computed area, leaving a margin above the
-			// back button.
-			GUI.BeginGroup(new Rect(leaderboardListScrollAreaRect.x, min_y, leaderboardListScrollAreaRect.width, scrollAreaHeight - 40), string.Empty);
+			GUI.BeginGroup(new Rect(leaderboardListScrollAreaRect.x, min_y, leaderboardListScrollAreaRect.width, scrollAreaHeight), string.Empty);
 			DoScrollAreaLeaderboard();
 			GUI.EndGroup();
 		}

@@ -520,9 +520,9 @@ public partial class StandardGUI : MonoBehaviour {
 	
 	public virtual void triggerSendFeedback ()
 	{
-		// This opens the platform mail client with a prefilled subject. The plus signs stand for
-		// spaces in the query.
-		Application.OpenURL("mailto:support@gamestudio.example?subject=stuntmanbob+cannonbal+editor");
+		// This opens the platform mail client with a prefilled subject. The %20s stand for spaces
+		// in the query; a mail URL does not read '+' as a space.
+		Application.OpenURL("mailto:support@gamestudio.example?subject=stuntmanbob%20cannonbal%20editor");
 	}
 	
 	public virtual void drawMenuCharacterCustomization ()

@@ -98,7 +98,7 @@ public partial class StandardGUI : MonoBehaviour
 
 				if (infoSwipeControl.currentValue + 1 >= 0 && infoSwipeControl.currentValue + 1 < infoImg.Length && infoImg[infoSwipeControl.currentValue + 1] != null) // Make sure next image exists in array
                     if (GUI.color.a > 0 && infoSwipeControl.currentValue + 1 < infoImg.Length && infoSwipeControl.currentValue + 1 >= 0)
-                        GUI.DrawTexture(new Rect(creditsRect.x, infoScrollOffset + creditsRect.height, infoRect.width, creditsRect.height), infoImg[infoSwipeControl.currentValue + 1]); // Draw next image
+                        GUI.DrawTexture(new Rect(creditsRect.x, infoScrollOffset + creditsRect.height, creditsRect.width, creditsRect.height), infoImg[infoSwipeControl.currentValue + 1]); // Draw next image
 
 			    // The alpha is set back to 1 so the header, brackets and Back button after this
 			    // block are drawn opaque.
@@ -301,8 +301,8 @@ public partial class StandardGUI : MonoBehaviour
 			StartCoroutine(AnimateMenu(3, new Vector3(1.5f, 0f, 0f), 0f, 0.5f));
 		}
 		
-		// levelStatus is indexed here without the bounds check used above. selectedLevel therefore
-		// has to stay within levelStatus while the swipe overshoots.
+		// While the swipe overshoots the first or last level, Play and Locked refer to that level.
+		selectedLevel = Mathf.Clamp(selectedLevel, 0, levelStatus.Length - 1);
 		if (levelStatus[selectedLevel] == -1)
 		{
 			// GUI.enabled = false greys out the Locked button so it cannot be clicked. The line

@@ -449,8 +449,8 @@ public partial class StandardGUI : MonoBehaviour {
       } else if (useVertical) _scrollBarV_Y = Mathf.Min(levelSelectionListScrollAreaRect.y + scrollAreaHeight - _scrollBarV_Height, Mathf.Min(levelSelectionListScrollAreaRect.y + scrollAreaHeight + scrollAreaBorderGraphicsHeight - _scrollBarV_Height, Mathf.Max(levelSelectionListScrollAreaRect.y, levelSelectionListScrollAreaRect.y + scrollAreaHeight * Mathf.Min(1, -_contentY / _contentHeight))));
     }
     if (guiOpacity[9] > 0) if (new Rect(-1, -1, 2, 2).Contains(matPos[9])) {
-      // The leaderboard treats its content as 100 rows of the area's height.
-      contentHeight = 100 * leaderboardListScrollAreaRect.height;
+      // The leaderboard's content is one row per score, each as high as the list's row rect.
+      contentHeight = buttonCount * leaderboardListScrollAreaRect.height;
       // Leaving here skips the rest of the leaderboard work for this frame.
       if (!gameObject.active) return;
       if (!enabled) return;

@@ -14,7 +14,7 @@ public class modelSpinner : MonoBehaviour {
 	private float xMouseMovement2FramesAgo;
 	private float xMouseMovement3FramesAgo;
 
-	private int lastChangeTime;
+	private float lastChangeTime;
 
 	public modelSpinner(){
 		currentSpeed = 7;
@@ -56,9 +56,8 @@ public class modelSpinner : MonoBehaviour {
 			if(Mathf.Abs(xMouseMovement) > 0.01f){
 				if(Time.time > lastChangeTime + 0.1f){
 					xMouseMovement = xMouseMovement*0.9f;
-					// Stores whole seconds: at 3.7 s it keeps 3, so the next frame past 3.1 s
-					// decays again. Each decay keeps 90% of the speed.
-					lastChangeTime = (int)Time.time;
+					// Each decay keeps 90% of the speed, at most once every 0.1 s.
+					lastChangeTime = Time.time;
 				}
 			}else{
 				xMouseMovement = 0;

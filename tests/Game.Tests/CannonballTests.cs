@@ -134,7 +134,12 @@ public class CannonballTests : Harness
 		Run("wait 50");
 		Assert.True(Shows("Label", "nice shot! (+200)") && Shows("Label", "points: 200 / 250"));
 
-		NextTry();
+		// The next try reloads the level behind the fader, which fades in and out again.
+		GameControllerCannonball first = Controller;
+		Run("click 256 175", "wait 40");
+		Assert.Contains("GUITexture fadeTexture (0,0 960x640)", ScreenShown());
+		UntilAiming(first);
+		Assert.DoesNotContain("GUITexture fadeTexture", ScreenShown());
 		Assert.True(Shows("Label", "shot: 2 / 3") && Shows("Label", "points: 200 / 250"));
 		Shoot(OnCrate);
 		UntilLanded();

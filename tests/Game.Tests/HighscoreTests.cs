@@ -79,6 +79,19 @@ public class HighscoreTests : Harness
 		Assert.False(Shows("amy"));
 	}
 
+	// Dragged far up, a list longer than its area stops with its last row at the bottom.
+	[Fact]
+	public void ALongLeaderboardScrollsToItsLastRowAndNoFurther()
+	{
+		server.Clear();
+		for (int i = 0; i < 20; i++) Store("p" + i, 100 - i, "cannonball");
+		OpenLeaderboard();
+		Assert.True(WaitToShow("Label \"p0\""));
+		Assert.False(Shows("p19"));
+		Run("press 480 500", "drag 480 300", "drag 480 100", "release 480 100", "wait 100");
+		Assert.True(Shows("p19") && Shows("p5"));
+	}
+
 	[Fact]
 	public void WithTheServerStoppedTheLeaderboardSaysItCouldNotLoadScores()
 	{
@@ -138,6 +151,9 @@ public class HighscoreTests : Harness
 		Assert.True(WaitToShow("Label \"Ann Lee\""));
 		Assert.True(Shows("kite mode top 100") && Shows("150"));
 		Assert.True(Drawn("Label", "kit")[0].y < Drawn("Label", "Ann Lee")[0].y && Drawn("Label", "Ann Lee")[0].y < Drawn("Label", "lou")[0].y);
+		// Three rows need no scrolling, so the list shows no scrollbar.
+		Run("wait 1");
+		Assert.DoesNotContain("iphoneGUIScrollbar", ScreenShown());
 		Click("Button", "Continue");
 		Assert.False(Shows("Ann Lee"));
 		Assert.True(Drawn("Button", "Play").Length > 0);
