@@ -911,7 +911,7 @@ public class EditorCannonball : BaseClassGameController
 	
 		if (GUILayout.Button ("Send feedback to support@prilarel.com")) {
 			currentAction = "move";
-			Application.OpenURL("mailto:support@prilarel.com?subject=stuntmanbob+cannonbal+editor");
+			Application.OpenURL("mailto:support@prilarel.com?subject=stuntmanbob%20cannonbal%20editor");
 		}
 		
 		if (GUILayout.Button("Try")) {
