@@ -69,8 +69,7 @@ namespace UnityEngine
 			var m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
 			if (m == null) { Debug.LogError("no coroutine method named " + methodName); return null; }
 			var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { Engine.Convert(value, m.GetParameters()[0].ParameterType) } : new object[0]);
-			var c = StartCoroutine(e);
-			return c;
+			return StartCoroutine(e);
 		}
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }
