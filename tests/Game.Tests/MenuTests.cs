@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The menu jobs of the title scene, driven from the start with typed commands.
+// The menus of the title scene, driven from the start with typed commands.
 public class MenuTests : Harness
 {
 	// The rects of what the last frame drew as kind "text", front to back as the screen lists them.

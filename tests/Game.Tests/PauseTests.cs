@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The build issue's check: a script of src driven through the engine loop.
+// The pause: a script of src driven through the engine loop.
 public class PauseTests : Harness
 {
 	class PauseProbe : MonoBehaviour
