@@ -50,7 +50,7 @@ public class GameControllerCannonball : BaseClassGameController
     {
         if (!instance)
         {
-            instance = (GameControllerCannonball)(UnityEngine.Object)UnityEngine.Object.FindObjectOfType(typeof(GameControllerCannonball));
+            instance = (GameControllerCannonball)UnityEngine.Object.FindObjectOfType(typeof(GameControllerCannonball));
 
             if (!instance) Debug.LogError("There needs to be one active GameControllerCannonball script on a GameObject in your scene.");
 
@@ -139,15 +139,15 @@ public class GameControllerCannonball : BaseClassGameController
 
     public virtual void getPlayerVarsFromGlobalGameController()
     {
-        currentAttemptNum = (int)globalGameController.currentAttemptNum;
-        totalShotsAvailableThisLevel = (int)globalGameController.totalShotsAvailableThisLevel;
-        currentLevel = (int)globalGameController.currentLevel;
+        currentAttemptNum = globalGameController.currentAttemptNum;
+        totalShotsAvailableThisLevel = globalGameController.totalShotsAvailableThisLevel;
+        currentLevel = globalGameController.currentLevel;
 
         pointsGottenThisLevel = globalGameController.pointsGottenThisLevel;
         totalScoreThisChallenge = globalGameController.totalScoreThisChallenge;
 
-        creditsAlreadyUsed = (int)globalGameController.creditsAlreadyUsed;
-        totalCreditsAvailable = (int)globalGameController.totalCreditsAvailable;
+        creditsAlreadyUsed = globalGameController.creditsAlreadyUsed;
+        totalCreditsAvailable = globalGameController.totalCreditsAvailable;
         targetPointsRequiredThisLevel = (int)targetPointsequiredInLevels[currentLevel - 1];
     }
 
@@ -176,7 +176,7 @@ public class GameControllerCannonball : BaseClassGameController
             // Stops pending Invoke calls (message deletions, a delayed attempt end) before the
             // current scene is reloaded for the next shot.
             CancelInvoke();
-            globalGameController.LoadLevelNumber((int)Application.loadedLevel);
+            globalGameController.LoadLevelNumber(Application.loadedLevel);
         }
     }
 
@@ -809,7 +809,7 @@ public class GameControllerCannonball : BaseClassGameController
                     // Maps 0–100 percent onto the 102-pixel inner height of the 106-pixel
                     // background, which is inset by 2 pixels on each side. Example: 50 gives 51
                     // pixels of fill drawn from the top.
-                    float tmp = ((float)powUnfilledPercentage / (float)100f) * 102;
+                    float tmp = (powUnfilledPercentage / 100f) * 102;
                     GUI.DrawTexture(new Rect(32, 127, 33, tmp), powBarFill, ScaleMode.StretchToFill, true, 0);
 
                     // A value of -1 or below means no earlier fire setting is stored, so no marker
@@ -854,7 +854,7 @@ public class GameControllerCannonball : BaseClassGameController
                         // OnGUI runs several times per frame. The count is therefore set from the
                         // stored value plus one instead of incremented, which keeps it at one
                         // credit however often this runs. initRetry writes it back.
-                        creditsAlreadyUsed = (int)globalGameController.creditsAlreadyUsed + 1;
+                        creditsAlreadyUsed = globalGameController.creditsAlreadyUsed + 1;
                         // Only the global level points are cleared. The local copy keeps the
                         // failed level's points for the screen text.
                         globalGameController.pointsGottenThisLevel = 0;
@@ -883,7 +883,7 @@ public class GameControllerCannonball : BaseClassGameController
 
     public virtual void UpdateBobsTravelledDistance(float distanceNum)
     {
-        if ((UnityEngine.Object)(guiDistanceTravelled))
+        if (guiDistanceTravelled)
             guiDistanceTravelled.text = "distance: " + distanceNum + " m";
 
     }
@@ -899,7 +899,7 @@ public class GameControllerCannonball : BaseClassGameController
         globalGameController.currentAttemptNum = 1;
         CancelInvoke();
         Time.timeScale = 1;
-        globalGameController.LoadLevelNumber((int)Application.loadedLevel);
+        globalGameController.LoadLevelNumber(Application.loadedLevel);
     }
 
     public virtual void Update()
