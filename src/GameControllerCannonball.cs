@@ -440,12 +440,7 @@ public class GameControllerCannonball : BaseClassGameController
                 int i = 0;
                 for (int l = go.Length; i < l; i++)
                 {
-                    object obj = (object)go[i];
-
-                    if (!((obj) is GameObject))
-                        obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-
-                    ((GameObject)obj).SendMessage("onSceneChange", (object)true, SendMessageOptions.DontRequireReceiver);
+                    go[i].SendMessage("onSceneChange", true, SendMessageOptions.DontRequireReceiver);
                 }
                 clearMessageDisplayerMessages();
 
@@ -505,12 +500,7 @@ public class GameControllerCannonball : BaseClassGameController
                 int i = 0;
                 for (int l = go.Length; i < l; i++)
                 {
-                    object obj = (object)go[i];
-
-                    if (!((obj) is GameObject))
-                        obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-
-                    ((GameObject)obj).SendMessage("onSceneChange", (object)true, SendMessageOptions.DontRequireReceiver);
+                    go[i].SendMessage("onSceneChange", true, SendMessageOptions.DontRequireReceiver);
                 }
 
                 CancelInvoke("DeleteOldestMessage");
@@ -574,12 +564,7 @@ public class GameControllerCannonball : BaseClassGameController
                 int i = 0;
                 for (int l = go.Length; i < l; i++)
                 {
-                    object obj = (object)go[i];
-
-                    if (!((obj) is GameObject))
-                        obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-
-                    ((GameObject)obj).SendMessage("onSceneChange", (object)true, SendMessageOptions.DontRequireReceiver);
+                    go[i].SendMessage("onSceneChange", true, SendMessageOptions.DontRequireReceiver);
                 }
 
                 CancelInvoke("DeleteOldestMessage");
@@ -698,12 +683,7 @@ public class GameControllerCannonball : BaseClassGameController
                 int i = 0;
                 for (int l = go.Length; i < l; i++)
                 {
-                    object obj = (object)go[i];
-
-                    if (!((obj) is GameObject))
-                        obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-
-                    ((GameObject)obj).SendMessage("onSceneChange", (object)true, SendMessageOptions.DontRequireReceiver);
+                    go[i].SendMessage("onSceneChange", true, SendMessageOptions.DontRequireReceiver);
                 }
 
                 CancelInvoke();
