@@ -691,7 +691,7 @@ public class EditorCannonball : BaseClassGameController
 							// connected body are switched off. Otherwise the jointed parts would
 							// push against each other.
 							addedFixedJoint = (FixedJoint)localChild.gameObject.AddComponent(typeof(FixedJoint));
-							Component[] thisObjectColliderGOs = ((Transform)addedFixedJoint.transform.parent).gameObject.GetComponentsInChildren(typeof(Collider));
+							Component[] thisObjectColliderGOs = addedFixedJoint.transform.parent.gameObject.GetComponentsInChildren(typeof(Collider));
 							Component[] connectedBodyColliderGOs = connectedBody.GetComponentsInChildren(typeof(Collider));
 								foreach (Collider thisObjectColliderGO in thisObjectColliderGOs) {
 									foreach (Collider connectedBodyColliderGO in connectedBodyColliderGOs) {
@@ -981,7 +981,7 @@ public class EditorCannonball : BaseClassGameController
 	/// </summary>
 	public virtual float CutOffPrecision(float myStr)
 	{
-		return Mathf.Floor((float)(myStr * 1000)) / 1000;
+		return Mathf.Floor(myStr * 1000) / 1000;
 	}
 	
 	/// <summary>
@@ -1816,8 +1816,8 @@ public class EditorCannonball : BaseClassGameController
 		SimulationObjectRuntimeDrawnBlock simulationObjectBar = (SimulationObjectRuntimeDrawnBlock) go.gameObject.AddComponent(typeof( SimulationObjectRuntimeDrawnBlock ));
 		simulationObjectBar.storeSetupPoints(p1ForStore, p2ForStore, storeBoxTypeAsNr);
 		simulationObjectBar.myMesh = newLedge;
-		simulationObjectBar.dragger1PositionStorer = (PositionStore) ((Transform)dragger1Instance).gameObject.GetComponent(typeof( PositionStore ));
-		simulationObjectBar.dragger2PositionStorer = (PositionStore) ((Transform)dragger2Instance).gameObject.GetComponent(typeof(PositionStore));
+		simulationObjectBar.dragger1PositionStorer = (PositionStore) dragger1Instance.gameObject.GetComponent(typeof( PositionStore ));
+		simulationObjectBar.dragger2PositionStorer = (PositionStore) dragger2Instance.gameObject.GetComponent(typeof(PositionStore));
 		simulationObjectBar.dragger1PositionStorer.storeSetupPoints (new Vector2 (CutOffPrecision (p1.x), CutOffPrecision (p1.y)));
 		simulationObjectBar.dragger2PositionStorer.storeSetupPoints (new Vector2 (CutOffPrecision (p2.x), CutOffPrecision (p2.y)));
 	
