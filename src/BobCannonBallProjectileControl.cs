@@ -51,8 +51,7 @@ public class BobCannonBallProjectileControl : MonoBehaviour {
 		if(AudioController.inst)
 			audio.volume = AudioController.inst.audio.volume;
 		
-		float val = PlayerPrefs.GetFloat("SoundLevel");
-		audio.volume = val;	
+		audio.volume = PlayerPrefs.GetFloat("SoundLevel");
 		
 		if(audio.volume>0)
 			audio.Play();

@@ -371,27 +371,23 @@ public class EditorCannonball : BaseClassGameController
 	{
 		if (!gameIsPaused) {
 			if (Input.GetMouseButton(0) ) {
-				int newAlpha = 1;
 				Color whiteColor = GUI.color;
-				whiteColor.a = newAlpha;
+				whiteColor.a = 1;
 				GUI.color = whiteColor;
 				GUI.DrawTexture(new Rect(Input.mousePosition.x-64, Screen.height - Input.mousePosition.y - 64, 128,128), previousTryCrosshair);
 			}
 			
 			if (previousTryAimingPoint.x != 0) {
-				float newAlpha = 0.5f;
-				
 				Color whiteColor = GUI.color;
-				whiteColor.a = newAlpha;
+				whiteColor.a = 0.5f;
 				GUI.color = whiteColor;
 				
 				GUI.DrawTexture(new Rect(previousTryAimingPoint.x-64, Screen.height - previousTryAimingPoint.y - 64, 128,128), previousTryCrosshair);
 				
 				// Resets GUI alpha to 1 so the half-transparent crosshair alpha doesn't leak into
 				// later GUI drawing.
-				int newAlpha2 = 1;
 				Color whiteColor2 = GUI.color;
-				whiteColor2.a = newAlpha2;
+				whiteColor2.a = 1;
 				GUI.color = whiteColor2;
 			}
 			
@@ -1787,14 +1783,10 @@ public class EditorCannonball : BaseClassGameController
 		newLedge.transform.localScale = localScaleTemp;
 		Transform dragger1Instance = (Transform)Instantiate(draggerCirclePrefab, new Vector3(p1.x,p1.y,0), Quaternion.identity);
 		dragger1Instance.parent = go.transform;
-		string dragger1Id = null;
-		dragger1Id = overrideIdDragger1.ToString();
-		dragger1Instance.gameObject.name = dragger1Id;
+		dragger1Instance.gameObject.name = overrideIdDragger1.ToString();
 		Transform dragger2Instance = (Transform)Instantiate(draggerCirclePrefab, new Vector3(p2.x, p2.y, 0), Quaternion.identity);
 		dragger2Instance.parent = go.transform;
-		string dragger2Id = null;
-		dragger2Id = overrideIdDragger2.ToString();
-		dragger2Instance.gameObject.name = dragger2Id;
+		dragger2Instance.gameObject.name = overrideIdDragger2.ToString();
 
 		if (blockMaterial) newLedge.renderer.material = blockMaterial;
 		// Movable blocks get a joint locking z movement and rotation about x and y, which keeps
