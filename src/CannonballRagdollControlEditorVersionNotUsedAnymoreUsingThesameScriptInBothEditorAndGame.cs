@@ -27,8 +27,8 @@ public class CannonballRagdollControlEditorVersionNotUsedAnymoreUsingThesameScri
 		initPosition = transform.position;
 		initRotation = transform.rotation;
 		
-		myRigidbody = (Rigidbody)GetComponentInChildren(typeof(Rigidbody)) as Rigidbody;
-		playerControl = (PlayerControls)GetComponent(typeof(PlayerControls)) as PlayerControls;
+		myRigidbody = (Rigidbody)GetComponentInChildren(typeof(Rigidbody));
+		playerControl = (PlayerControls)GetComponent(typeof(PlayerControls));
 
 		bobHurtSoundPlayedIterations=0;
 	}
@@ -55,7 +55,7 @@ public class CannonballRagdollControlEditorVersionNotUsedAnymoreUsingThesameScri
 		myRigidbody.useGravity = true;
 		bobHurtSoundPlayedIterations = 0;
 		
-		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)GetComponentInChildren(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)GetComponentInChildren(typeof(SkinnedMeshRenderer));
 		if (skinnedMeshRenderer) skinnedMeshRenderer.enabled = true;
 	}
 	
@@ -65,7 +65,7 @@ public class CannonballRagdollControlEditorVersionNotUsedAnymoreUsingThesameScri
 	public virtual void OnEnable () {
 		bobHurtSoundPlayedIterations=0;
 
-		playerControl = (PlayerControls)GetComponent(typeof(PlayerControls)) as PlayerControls;
+		playerControl = (PlayerControls)GetComponent(typeof(PlayerControls));
 	}
 	
 	public virtual void Update (){
@@ -94,7 +94,7 @@ public class CannonballRagdollControlEditorVersionNotUsedAnymoreUsingThesameScri
 			// Hurt reactions keep playing before landing; after it, only while fewer than five
 			// have played in total.
 			if (gameControllerThisChallenge==null || gameControllerThisChallenge.applicationState !=ApplicationState.bobHasLandedAfterThrow ||  bobHurtSoundPlayedIterations <5) {
-				playerControl = (PlayerControls)GetComponent(typeof(PlayerControls)) as PlayerControls;
+				playerControl = (PlayerControls)GetComponent(typeof(PlayerControls));
 				if (playerControl) playerControl.OnCollisionEnter (null); 
 				else if (Time.time > lastHitSoundPlayedTime + 0.5f) if(AudioController.inst) { AudioController.inst.PlaySound(2); lastHitSoundPlayedTime = Time.time; }
 				bobHurtSoundPlayedIterations++;
