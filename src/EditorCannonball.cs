@@ -725,8 +725,8 @@ public class EditorCannonball : BaseClassGameController
 		float sY;
 		float sZ;
 		int geometryType;
-		Vector3 matStr1 = Vector3.zero;
-		Vector3 matStr2 = Vector3.zero;
+		Vector3 endpoint1 = Vector3.zero;
+		Vector3 endpoint2 = Vector3.zero;
 		string facingObjectId;
 		// Parsing stops once no '|' is found past index 0, so a trailing fragment without '|' is
 		// ignored.
@@ -778,12 +778,12 @@ public class EditorCannonball : BaseClassGameController
 				string[] split1part2array = split1part2.Split(',');
 				
 				
-				matStr1 = new Vector3(UnityBuiltins.parseFloat(split1part1array[1]), UnityBuiltins.parseFloat(split1part1array[2]), 0);
-				matStr2 = new Vector3(UnityBuiltins.parseFloat(split1part2array[1]), UnityBuiltins.parseFloat(split1part2array[2]), 0);
+				endpoint1 = new Vector3(UnityBuiltins.parseFloat(split1part1array[1]), UnityBuiltins.parseFloat(split1part1array[2]), 0);
+				endpoint2 = new Vector3(UnityBuiltins.parseFloat(split1part2array[1]), UnityBuiltins.parseFloat(split1part2array[2]), 0);
 				
 				string createBoxType = null;
 				if (split1part3 == 0) createBoxType = "createStaticBox"; else createBoxType = "createMovableBox";
-				spawnedLocal = CreateBox(matStr1, matStr2, createBoxType, objectHolderId, UnityBuiltins.parseInt(split1part1array[0]), UnityBuiltins.parseInt(split1part2array[0]));
+				spawnedLocal = CreateBox(endpoint1, endpoint2, createBoxType, objectHolderId, UnityBuiltins.parseInt(split1part1array[0]), UnityBuiltins.parseInt(split1part2array[0]));
 			}
 			SimulationObjectRuntimeDrawnBlock drawnBlock;
 			if (geometryType == 0 || geometryType == 1)
@@ -805,7 +805,7 @@ public class EditorCannonball : BaseClassGameController
 				spawnedLocal.localScale = new Vector3(sX, sY, sZ);
 				drawnBlock = (SimulationObjectRuntimeDrawnBlock) spawnedLocal.GetComponent( typeof( SimulationObjectRuntimeDrawnBlock ) );
 				if (drawnBlock) {
-					resizeRuntimeDrawnBox(spawnedLocal.gameObject, drawnBlock.myMesh, new Vector3(matStr1.x, matStr1.y, 0), new Vector3(matStr2.x, matStr2.y, 0));
+					resizeRuntimeDrawnBox(spawnedLocal.gameObject, drawnBlock.myMesh, new Vector3(endpoint1.x, endpoint1.y, 0), new Vector3(endpoint2.x, endpoint2.y, 0));
 				}
 				// The name carries the saved id, because joints and the save format refer to
 				// objects by name.
@@ -826,8 +826,8 @@ public class EditorCannonball : BaseClassGameController
 				string[] split1part2array = split1part2.Split(',');
 				
 				
-				matStr1 = new Vector3(UnityBuiltins.parseFloat(split1part1array[1]), UnityBuiltins.parseFloat(split1part1array[2]), 0);
-				matStr2 = new Vector3(UnityBuiltins.parseFloat(split1part2array[1]), UnityBuiltins.parseFloat(split1part2array[2]), 0);
+				endpoint1 = new Vector3(UnityBuiltins.parseFloat(split1part1array[1]), UnityBuiltins.parseFloat(split1part1array[2]), 0);
+				endpoint2 = new Vector3(UnityBuiltins.parseFloat(split1part2array[1]), UnityBuiltins.parseFloat(split1part2array[2]), 0);
 				
 				string split1part4 = split1part1array[3];
 				string split1part5 = split1part2array[3];
@@ -853,14 +853,14 @@ public class EditorCannonball : BaseClassGameController
 				foreach (SimulationObjectDragger simulationObjectDragger in components) {
 					positionStore = (PositionStore)simulationObjectDragger.gameObject.GetComponent(typeof( PositionStore ));
 					if (isFirst) {
-						simulationObjectDragger.gameObject.transform.position = matStr1;
+						simulationObjectDragger.gameObject.transform.position = endpoint1;
 						positionStore.setConnectedBodyId(split1part4);
 						isFirst = false;
 					}
 					else {
 						positionStore.setConnectedBodyId(split1part5);
 
-						simulationObjectDragger.gameObject.transform.position = matStr2;
+						simulationObjectDragger.gameObject.transform.position = endpoint2;
 					}
 				}
 				if (split1part4 != "-1" || split1part5 != "-1") {
@@ -975,9 +975,9 @@ public class EditorCannonball : BaseClassGameController
 	/// Truncates toward negative infinity at three decimals: 1.23456 -&gt; 1.234 and -1.2345 -&gt;
 	/// -1.235. This keeps the save strings short.
 	/// </summary>
-	public virtual float CutOffPrecision(float myStr)
+	public virtual float CutOffPrecision(float value)
 	{
-		return Mathf.Floor(myStr * 1000) / 1000;
+		return Mathf.Floor(value * 1000) / 1000;
 	}
 	
 	/// <summary>
@@ -1247,10 +1247,10 @@ public class EditorCannonball : BaseClassGameController
 				// On release, dragger positions of a drawn block are stored so later resizing
 				// starts from them.
 				if (Input.GetButtonUp ("Fire1") && ghostObject) {   // store the dragger points of runtime drawn boxes
-					SimulationObjectRuntimeDrawnBlock lastObjectSimulati = (SimulationObjectRuntimeDrawnBlock)ghostObject.transform.gameObject.GetComponent (typeof(SimulationObjectRuntimeDrawnBlock));
-					if (lastObjectSimulati) {
-						lastObjectSimulati.dragger1PositionStorer.storeSetupPoints (new Vector2 (lastObjectSimulati.dragger1PositionStorer.gameObject.transform.position.x, lastObjectSimulati.dragger1PositionStorer.gameObject.transform.position.y));
-						lastObjectSimulati.dragger2PositionStorer.storeSetupPoints (new Vector2 (lastObjectSimulati.dragger2PositionStorer.gameObject.transform.position.x, lastObjectSimulati.dragger2PositionStorer.gameObject.transform.position.y));
+					SimulationObjectRuntimeDrawnBlock drawnBlock = (SimulationObjectRuntimeDrawnBlock)ghostObject.transform.gameObject.GetComponent (typeof(SimulationObjectRuntimeDrawnBlock));
+					if (drawnBlock) {
+						drawnBlock.dragger1PositionStorer.storeSetupPoints (new Vector2 (drawnBlock.dragger1PositionStorer.gameObject.transform.position.x, drawnBlock.dragger1PositionStorer.gameObject.transform.position.y));
+						drawnBlock.dragger2PositionStorer.storeSetupPoints (new Vector2 (drawnBlock.dragger2PositionStorer.gameObject.transform.position.x, drawnBlock.dragger2PositionStorer.gameObject.transform.position.y));
 					}
 				}
 			}
@@ -1596,10 +1596,10 @@ public class EditorCannonball : BaseClassGameController
 				}
 				if (currentAction == "place") {
 					if (!usedZoomButtons) {
-						Color sWcolor = currentColor;
-						if (sWcolor == null) {
-							int sW = Random.Range(1, ColorArray.Length - 1);
-							sWcolor = ColorArray[sW];
+						Color placementColor = currentColor;
+						if (placementColor == null) {
+							int randomColorIndex = Random.Range(1, ColorArray.Length - 1);
+							placementColor = ColorArray[randomColorIndex];
 						}
 						
 						// Press spawns a transparent ghost on layer 2 (Ignore Raycast), so the
@@ -1791,8 +1791,8 @@ public class EditorCannonball : BaseClassGameController
 		if (blockMaterial) newLedge.renderer.material = blockMaterial;
 		// Movable blocks get a joint locking z movement and rotation about x and y, which keeps
 		// them in the 2D plane. Static blocks only lose gravity.
-		Rigidbody rigidBody2 = (Rigidbody) go.gameObject.AddComponent(typeof( Rigidbody ));
-		rigidBody2.collisionDetectionMode = CollisionDetectionMode.Continuous;
+		Rigidbody blockRigidbody = (Rigidbody) go.gameObject.AddComponent(typeof( Rigidbody ));
+		blockRigidbody.collisionDetectionMode = CollisionDetectionMode.Continuous;
 		if (currentAction == "createMovableBox") {
 			newLedge.renderer.material = movableBlockMaterial;
 			ConfigurableJoint addedConfigurableJoint = (ConfigurableJoint) go.gameObject.AddComponent(typeof(ConfigurableJoint));
@@ -1804,7 +1804,7 @@ public class EditorCannonball : BaseClassGameController
 				Collider colliderGO = (Collider) newLedge.GetComponent(typeof(Collider));
 				colliderGO.material = blockPhysicMaterial;
 			}
-		} else rigidBody2.useGravity = false;
+		} else blockRigidbody.useGravity = false;
 		SimulationObjectRuntimeDrawnBlock simulationObjectBar = (SimulationObjectRuntimeDrawnBlock) go.gameObject.AddComponent(typeof( SimulationObjectRuntimeDrawnBlock ));
 		simulationObjectBar.storeSetupPoints(p1ForStore, p2ForStore, storeBoxTypeAsNr);
 		simulationObjectBar.myMesh = newLedge;
