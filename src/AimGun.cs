@@ -372,8 +372,8 @@ public class AimGun : MonoBehaviour {
 		if(gameControllerThisChallenge && gameControllerThisChallenge.playing && !Blackbox.gameStateGameIsPaused && !Blackbox.gameStateShouldShowInstructionMenu ){
 			
 			if(!playerHasTriggeredFire){
-				float rotationMagnitude = 0;
-				float rotationFactor = 0;
+				float pointerScreenY = 0;
+				float powerPercentage = 0;
 				Vector3 distanceToWobbleAround = Vector3.zero;
 				Vector3 mouseTarget = Vector3.zero;
 				
@@ -382,9 +382,9 @@ public class AimGun : MonoBehaviour {
 					// screen y is held at 90 px or more so the barrel can't point too low.
 					if(Input.mousePosition.x>60){
 						
-						rotationMagnitude = Mathf.Max(90, Input.mousePosition.y);
+						pointerScreenY = Mathf.Max(90, Input.mousePosition.y);
 						
-						screenMousePosWithDepth = new Vector3(Input.mousePosition.x, rotationMagnitude, myCam.WorldToScreenPoint(transform.position).z);
+						screenMousePosWithDepth = new Vector3(Input.mousePosition.x, pointerScreenY, myCam.WorldToScreenPoint(transform.position).z);
 						
 						
 						mouseTarget = myCam.ScreenToWorldPoint(screenMousePosWithDepth);
@@ -406,11 +406,11 @@ public class AimGun : MonoBehaviour {
 						
 						// Power grows with pointer distance from the cannon in its own z plane.
 						// For example, 10 units gives 50, and 20 units or more caps at 100.
-						rotationFactor = Vector3.Distance(transform.position, distanceToWobbleAround)*5;
-						rotationFactor = Mathf.Min(100, Mathf.Max(0, rotationFactor));
+						powerPercentage = Vector3.Distance(transform.position, distanceToWobbleAround)*5;
+						powerPercentage = Mathf.Min(100, Mathf.Max(0, powerPercentage));
 						
 						// Stored inverted: 0 means full power, 100 means none.
-						gameControllerThisChallenge.powUnfilledPercentage = 100 - rotationFactor;
+						gameControllerThisChallenge.powUnfilledPercentage = 100 - powerPercentage;
 					}
 				}
 				else{
@@ -418,9 +418,9 @@ public class AimGun : MonoBehaviour {
 					// cannon drops to its resting rotation.
 					if(Input.mousePosition.x>0 || Input.mousePosition.y > 0){
 						
-						rotationMagnitude = Input.mousePosition.y;
+						pointerScreenY = Input.mousePosition.y;
 						
-						screenMousePosWithDepth = new Vector3(Input.mousePosition.x, rotationMagnitude, myCam.WorldToScreenPoint(transform.position).z);
+						screenMousePosWithDepth = new Vector3(Input.mousePosition.x, pointerScreenY, myCam.WorldToScreenPoint(transform.position).z);
 						
 						
 						mouseTarget = myCam.ScreenToWorldPoint(screenMousePosWithDepth);
@@ -439,16 +439,16 @@ public class AimGun : MonoBehaviour {
 					distanceToWobbleAround =  mouseTarget;
 					distanceToWobbleAround.z = transform.position.z;
 					
-					rotationFactor = Vector3.Distance(transform.position, distanceToWobbleAround)*5;
-					rotationFactor = Mathf.Min(100, Mathf.Max(-100, rotationFactor));
+					powerPercentage = Vector3.Distance(transform.position, distanceToWobbleAround)*5;
+					powerPercentage = Mathf.Min(100, Mathf.Max(-100, powerPercentage));
 					// A distance is never negative, so the clamp at -100 and Abs leave the same 0
 					// to 100 range as outside the editor.
-					rotationFactor = Mathf.Abs(rotationFactor);
+					powerPercentage = Mathf.Abs(powerPercentage);
 				}
 				
 				
 				if(gameControllerThisChallenge){
-					gameControllerThisChallenge.powUnfilledPercentage =  100 - rotationFactor;
+					gameControllerThisChallenge.powUnfilledPercentage =  100 - powerPercentage;
 				}
 			}
 		}
@@ -490,7 +490,7 @@ public class AimGun : MonoBehaviour {
 		BobCannonBallProjectileControl bobControl = null;
 
 		Vector3 velocityW; 
-		float rotationFactor2;
+		float powerPercentage;
 		float tiltBoost;
 		float finalBoost;
 		float totalBoost;
@@ -531,15 +531,15 @@ public class AimGun : MonoBehaviour {
 				
 
 
-				var ramming = gameControllerThisChallenge.powUnfilledPercentage;
+				var powUnfilled = gameControllerThisChallenge.powUnfilledPercentage;
 			
-				globalGameController.StorePreviousAttemptPowSetting(ramming);
+				globalGameController.StorePreviousAttemptPowSetting(powUnfilled);
 				
-				rotationFactor2 = 100- ramming;
+				powerPercentage = 100- powUnfilled;
 					
     				// Speed scales linearly up to initialSpeed. For example, powUnfilledPercentage
     				// 50 gives 50 / 100 * 27 = 13.5.
-    				tiltBoost = rotationFactor2/100 * initialSpeed;
+    				tiltBoost = powerPercentage/100 * initialSpeed;
 
     				
     				if(playingWithScrollingCameraMode){
@@ -635,17 +635,17 @@ public class AimGun : MonoBehaviour {
 				
 
 
-				var ramming2 = gameControllerThisChallenge.powUnfilledPercentage;
+				var powUnfilled = gameControllerThisChallenge.powUnfilledPercentage;
 				
 					if(maxProjectilesAtOnce>1){
 						setRagdollActiveRecursively(focussedRagdoll, true);
 					}
 					
-					rotationFactor2 = 100- ramming2;
+					powerPercentage = 100- powUnfilled;
 					
     				// The editor enforces a minimum speed of 10. Below a power factor of about 37
     				// every shot uses that floor.
-    				tiltBoost = Mathf.Max(10,rotationFactor2/100 * initialSpeed);
+    				tiltBoost = Mathf.Max(10,powerPercentage/100 * initialSpeed);
 
     				
     				if(playingWithScrollingCameraMode){

@@ -789,8 +789,8 @@ public class GameControllerCannonball : BaseClassGameController
                     // Maps 0–100 percent onto the 102-pixel inner height of the 106-pixel
                     // background, which is inset by 2 pixels on each side. Example: 50 gives 51
                     // pixels of fill drawn from the top.
-                    float tmp = (powUnfilledPercentage / 100f) * 102;
-                    GUI.DrawTexture(new Rect(32, 127, 33, tmp), powBarFill, ScaleMode.StretchToFill, true, 0);
+                    float fillHeight = (powUnfilledPercentage / 100f) * 102;
+                    GUI.DrawTexture(new Rect(32, 127, 33, fillHeight), powBarFill, ScaleMode.StretchToFill, true, 0);
 
                     // A value of -1 or below means no earlier fire setting is stored, so no marker
                     // is drawn. Any other value is used directly as a pixel offset below y = 119.

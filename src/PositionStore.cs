@@ -62,8 +62,8 @@ public class PositionStore : MonoBehaviour {
 		return connectedBody;
 	}
 	
-	public virtual void setConnectedBodyId(string param) {
-		connectedBodyId = param;
+	public virtual void setConnectedBodyId(string bodyId) {
+		connectedBodyId = bodyId;
 	}
 
 	public virtual void Main() {}

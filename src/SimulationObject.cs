@@ -111,8 +111,8 @@ public class SimulationObject : MonoBehaviour {
 		// NoColoring defaults to true, so this does nothing unless it is cleared in the inspector.
 		if(NoColoring)
 			return;
-		Component[] temp = GetComponentsInChildren(typeof(Renderer));
-		foreach(Renderer aRenderer in temp) {
+		Component[] renderers = GetComponentsInChildren(typeof(Renderer));
+		foreach(Renderer aRenderer in renderers) {
 			aRenderer.material.color = Color.white;
 			aRenderer.material.shader = Shader.Find("Transparent/Diffuse");
 		}

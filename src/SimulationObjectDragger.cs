@@ -64,8 +64,8 @@ public class SimulationObjectDragger : MonoBehaviour {
 	public virtual void SetTransparant() {
 		if(NoColoring)
 			return;
-		Component[] temp = GetComponentsInChildren(typeof(Renderer));
-		foreach(Renderer aRenderer in temp) {
+		Component[] renderers = GetComponentsInChildren(typeof(Renderer));
+		foreach(Renderer aRenderer in renderers) {
 			aRenderer.material.color = Color.white;
 			aRenderer.material.shader = Shader.Find("Transparent/Diffuse");
 		}

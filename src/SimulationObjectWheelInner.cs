@@ -103,8 +103,8 @@ public class SimulationObjectWheelInner : MonoBehaviour {
 		// NoColoring defaults to true, so this is a no-op unless cleared.
 		if(NoColoring)
 			return;
-		Component[] temp = GetComponentsInChildren(typeof(Renderer));
-		foreach(Renderer aRenderer in temp) {
+		Component[] renderers = GetComponentsInChildren(typeof(Renderer));
+		foreach(Renderer aRenderer in renderers) {
 			aRenderer.material.color = Color.white;
 			aRenderer.material.shader = Shader.Find("Transparent/Diffuse");
 		}
