@@ -96,8 +96,8 @@ public class SimulationObject : MonoBehaviour {
 		transform.position = orgPos;
 	}
 	
-	public virtual void setPrefabName(int num) {
-		myPrefabName = num;
+	public virtual void setPrefabName(int prefabIndex) {
+		myPrefabName = prefabIndex;
 	}
 	
 	public virtual int getPrefabName() {

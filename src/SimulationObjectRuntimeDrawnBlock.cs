@@ -84,8 +84,8 @@ public class SimulationObjectRuntimeDrawnBlock : MonoBehaviour {
 		transform.position = orgPos;
 	}
 	
-	public virtual void setPrefabName(int num) {
-		myPrefabName = num;
+	public virtual void setPrefabName(int prefabIndex) {
+		myPrefabName = prefabIndex;
 	}
 	
 	public virtual int getPrefabName() {

@@ -88,8 +88,8 @@ public class SimulationObjectWheelInner : MonoBehaviour {
 		transform.position = orgPos;
 	}
 	
-	public virtual void setPrefabName(int num) {
-		myPrefabName = num;
+	public virtual void setPrefabName(int prefabIndex) {
+		myPrefabName = prefabIndex;
 	}
 	
 	public virtual int getPrefabName() {
