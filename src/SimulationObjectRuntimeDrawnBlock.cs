@@ -84,8 +84,8 @@ public class SimulationObjectRuntimeDrawnBlock : MonoBehaviour {
 		transform.position = orgPos;
 	}
 	
-	public virtual void setPrefabName(int num) {
-		myPrefabName = num;
+	public virtual void setPrefabName(int prefabIndex) {
+		myPrefabName = prefabIndex;
 	}
 	
 	public virtual int getPrefabName() {
@@ -97,8 +97,8 @@ public class SimulationObjectRuntimeDrawnBlock : MonoBehaviour {
 	public virtual void SetTransparant() {
 		if(NoColoring)
 			return;
-		Component[] temp = GetComponentsInChildren(typeof(Renderer));
-		foreach(Renderer aRenderer in temp) {
+		Component[] renderers = GetComponentsInChildren(typeof(Renderer));
+		foreach(Renderer aRenderer in renderers) {
 			aRenderer.material.color = Color.white;
 			aRenderer.material.shader = Shader.Find("Transparent/Diffuse");
 		}
