@@ -6,7 +6,7 @@ using UnityEngine;
 /// chosen car's accelerator. Points count only outside edit mode.
 /// </summary>
 [Serializable]
-public class ba : MonoBehaviour
+public class VehicleLaunchRayDrag : MonoBehaviour
 {
 	public GameObject[] vehicles;
 	public StandardGUI guiController;
@@ -24,7 +24,7 @@ public class ba : MonoBehaviour
 	private Vector3 initTargetPosition;
 	private Vector3 initPosition;
 
-	public ba()
+	public VehicleLaunchRayDrag()
 	{
 		isInEditMode = true;
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Drives one vehicle scene in two modes: edit mode, where clicked objects are dragged around, and
 /// play mode, where the chosen vehicle's accelerator is held down.
 /// </summary>
-public class bb : MonoBehaviour {
+public class VehicleLaunchPlaneDrag : MonoBehaviour {
 
 	public GameObject[] vehicles;
 	public StandardGUI guiController;
