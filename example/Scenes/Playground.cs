@@ -56,7 +56,7 @@ public static partial class Scenes
 		PlaygroundBob(ragdoll, true);
 		Transform hips = ragdoll.transform.Find("Hips");
 		hips.gameObject.AddComponent<DragController>().enabled = false;
-		animated.AddComponent<bc>().ragdollReplacement = ragdoll.transform;
+		animated.AddComponent<RagdollSwapOnClick>().ragdollReplacement = ragdoll.transform;
 		playground.bobAnimatedStaticContainer = animated.transform;
 		playground.ragdollReplacement = ragdoll.transform;
 		playground.ragdollReplacementRoot = hips;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// On a click, hides this character and moves the controller's shared ragdoll into its place.
 /// </summary>
-public class bc : MonoBehaviour {
+public class RagdollSwapOnClick : MonoBehaviour {
   public Transform ragdollReplacement;
 
   CameraScrollingCannonball cameraScrolling;
