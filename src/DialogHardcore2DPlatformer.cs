@@ -68,8 +68,8 @@ public class DialogHardcore2DPlatformer : MonoBehaviour
             Debug.Log("StartMenuGUI : GUI Skin object missing!");
         }
         // position indexes the last shown character, hence +1; each '#' becomes a line break.
-        string[] array = text[dialog].Substring(0, position + 1).Split(new[] { "#"[0] });
-        string message = string.Join("\n", array);
+        string[] lines = text[dialog].Substring(0, position + 1).Split(new[] { "#"[0] });
+        string message = string.Join("\n", lines);
         if (show)
         {
             GUI.Label(new Rect(Screen.width / 2 - 197, Screen.height / 2 - 22, 400, 70), message, "mainMenuTitle");

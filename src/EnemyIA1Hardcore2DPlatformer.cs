@@ -71,11 +71,11 @@ public class EnemyIA1Hardcore2DPlatformer : MonoBehaviour
         transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(direction), rotateSpeed * Time.deltaTime);
         // Keeps only yaw so the enemy never tilts.
         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0f);
-        // direction was just set to forward, so num is 1 and the speed is runSpeed, 6 units per
+        // direction was just set to forward, so speedFactor is 1 and the speed is runSpeed, 6 units per
         // second.
-        float num = Vector3.Dot(forward, direction.normalized);
-        num = Mathf.Clamp01(num);
-        direction = forward * (float)runSpeed * num;
+        float speedFactor = Vector3.Dot(forward, direction.normalized);
+        speedFactor = Mathf.Clamp01(speedFactor);
+        direction = forward * (float)runSpeed * speedFactor;
         ((CharacterController)GetComponent(typeof(CharacterController))).SimpleMove(direction);
     }
 

@@ -87,11 +87,11 @@ public class GameControllerCaveRunner : MonoBehaviour
 	}
 	public virtual void prepareScoreForScoreSubmission()
 	{
-		int num = 100;
-		int num2 = 10;
+		int pointsPerGem = 100;
+		int pointsPerMetre = 10;
 		// Score is distance × 10 plus gems × 100; 250 m and 3 gems give 2800.
-		float num3 = TotalDistance * (float)num2 + TotalGems * (float)num;
-		globalGameController.totalScoreThisChallenge = (long)num3;
+		float score = TotalDistance * (float)pointsPerMetre + TotalGems * (float)pointsPerGem;
+		globalGameController.totalScoreThisChallenge = (long)score;
 		globalGameController.currentLevel = CurrentLevel;
 		globalGameController.hsStatsCurrentModeCollectible1Count = (long)TotalDistance;
 		globalGameController.hsStatsCurrentModeCollectible2Count = (long)TotalGems;

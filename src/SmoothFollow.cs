@@ -26,17 +26,17 @@ public class SmoothFollow : MonoBehaviour
 		}
 		// Eases the camera's yaw and height toward the target. Damping times deltaTime is the lerp
 		// fraction, e.g. 3 * 0.02 closes 0.06 of the gap per frame.
-		float y = target.eulerAngles.y;
-		float y2 = target.position.y + height;
-		float y3 = transform.eulerAngles.y;
-		float y4 = transform.position.y;
-		y3 = Mathf.LerpAngle(y3, y, rotationDamping * Time.deltaTime);
-		y4 = Mathf.Lerp(y4, y2, heightDamping * Time.deltaTime);
-		Quaternion quaternion = Quaternion.Euler(0f, y3, 0f);
+		float wantedRotationAngle = target.eulerAngles.y;
+		float wantedHeight = target.position.y + height;
+		float currentRotationAngle = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
+		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+		Quaternion currentRotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
 		transform.position = target.position;
-		transform.position = transform.position - quaternion * Vector3.forward * distance;
+		transform.position = transform.position - currentRotation * Vector3.forward * distance;
 		Vector3 v = transform.position;
-		v.y = y4;
+		v.y = currentHeight;
 		transform.position = v;
 		Vector3 v2 = transform.position;
 		// X is always forced to 25, overriding the follow offset on that axis.

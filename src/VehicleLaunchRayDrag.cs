@@ -84,18 +84,18 @@ public class VehicleLaunchRayDrag : MonoBehaviour
 		{
 			if (Input.GetButtonDown("Fire1"))
 			{
-				bool flag = false;
-				RaycastHit raycastHit = default(RaycastHit);
+				bool picked = false;
+				RaycastHit hit = default(RaycastHit);
 				Ray ray = Camera.allCameras[0].ScreenPointToRay(Input.mousePosition);
 				// The inverted mask lets the pick ray hit every layer except the one in this bit.
-				int value = 262144;
-				value = ~value;
-				if (Physics.Raycast(ray, out raycastHit, 1000f, value))
+				int layerMask = 1 << 18;
+				layerMask = ~layerMask;
+				if (Physics.Raycast(ray, out hit, 1000f, layerMask))
 				{
-					flag = true;
-					ghostObject = raycastHit.collider.gameObject.transform;
+					picked = true;
+					ghostObject = hit.collider.gameObject.transform;
 				}
-				if (flag && (bool)ghostObject)
+				if (picked && ghostObject)
 				{
 					// The drag offset is the change in ray direction scaled to 100 units, not a
 					// hit point. A direction shift of 0.01 moves the object about 1 unit.
@@ -107,9 +107,9 @@ public class VehicleLaunchRayDrag : MonoBehaviour
 			{
 				Ray ray2 = Camera.allCameras[0].ScreenPointToRay(Input.mousePosition);
 				Debug.Log("ray2.origin:" + ray2.direction * 10f);
-				Vector3 vector3 = ray2.direction * 100f;
-				Vector3 vector4 = vector3 - initPosition;
-				ghostObject.transform.position = initTargetPosition + vector4;
+				Vector3 currentPosition = ray2.direction * 100f;
+				Vector3 offset = currentPosition - initPosition;
+				ghostObject.transform.position = initTargetPosition + offset;
 			}
 			if (Input.GetButtonUp("Fire1"))
 			{

@@ -117,7 +117,7 @@ public class gameControllerCarCrash : MonoBehaviour {
 		
 		if(Input.GetButtonDown("Fire1") )
 		{
-				bool rayNotHitted = false;
+				bool rayHit = false;
 			RaycastHit hit;
 			Ray ray = Camera.allCameras[0].ScreenPointToRay (Input.mousePosition);
 			int layerMask;
@@ -127,7 +127,7 @@ public class gameControllerCarCrash : MonoBehaviour {
 			
 			if (Physics.Raycast (ray, out hit, 1000 , layerMask))
 			{
-				rayNotHitted = true;
+				rayHit = true;
 				
 				// Hits on a child collider move the whole object when a ColliderRootTransformInfo
 				// names its container.
@@ -137,7 +137,7 @@ public class gameControllerCarCrash : MonoBehaviour {
 				else
 					ghostObject = hit.collider.gameObject.transform ;
 			}
-			if(rayNotHitted && ghostObject)
+			if(rayHit && ghostObject)
 			{
 				Vector3 mousePos = Input.mousePosition;
 				mousePos.z = - Camera.main.transform.position.z;	
