@@ -19,10 +19,9 @@ public class Float : MonoBehaviour
 	{
 		// Swing is height/2 either side of the start y, so height 0.2 gives y from -0.1 to +0.1
 		// around it; speed is radians per second.
-		float num = originalPosition + Mathf.Sin((Time.time + Phase) * (float)speed) * height / 2.0f;
-		Vector3 vector = transform.position;
-		float num2 = vector.y = num;
-		Vector3 position = transform.position = vector;
+		Vector3 position = transform.position;
+		position.y = originalPosition + Mathf.Sin((Time.time + Phase) * speed) * height / 2.0f;
+		transform.position = position;
 	}
 	public virtual void Main()
 	{

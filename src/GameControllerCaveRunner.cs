@@ -106,7 +106,6 @@ public class GameControllerCaveRunner : MonoBehaviour
 	}
 	public virtual void OnGUI()
 	{
-		bool flag = true;
 		if ((bool)Blackbox.gameStateSceneSwitchTriggered || Time.timeScale == 0 || (bool)Blackbox.gameStateGameIsPaused || (bool)Blackbox.gameStateShouldShowInstructionMenu)
 		{
 			return;
@@ -139,7 +138,7 @@ public class GameControllerCaveRunner : MonoBehaviour
 		{
 			// The flag is only cleared here, so the banner starts drawing on the GUI pass after
 			// the level-up.
-			if (LevelUp == flag)
+			if (LevelUp)
 			{
 				LevelUp = false;
 			}

@@ -91,27 +91,23 @@ public class GardaliaZoomCamera : MonoBehaviour
 		{
 			if (mouseWheelZoomDirectionIsInverted)
 			{
-				float z = myCam.transform.position.z + Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
 				Vector3 v = myCam.transform.position;
-				v.z = z;
+				v.z = myCam.transform.position.z + Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
 				myCam.transform.position = v;
 			}
 			else
 			{
-				float z2 = myCam.transform.position.z - Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
 				Vector3 v2 = myCam.transform.position;
-				v2.z = z2;
+				v2.z = myCam.transform.position.z - Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
 				myCam.transform.position = v2;
 			}
 			// Max then Min together clamp z to [perspectiveDistanceMin, perspectiveDistanceMax]:
 			// with the defaults, 70 becomes 64 and 2 becomes 4.
-			float z3 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 			Vector3 v3 = myCam.transform.position;
-			v3.z = z3;
+			v3.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 			myCam.transform.position = v3;
-			float z4 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 			Vector3 v4 = myCam.transform.position;
-			v4.z = z4;
+			v4.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 			myCam.transform.position = v4;
 			currentDistanceValue = myCam.transform.position.z;
 		}
@@ -130,17 +126,14 @@ public class GardaliaZoomCamera : MonoBehaviour
 				}
 				else
 				{
-					float z5 = myCam.transform.position.z + 0.225f;
 					Vector3 v5 = myCam.transform.position;
-					v5.z = z5;
+					v5.z = myCam.transform.position.z + 0.225f;
 					myCam.transform.position = v5;
-					float z6 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 					Vector3 v6 = myCam.transform.position;
-					v6.z = z6;
+					v6.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 					myCam.transform.position = v6;
-					float z7 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 					Vector3 v7 = myCam.transform.position;
-					v7.z = z7;
+					v7.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 					myCam.transform.position = v7;
 					currentDistanceValue = myCam.transform.position.z;
 				}
@@ -153,17 +146,14 @@ public class GardaliaZoomCamera : MonoBehaviour
 			}
 			else
 			{
-				float z8 = myCam.transform.position.z - 0.225f;
 				Vector3 v8 = myCam.transform.position;
-				v8.z = z8;
+				v8.z = myCam.transform.position.z - 0.225f;
 				myCam.transform.position = v8;
-				float z9 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 				Vector3 v9 = myCam.transform.position;
-				v9.z = z9;
+				v9.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 				myCam.transform.position = v9;
-				float z10 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 				Vector3 v10 = myCam.transform.position;
-				v10.z = z10;
+				v10.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 				myCam.transform.position = v10;
 				currentDistanceValue = myCam.transform.position.z;
 			}
@@ -185,17 +175,14 @@ public class GardaliaZoomCamera : MonoBehaviour
 			}
 			else
 			{
-				float z11 = myCam.transform.position.z - 0.225f;
 				Vector3 v11 = myCam.transform.position;
-				v11.z = z11;
+				v11.z = myCam.transform.position.z - 0.225f;
 				myCam.transform.position = v11;
-				float z12 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 				Vector3 v12 = myCam.transform.position;
-				v12.z = z12;
+				v12.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 				myCam.transform.position = v12;
-				float z13 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 				Vector3 v13 = myCam.transform.position;
-				v13.z = z13;
+				v13.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 				myCam.transform.position = v13;
 				currentDistanceValue = myCam.transform.position.z;
 			}
@@ -208,17 +195,14 @@ public class GardaliaZoomCamera : MonoBehaviour
 		}
 		else
 		{
-			float z14 = myCam.transform.position.z + 0.225f;
 			Vector3 v14 = myCam.transform.position;
-			v14.z = z14;
+			v14.z = myCam.transform.position.z + 0.225f;
 			myCam.transform.position = v14;
-			float z15 = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 			Vector3 v15 = myCam.transform.position;
-			v15.z = z15;
+			v15.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
 			myCam.transform.position = v15;
-			float z16 = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 			Vector3 v16 = myCam.transform.position;
-			v16.z = z16;
+			v16.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
 			myCam.transform.position = v16;
 			currentDistanceValue = myCam.transform.position.z;
 		}
