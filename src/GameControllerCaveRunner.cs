@@ -24,7 +24,7 @@ public class GameControllerCaveRunner : MonoBehaviour
 	/// <summary>
 	/// Starting off-screen left keeps the banner hidden until the first level-up.
 	/// </summary>
-	private float LevelUpPosX = (float)(-Screen.width);
+	private float LevelUpPosX = -Screen.width;
 	[HideInInspector()]
 	public float TotalDistance;
 	private float LastLevelDistance;
@@ -46,7 +46,7 @@ public class GameControllerCaveRunner : MonoBehaviour
 	public virtual void Update()
 	{
 		// While paused or showing instructions, no level-ups happen.
-		if ((bool)Blackbox.gameStateGameIsPaused || (bool)Blackbox.gameStateShouldShowInstructionMenu)
+		if (Blackbox.gameStateGameIsPaused || Blackbox.gameStateShouldShowInstructionMenu)
 		{
 			return;
 		}
@@ -60,7 +60,7 @@ public class GameControllerCaveRunner : MonoBehaviour
 			CurrentLevel++;
 			// The banner enters at the right edge, and OnGUI slides it 10 px left per call until
 			// it passes -Screen.width.
-			LevelUpPosX = (float)Screen.width;
+			LevelUpPosX = Screen.width;
 			CurrentLevelUpText = LevelUpText[Random.Range(0, LevelUpText.Length)];
 			Shake shake = Camera.main.GetComponent("Shake") as Shake;
 			shake.ob = LevelUpRumble;
@@ -90,7 +90,7 @@ public class GameControllerCaveRunner : MonoBehaviour
 		int pointsPerGem = 100;
 		int pointsPerMetre = 10;
 		// Score is distance × 10 plus gems × 100; 250 m and 3 gems give 2800.
-		float score = TotalDistance * (float)pointsPerMetre + TotalGems * (float)pointsPerGem;
+		float score = TotalDistance * pointsPerMetre + TotalGems * pointsPerGem;
 		globalGameController.totalScoreThisChallenge = (long)score;
 		globalGameController.currentLevel = CurrentLevel;
 		globalGameController.hsStatsCurrentModeCollectible1Count = (long)TotalDistance;
@@ -106,32 +106,32 @@ public class GameControllerCaveRunner : MonoBehaviour
 	}
 	public virtual void OnGUI()
 	{
-		if ((bool)Blackbox.gameStateSceneSwitchTriggered || Time.timeScale == 0 || (bool)Blackbox.gameStateGameIsPaused || (bool)Blackbox.gameStateShouldShowInstructionMenu)
+		if (Blackbox.gameStateSceneSwitchTriggered || Time.timeScale == 0 || Blackbox.gameStateGameIsPaused || Blackbox.gameStateShouldShowInstructionMenu)
 		{
 			return;
 		}
 		GUI.skin = GUIskin;
-		if ((bool)Blackbox.retinaDevice)
+		if (Blackbox.retinaDevice)
 		{
-			GUI.Label(new Rect(Mathf.Min((float)Screen.width - 240f, (float)Screen.width * 0.98f), Mathf.Min(2f, (float)Screen.height * 0.01f), 0f, 0f), Mathf.Round(TotalDistance).ToString() + " M");
+			GUI.Label(new Rect(Mathf.Min(Screen.width - 240f, Screen.width * 0.98f), Mathf.Min(2f, Screen.height * 0.01f), 0f, 0f), Mathf.Round(TotalDistance).ToString() + " M");
 		}
 		else
 		{
-			GUI.Label(new Rect(Mathf.Min((float)Screen.width - 180f, (float)Screen.width * 0.98f), Mathf.Min(2f, (float)Screen.height * 0.01f), 0, 0), Mathf.Round(TotalDistance).ToString() + " M");
+			GUI.Label(new Rect(Mathf.Min(Screen.width - 180f, Screen.width * 0.98f), Mathf.Min(2f, Screen.height * 0.01f), 0, 0), Mathf.Round(TotalDistance).ToString() + " M");
 		}
-		GUI.Label(new Rect(-22f, Mathf.Min(2f, (float)Screen.height * 0.01f), 200f, 0f), "Level: " + CurrentLevel);
+		GUI.Label(new Rect(-22f, Mathf.Min(2f, Screen.height * 0.01f), 200f, 0f), "Level: " + CurrentLevel);
 		// The gem counter sits at least 50 px or 10% of screen height down, and at least 90 px on
 		// retina.
-		targetY = Mathf.Max(50f, (float)Screen.height * 0.1f);
-		if ((bool)Blackbox.retinaDevice)
+		targetY = Mathf.Max(50f, Screen.height * 0.1f);
+		if (Blackbox.retinaDevice)
 		{
 			targetY = Mathf.Max(targetY, 90f);
 		}
-		GUI.Label(new Rect((float)Screen.width * 0.93f, targetY, 0f, 0f), ((float)TotalGems).ToString());
-		GUI.DrawTexture(new Rect((float)Screen.width * 0.94f, targetY, 32f, 32f), Gems);
-		if (!LevelUp && !(LevelUpPosX <= (float)(-Screen.width)))
+		GUI.Label(new Rect(Screen.width * 0.93f, targetY, 0f, 0f), TotalGems.ToString());
+		GUI.DrawTexture(new Rect(Screen.width * 0.94f, targetY, 32f, 32f), Gems);
+		if (!LevelUp && !(LevelUpPosX <= -Screen.width))
 		{
-			GUI.Label(new Rect(LevelUpPosX, (float)Screen.height * 0.85f, 200f, 50f), CurrentLevelUpText, "LevelUp");
+			GUI.Label(new Rect(LevelUpPosX, Screen.height * 0.85f, 200f, 50f), CurrentLevelUpText, "LevelUp");
 			LevelUpPosX -= 10.0f;
 		}
 		else

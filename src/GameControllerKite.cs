@@ -127,7 +127,7 @@ public class GameControllerKite : BaseClassGameController {
 	
 	public override  void OnSceneEnabled (){
 		
-		globalGameController = (GameController) GameController.GetInstance();
+		globalGameController = GameController.GetInstance();
 		globalGameController.cameraTransitionIntroAlreadyPlayedForChallenge = false; // in the GameControllerKite OnSceneEnabled set cameraTransitionIntroAlreadyPlayedForChallenge false for all levels obviously
 		
 		if (globalGameController.menuBobModelGO) {
@@ -158,7 +158,7 @@ public class GameControllerKite : BaseClassGameController {
 		style.normal.textColor = new Color(255f, 255f, 255f, 1f);
 		
 	
-		messageDisplayer = (MessageDisplayer) MessageDisplayer.GetInstance();
+		messageDisplayer = MessageDisplayer.GetInstance();
 		
 		targetPointsRequiredInLevelsJSArray = new UnityScript.Lang.Array();
 		
@@ -466,7 +466,7 @@ public class GameControllerKite : BaseClassGameController {
 		bobsStartPosition = ingameBobControllableGO.transform.position;
 		bobsStartRotation = ingameBobControllableGO.transform.rotation;
 		
-		globalGameController = (GameController) GameController.GetInstance();
+		globalGameController = GameController.GetInstance();
 		globalGameController.previousGameModeController = globalGameController.currentGameModeController;
 		globalGameController.currentGameModeController = this;
 		

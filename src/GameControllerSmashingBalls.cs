@@ -71,7 +71,7 @@ public class GameControllerSmashingBalls : MonoBehaviour {
     if(Time.time > timeAtWhichLastIncreasedLevel + timespanToNextLevelIncrease){
       timeAtWhichLastIncreasedLevel = Time.time;
       ++currentLevelNum;
-      Time.timeScale = 1+((float)currentLevelNum)*0.1f;
+      Time.timeScale = 1+currentLevelNum*0.1f;
     }
   }
 

@@ -35,7 +35,7 @@ public class RingHitHandlerKite2D : MonoBehaviour
 		}
 
 		// Queued markers start with the plane hidden, so it appears only after the player passes.
-		if ((bool)planeMeshRenderer && detectInQueue)
+		if (planeMeshRenderer && detectInQueue)
 		{
 			planeMeshRenderer.enabled = false;
 		}

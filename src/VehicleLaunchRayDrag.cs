@@ -58,7 +58,7 @@ public class VehicleLaunchRayDrag : MonoBehaviour
 		if (!isInEditMode)
 		{
 			points += addValue;
-			if ((bool)globalGameController)
+			if (globalGameController)
 			{
 				// Overwrites the challenge total with this run's running sum rather than adding to
 				// it.
@@ -103,7 +103,7 @@ public class VehicleLaunchRayDrag : MonoBehaviour
 					initTargetPosition = ghostObject.transform.position;
 				}
 			}
-			if (Input.GetButton("Fire1") && (bool)ghostObject)
+			if (Input.GetButton("Fire1") && ghostObject)
 			{
 				Ray ray2 = Camera.allCameras[0].ScreenPointToRay(Input.mousePosition);
 				Debug.Log("ray2.origin:" + ray2.direction * 10f);
@@ -137,7 +137,7 @@ public class VehicleLaunchRayDrag : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		if ((bool)guiController)
+		if (guiController)
 		{
 			GUI.skin = guiController.mySkin;
 		}
