@@ -50,10 +50,10 @@ public class Dialog : MonoBehaviour
 		
 		// position is the index of the last shown character, and '#' marks a line break;
 		// "Hi#there" at position 7 shows "Hi" and "there" on two lines.
-		string[] values1 = text[dialog].Substring(0, position+1).Split('#');
-		string values = string.Join("\n", values1);
+		string[] lines = text[dialog].Substring(0, position+1).Split('#');
+		string message = string.Join("\n", lines);
 		if (show)
-			GUI.Label (new Rect (Screen.width/2 - 197, Screen.height/2 - 22, 400, 70), values, "mainMenuTitle");
+			GUI.Label (new Rect (Screen.width/2 - 197, Screen.height/2 - 22, 400, 70), message, "mainMenuTitle");
 	}
 	
 	public virtual void Main(){}

@@ -22,16 +22,16 @@ public class RingHitHandlerKite2D : MonoBehaviour
 		// several siblings, only the last one found is used.
 		Component[] componentsInChildren = transform.parent.gameObject.GetComponentsInChildren(typeof(MeshRenderer));
 
-		int num = 0;
+		int i = 0;
 		int length = componentsInChildren.Length;
-		while (num < length)
+		while (i < length)
 		{
-			MeshRenderer meshRenderer = (MeshRenderer)componentsInChildren[num];
+			MeshRenderer meshRenderer = (MeshRenderer)componentsInChildren[i];
 			if (meshRenderer.gameObject != gameObject)
 			{
 				planeMeshRenderer = meshRenderer;
 			}
-			num++;
+			i++;
 		}
 
 		// Queued markers start with the plane hidden, so it appears only after the player passes.
@@ -46,16 +46,16 @@ public class RingHitHandlerKite2D : MonoBehaviour
 		challengeGameController = GameControllerKite.GetInstance();
 		Component[] componentsInChildren = transform.parent.gameObject.GetComponentsInChildren(typeof(MeshRenderer));
 
-		int num = 0;
+		int i = 0;
 		int length = componentsInChildren.Length;
-		while (num < length)
+		while (i < length)
 		{
-			MeshRenderer meshRenderer = (MeshRenderer)componentsInChildren[num];
+			MeshRenderer meshRenderer = (MeshRenderer)componentsInChildren[i];
 			if (meshRenderer.gameObject != gameObject)
 			{
 				planeMeshRenderer = meshRenderer;
 			}
-			num++;
+			i++;
 		}
 	}
 
