@@ -68,7 +68,7 @@ public class DialogHardcore2DPlatformer : MonoBehaviour
             Debug.Log("StartMenuGUI : GUI Skin object missing!");
         }
         // position indexes the last shown character, hence +1; each '#' becomes a line break.
-        string[] lines = text[dialog].Substring(0, position + 1).Split(new[] { "#"[0] });
+        string[] lines = text[dialog].Substring(0, position + 1).Split('#');
         string message = string.Join("\n", lines);
         if (show)
         {

@@ -1073,9 +1073,8 @@ public override	void triggerNextLevel () {
 						posRec = new Rect(retryButtonRect.x + retryButtonRect.width - 94, 11, 300, 50);
 						GUI.Label(posRec, ringCountAlreadyPassedInThisLevel + " / " + targetRingCountToPassInThisLevel, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
 						
-						int b = 1;
 					    var color2 = GUI.color;
-					    color2.a = b;
+					    color2.a = 1;
 					    GUI.color = color2;
 					    
 					   GUI.color = Color.white;
@@ -1100,9 +1099,8 @@ public override	void triggerNextLevel () {
 						posRec = new Rect(retryButtonRect.x + retryButtonRect.width + 98 + alignOffsetX, 11, 300, 50);
 						GUI.Label(posRec, "points: " + pointsGottenThisLevel + " / " + targetPointsRequiredThisLevel, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
 						
-						var	 c= 1;
 					    var color4 = GUI.color;
-					    color4.a = c;
+					    color4.a = 1;
 					    GUI.color = color4;
 					    
 					   GUI.color = Color.white;

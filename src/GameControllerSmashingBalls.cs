@@ -90,9 +90,8 @@ public class GameControllerSmashingBalls : MonoBehaviour {
       if(isGameOver){
         if(!globalGameController || (!Blackbox.gameStateGameIsPaused && !Blackbox.gameStateShouldShowInstructionMenu)){
           GUI.color = Color.grey;
-          float i = 0.35f;
           Color col = GUI.color;
-          col.a = i;
+          col.a = 0.35f;
           GUI.color = col;
           string gameOverText = string.Empty; ;
           if(points > 0) { 
@@ -107,9 +106,8 @@ public class GameControllerSmashingBalls : MonoBehaviour {
           GUI.Label(new Rect(Screen.width/2 - 129, Screen.height/2 - 10, 300, 200), gameOverText, gameOverStyle);
           GUI.Label(new Rect(Screen.width/2 - 129, Screen.height/2 - 8, 300, 200), gameOverText, gameOverStyle);
           GUI.Label(new Rect(Screen.width/2 - 131, Screen.height/2 - 8, 300, 200), gameOverText, gameOverStyle);
-          int alpha = 1;
           Color col2 = GUI.color;
-          col2.a = alpha;
+          col2.a = 1;
           GUI.color = col2;
           GUI.color = Color.white;
           GUI.Label(new Rect(Screen.width/2-130, Screen.height/2 - 9, 300, 200), gameOverText, gameOverStyle);
