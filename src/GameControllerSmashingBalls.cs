@@ -46,10 +46,10 @@ public class GameControllerSmashingBalls : MonoBehaviour {
     dummyPlayerGO.SetActiveRecursively(false);
 
     // GetFloat returns 0 when the key is missing, which silences the death sound.
-    float myFloat = PlayerPrefs.GetFloat("SoundLevel");
+    float soundLevel = PlayerPrefs.GetFloat("SoundLevel");
 
 
-    audio.volume = myFloat;
+    audio.volume = soundLevel;
 
     if (audio.volume > 0) {
       AudioSource.PlayClipAtPoint(dieSound, playerGO.transform.position);

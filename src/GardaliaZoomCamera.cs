@@ -91,24 +91,24 @@ public class GardaliaZoomCamera : MonoBehaviour
 		{
 			if (mouseWheelZoomDirectionIsInverted)
 			{
-				Vector3 v = myCam.transform.position;
-				v.z = myCam.transform.position.z + Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
-				myCam.transform.position = v;
+				Vector3 zoomed = myCam.transform.position;
+				zoomed.z = myCam.transform.position.z + Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
+				myCam.transform.position = zoomed;
 			}
 			else
 			{
-				Vector3 v2 = myCam.transform.position;
-				v2.z = myCam.transform.position.z - Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
-				myCam.transform.position = v2;
+				Vector3 zoomed = myCam.transform.position;
+				zoomed.z = myCam.transform.position.z - Input.GetAxis("Mouse ScrollWheel") * -zoomSpeed * Time.deltaTime;
+				myCam.transform.position = zoomed;
 			}
 			// Max then Min together clamp z to [perspectiveDistanceMin, perspectiveDistanceMax]:
 			// with the defaults, 70 becomes 64 and 2 becomes 4.
-			Vector3 v3 = myCam.transform.position;
-			v3.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
-			myCam.transform.position = v3;
-			Vector3 v4 = myCam.transform.position;
-			v4.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
-			myCam.transform.position = v4;
+			Vector3 clampedLow = myCam.transform.position;
+			clampedLow.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+			myCam.transform.position = clampedLow;
+			Vector3 clampedHigh = myCam.transform.position;
+			clampedHigh.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+			myCam.transform.position = clampedHigh;
 			currentDistanceValue = myCam.transform.position.z;
 		}
 		// Plus and minus apply a fixed 0.225 step per physics step, not scaled by time. With a
@@ -126,15 +126,15 @@ public class GardaliaZoomCamera : MonoBehaviour
 				}
 				else
 				{
-					Vector3 v5 = myCam.transform.position;
-					v5.z = myCam.transform.position.z + 0.225f;
-					myCam.transform.position = v5;
-					Vector3 v6 = myCam.transform.position;
-					v6.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
-					myCam.transform.position = v6;
-					Vector3 v7 = myCam.transform.position;
-					v7.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
-					myCam.transform.position = v7;
+					Vector3 zoomed = myCam.transform.position;
+					zoomed.z = myCam.transform.position.z + 0.225f;
+					myCam.transform.position = zoomed;
+					Vector3 clampedLow = myCam.transform.position;
+					clampedLow.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+					myCam.transform.position = clampedLow;
+					Vector3 clampedHigh = myCam.transform.position;
+					clampedHigh.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+					myCam.transform.position = clampedHigh;
 					currentDistanceValue = myCam.transform.position.z;
 				}
 			}
@@ -146,15 +146,15 @@ public class GardaliaZoomCamera : MonoBehaviour
 			}
 			else
 			{
-				Vector3 v8 = myCam.transform.position;
-				v8.z = myCam.transform.position.z - 0.225f;
-				myCam.transform.position = v8;
-				Vector3 v9 = myCam.transform.position;
-				v9.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
-				myCam.transform.position = v9;
-				Vector3 v10 = myCam.transform.position;
-				v10.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
-				myCam.transform.position = v10;
+				Vector3 zoomed = myCam.transform.position;
+				zoomed.z = myCam.transform.position.z - 0.225f;
+				myCam.transform.position = zoomed;
+				Vector3 clampedLow = myCam.transform.position;
+				clampedLow.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+				myCam.transform.position = clampedLow;
+				Vector3 clampedHigh = myCam.transform.position;
+				clampedHigh.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+				myCam.transform.position = clampedHigh;
 				currentDistanceValue = myCam.transform.position.z;
 			}
 		}
@@ -175,15 +175,15 @@ public class GardaliaZoomCamera : MonoBehaviour
 			}
 			else
 			{
-				Vector3 v11 = myCam.transform.position;
-				v11.z = myCam.transform.position.z - 0.225f;
-				myCam.transform.position = v11;
-				Vector3 v12 = myCam.transform.position;
-				v12.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
-				myCam.transform.position = v12;
-				Vector3 v13 = myCam.transform.position;
-				v13.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
-				myCam.transform.position = v13;
+				Vector3 zoomed = myCam.transform.position;
+				zoomed.z = myCam.transform.position.z - 0.225f;
+				myCam.transform.position = zoomed;
+				Vector3 clampedLow = myCam.transform.position;
+				clampedLow.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+				myCam.transform.position = clampedLow;
+				Vector3 clampedHigh = myCam.transform.position;
+				clampedHigh.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+				myCam.transform.position = clampedHigh;
 				currentDistanceValue = myCam.transform.position.z;
 			}
 		}
@@ -195,15 +195,15 @@ public class GardaliaZoomCamera : MonoBehaviour
 		}
 		else
 		{
-			Vector3 v14 = myCam.transform.position;
-			v14.z = myCam.transform.position.z + 0.225f;
-			myCam.transform.position = v14;
-			Vector3 v15 = myCam.transform.position;
-			v15.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
-			myCam.transform.position = v15;
-			Vector3 v16 = myCam.transform.position;
-			v16.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
-			myCam.transform.position = v16;
+			Vector3 zoomed = myCam.transform.position;
+			zoomed.z = myCam.transform.position.z + 0.225f;
+			myCam.transform.position = zoomed;
+			Vector3 clampedLow = myCam.transform.position;
+			clampedLow.z = Mathf.Max(myCam.transform.position.z, perspectiveDistanceMin);
+			myCam.transform.position = clampedLow;
+			Vector3 clampedHigh = myCam.transform.position;
+			clampedHigh.z = Mathf.Min(myCam.transform.position.z, perspectiveDistanceMax);
+			myCam.transform.position = clampedHigh;
 			currentDistanceValue = myCam.transform.position.z;
 		}
 	}
