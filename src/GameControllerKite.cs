@@ -127,7 +127,7 @@ public class GameControllerKite : BaseClassGameController {
 	
 	public override  void OnSceneEnabled (){
 		
-		globalGameController = (GameController) GameController.GetInstance();
+		globalGameController = GameController.GetInstance();
 		globalGameController.cameraTransitionIntroAlreadyPlayedForChallenge = false; // in the GameControllerKite OnSceneEnabled set cameraTransitionIntroAlreadyPlayedForChallenge false for all levels obviously
 		
 		if (globalGameController.menuBobModelGO) {
@@ -158,7 +158,7 @@ public class GameControllerKite : BaseClassGameController {
 		style.normal.textColor = new Color(255f, 255f, 255f, 1f);
 		
 	
-		messageDisplayer = (MessageDisplayer) MessageDisplayer.GetInstance();
+		messageDisplayer = MessageDisplayer.GetInstance();
 		
 		targetPointsRequiredInLevelsJSArray = new UnityScript.Lang.Array();
 		
@@ -466,7 +466,7 @@ public class GameControllerKite : BaseClassGameController {
 		bobsStartPosition = ingameBobControllableGO.transform.position;
 		bobsStartRotation = ingameBobControllableGO.transform.rotation;
 		
-		globalGameController = (GameController) GameController.GetInstance();
+		globalGameController = GameController.GetInstance();
 		globalGameController.previousGameModeController = globalGameController.currentGameModeController;
 		globalGameController.currentGameModeController = this;
 		
@@ -1073,9 +1073,8 @@ public override	void triggerNextLevel () {
 						posRec = new Rect(retryButtonRect.x + retryButtonRect.width - 94, 11, 300, 50);
 						GUI.Label(posRec, ringCountAlreadyPassedInThisLevel + " / " + targetRingCountToPassInThisLevel, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
 						
-						int b = 1;
 					    var color2 = GUI.color;
-					    color2.a = b;
+					    color2.a = 1;
 					    GUI.color = color2;
 					    
 					   GUI.color = Color.white;
@@ -1100,9 +1099,8 @@ public override	void triggerNextLevel () {
 						posRec = new Rect(retryButtonRect.x + retryButtonRect.width + 98 + alignOffsetX, 11, 300, 50);
 						GUI.Label(posRec, "points: " + pointsGottenThisLevel + " / " + targetPointsRequiredThisLevel, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
 						
-						var	 c= 1;
 					    var color4 = GUI.color;
-					    color4.a = c;
+					    color4.a = 1;
 					    GUI.color = color4;
 					    
 					   GUI.color = Color.white;
