@@ -53,7 +53,7 @@ public class ExplosionAdvanced : MonoBehaviour
 		while (num2 < length2)
 		{
 			Collider collider = array2[num2];
-			if ((bool)collider.rigidbody)
+			if (collider.rigidbody)
 			{
 				// Upwards modifier 3 throws objects up as well as outward.
 				collider.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3f);
@@ -61,7 +61,7 @@ public class ExplosionAdvanced : MonoBehaviour
 			num2++;
 		}
 
-		if ((bool)particleEmitter)
+		if (particleEmitter)
 		{
 			particleEmitter.emit = true;
 			yield return new WaitForSeconds(0.5f);

@@ -10,7 +10,7 @@ public class Instructions : MonoBehaviour
 	{
 		GUI.skin = GUIskin;
 		// The box leaves a 4% margin at each side and spans 70% of the height from 5% down.
-		GUI.Box(new Rect((float)Screen.width * 0.04f, (float)Screen.height * 0.05f, (float)Screen.width * 0.92f, (float)Screen.height * 0.7f), InstructionsText);
+		GUI.Box(new Rect(Screen.width * 0.04f, Screen.height * 0.05f, Screen.width * 0.92f, Screen.height * 0.7f), InstructionsText);
 	}
 	public virtual void Main()
 	{
