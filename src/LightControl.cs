@@ -18,8 +18,7 @@ public class LightControl : MonoBehaviour
         {
             shakeTime -= Time.deltaTime;
             // Offset is scaled per axis by moveSize, by default 2, 1 and 2.
-            var xOffset = baseOffset - SmoothRandom.GetVector3(shakeSpeed);
-            var offset = xOffset;
+            var offset = baseOffset - SmoothRandom.GetVector3(shakeSpeed);
             offset = Vector3.Scale(moveSize, offset);
             transform.localPosition = offset + basePosition;
             yield return 0;

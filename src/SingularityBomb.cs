@@ -80,17 +80,14 @@ public class SingularityBomb : MonoBehaviour
         while (time > 0)
         {
             time -= Time.deltaTime;
-            var xVal = Mathf.Lerp(maxScale, minScale, time / originalTime);
             var xLocIn = singularity.transform.localScale;
-            xLocIn.x = xVal;
+            xLocIn.x = Mathf.Lerp(maxScale, minScale, time / originalTime);
             singularity.transform.localScale = xLocIn;
-            var yVal = Mathf.Lerp(maxScale, minScale, time / originalTime);
             var yLocIn = singularity.transform.localScale;
-            yLocIn.y = yVal;
+            yLocIn.y = Mathf.Lerp(maxScale, minScale, time / originalTime);
             singularity.transform.localScale = yLocIn;
-            var zVal = Mathf.Lerp(maxScale, minScale, time / originalTime);
             var zLocIn = singularity.transform.localScale;
-            zLocIn.z = zVal;
+            zLocIn.z = Mathf.Lerp(maxScale, minScale, time / originalTime);
             singularity.transform.localScale = zLocIn;
             yield return 0;
         }
