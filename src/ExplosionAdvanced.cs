@@ -27,12 +27,8 @@ public class ExplosionAdvanced : MonoBehaviour
 		Vector3 explosionPosition = transform.position;
 		Collider[] colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
 
-		int num = 0;
-		Collider[] array = colliders;
-		int length = array.Length;
-		while (num < length)
+		foreach (Collider collider in colliders)
 		{
-			Collider collider = array[num];
 			Vector3 closestPoint = collider.ClosestPointOnBounds(explosionPosition);
 			float distance = Vector3.Distance(closestPoint, explosionPosition);
 			// Damage falls off linearly with distance to the collider's bounds. At radius 5 and
@@ -43,22 +39,16 @@ public class ExplosionAdvanced : MonoBehaviour
 			// Objects without ApplyDamage are skipped. A body with several colliders gets one
 			// message per collider.
 			collider.SendMessageUpwards("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
-			num++;
 		}
 
 		colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
-		int num2 = 0;
-		Collider[] array2 = colliders;
-		int length2 = array2.Length;
-		while (num2 < length2)
+		foreach (Collider collider in colliders)
 		{
-			Collider collider = array2[num2];
 			if (collider.rigidbody)
 			{
 				// Upwards modifier 3 throws objects up as well as outward.
 				collider.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3f);
 			}
-			num2++;
 		}
 
 		if (particleEmitter)

@@ -99,10 +99,8 @@ public class SingularityBomb : MonoBehaviour
         Vector3 gravityCenter = transform.position;
         // First pass damages every Enemy with a rigidbody before any object is pulled.
         var colliders =Physics.OverlapSphere(gravityCenter, gravityRadius);
-        var collider__enumerator1 = colliders.GetEnumerator();
-        while (collider__enumerator1.MoveNext())
+        foreach (Collider collider in colliders)
         {
-            var collider = (Collider)collider__enumerator1.Current;
             if (collider.rigidbody)
             {
                 if (collider.tag == "Enemy")
@@ -113,10 +111,8 @@ public class SingularityBomb : MonoBehaviour
         }
         // Queried again so the grab pass sees objects left over after the damage messages.
         colliders = Physics.OverlapSphere(gravityCenter, gravityRadius);
-        var collider__enumerator2 = colliders.GetEnumerator();
-        while (collider__enumerator2.MoveNext())
+        foreach (Collider collider in colliders)
         {
-            var collider = (Collider)collider__enumerator2.Current;
             if (collider.rigidbody)
             {
                 if (collider.tag == "CanGrab")
