@@ -80,17 +80,14 @@ public class SingularityBomb : MonoBehaviour
         while (time > 0)
         {
             time -= Time.deltaTime;
-            var xVal = Mathf.Lerp(maxScale, minScale, time / originalTime);
             var xLocIn = singularity.transform.localScale;
-            xLocIn.x = xVal;
+            xLocIn.x = Mathf.Lerp(maxScale, minScale, time / originalTime);
             singularity.transform.localScale = xLocIn;
-            var yVal = Mathf.Lerp(maxScale, minScale, time / originalTime);
             var yLocIn = singularity.transform.localScale;
-            yLocIn.y = yVal;
+            yLocIn.y = Mathf.Lerp(maxScale, minScale, time / originalTime);
             singularity.transform.localScale = yLocIn;
-            var zVal = Mathf.Lerp(maxScale, minScale, time / originalTime);
             var zLocIn = singularity.transform.localScale;
-            zLocIn.z = zVal;
+            zLocIn.z = Mathf.Lerp(maxScale, minScale, time / originalTime);
             singularity.transform.localScale = zLocIn;
             yield return 0;
         }
@@ -102,10 +99,8 @@ public class SingularityBomb : MonoBehaviour
         Vector3 gravityCenter = transform.position;
         // First pass damages every Enemy with a rigidbody before any object is pulled.
         var colliders =Physics.OverlapSphere(gravityCenter, gravityRadius);
-        var collider__enumerator1 = colliders.GetEnumerator();
-        while (collider__enumerator1.MoveNext())
+        foreach (Collider collider in colliders)
         {
-            var collider = (Collider)collider__enumerator1.Current;
             if (collider.rigidbody)
             {
                 if (collider.tag == "Enemy")
@@ -116,10 +111,8 @@ public class SingularityBomb : MonoBehaviour
         }
         // Queried again so the grab pass sees objects left over after the damage messages.
         colliders = Physics.OverlapSphere(gravityCenter, gravityRadius);
-        var collider__enumerator2 = colliders.GetEnumerator();
-        while (collider__enumerator2.MoveNext())
+        foreach (Collider collider in colliders)
         {
-            var collider = (Collider)collider__enumerator2.Current;
             if (collider.rigidbody)
             {
                 if (collider.tag == "CanGrab")
