@@ -19,13 +19,11 @@ public partial class StandardGUI : MonoBehaviour {
       // against the range -1 to 1. The background is drawn only while screen 0 is outside that
       // range.
       if (!new Rect(-1, -1, 2, 2).Contains(matPos[0])) if (backgroundImg) {
-        float num, num2;
         Color color;
         // Background alpha is the fade progress times the cap. For example, 0.5 * 0.8 draws at
         // 0.4.
-        num = currentBGOpacity * backgroundMaxOpacity;
         color = GUI.color;
-        num2 = (color.a = num);
+        color.a = currentBGOpacity * backgroundMaxOpacity;
         GUI.color = color;
         // The background is a square sized from the longer side, so it covers the screen in either
         // orientation while the matrix rotates it. With width 1024 and factor 0.25, it starts at
@@ -35,20 +33,16 @@ public partial class StandardGUI : MonoBehaviour {
         } else {
           GUI.DrawTexture(new Rect((-0.5f - backgroundSizeFactor) * Screen.height, (-0.5f - backgroundSizeFactor) * Screen.height, Screen.height * (1 + backgroundSizeFactor * 2), Screen.height * (1 + backgroundSizeFactor * 2)), backgroundImg);
         }
-        float num3, num4;
         // Alpha is reset to 1 so that the controls drawn after this are not faded with the
         // background.
-        num3 = 1;
         color = GUI.color;
-        num4 = (color.a = num3);
+        color.a = 1;
         GUI.color = color;
       }
       if (bgBarsBgImg) {
-        float num5, num6;
         Color color2;
-        num5 = currentBGOpacity * backgroundMaxOpacity;
         color2 = GUI.color;
-        num6 = (color2.a = num5);
+        color2.a = currentBGOpacity * backgroundMaxOpacity;
         GUI.color = color2;
         bgTopBarRect.x = (-0.5f - backgroundSizeFactor) * Screen.width;
         // The top bar starts one full screen height (plus 2) above the center and ends at
@@ -62,36 +56,24 @@ public partial class StandardGUI : MonoBehaviour {
         bgBottomBarRect.width = Screen.width * (1 + backgroundSizeFactor * 2);
         bgBottomBarRect.height = Screen.height * 1f;
         if (Screen.width > Screen.height) {
-          float num7, num8;
-          num7 = 0.9f;
           color2 = GUI.color;
-          num8 = (color2.a = num7);
+          color2.a = 0.9f;
           GUI.color = color2;
-          float num9, num10;
-          num9 = 0.9f;
           color2 = GUI.color;
-          num10 = (color2.a = num9);
+          color2.a = 0.9f;
           GUI.color = color2;
-          float num11, num12;
-          num11 = 1f;
           color2 = GUI.color;
-          num12 = (color2.a = num11);
+          color2.a = 1f;
           GUI.color = color2;
         }
       }
-      float num13;
-      float num14;
       Color color3;
-      num13 = 0.9f;
       color3 = GUI.color;
-      num14 = (color3.a = num13);
+      color3.a = 0.9f;
       GUI.color = color3;
-      int num15;
-      float num16;
       Color color4;
-      num15 = 1;
       color4 = GUI.color;
-      num16 = (color4.a = num15);
+      color4.a = 1;
       GUI.color = color4;
       // While a popup is shown, all menu controls stay disabled. They are re-enabled after
       // drawPopupWindow stops being called.
@@ -101,11 +83,9 @@ public partial class StandardGUI : MonoBehaviour {
       // one screen of the center. Screens that slide out are deactivated.
       if (guiOpacity[0] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[0])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
-        float num17, num18;
         Color color5;
-        num17 = (float)guiOpacity[0];
         color5 = GUI.color;
-        num18 = (color5.a = num17);
+        color5.a = guiOpacity[0];
         GUI.color = color5;
         quat.eulerAngles = matAngle[0];
         // Each screen gets its own transform, composed onto the global matrix saved in guiMatrix.
@@ -144,11 +124,9 @@ public partial class StandardGUI : MonoBehaviour {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
       if (guiOpacity[1] > 0) if (new Rect(-1, -1, 2, 2).Contains(matPos[1])) {
-        float num19, num20;
         Color color6;
-        num19 = (float)guiOpacity[1];
         color6 = GUI.color;
-        num20 = (color6.a = num19);
+        color6.a = guiOpacity[1];
         GUI.color = color6;
         quat.eulerAngles = matAngle[1];
         matpos = new Vector3(Mathf.Round(Screen.width * matPos[1].x), Mathf.Round(Screen.height * matPos[1].y), matPos[1].z);
@@ -291,17 +269,13 @@ public partial class StandardGUI : MonoBehaviour {
     GUI.matrix = Matrix4x4.identity;
     // The fader is skipped entirely at zero opacity. Alpha is put back to 1 afterwards.
     if (currentFaderOpacity > 0) {
-      float num21, num22;
       Color color7;
-      num21 = currentFaderOpacity;
       color7 = GUI.color;
-      num22 = (color7.a = num21);
+      color7.a = currentFaderOpacity;
       GUI.color = color7;
       GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), faderImg);
-      float num23, num24;
-      num23 = 1f;
       color7 = GUI.color;
-      num24 = (color7.a = num23);
+      color7.a = 1f;
       GUI.color = color7;
     }
   }
