@@ -282,7 +282,7 @@ public partial class StandardGUI : MonoBehaviour {
   public void rotateCamToAddressGlowBug () {
     if (rotateCamerasWithMatrixAngle) {
       cams = (Camera[])FindObjectsOfType(typeof (Camera));
-      for (var index = 0; index < ((System.Array)cams).Length; index++) {
+      for (var index = 0; index < cams.Length; index++) {
       }
     }
   }
@@ -305,19 +305,16 @@ public partial class StandardGUI : MonoBehaviour {
     else
       orientationIsLandscape = false;
     if (rotateCamerasWithMatrixAngle) {
-      int num = 0;
+      int camIndex = 0;
       // Only the z rotation of each camera follows the angle. Null or destroyed entries are
       // skipped.
-      while (num < ((System.Array)cams).Length) {
-        if (cams[num]) {
-          float num2 = matrixAngleClamped;
-          Vector3 eulerAngles = cams[num].transform.eulerAngles;
-          float num3;
-          eulerAngles.z = num3 = num2;
-          Vector3 eulerAngles2;
-          cams[num].transform.eulerAngles = eulerAngles2 = eulerAngles;
+      while (camIndex < cams.Length) {
+        if (cams[camIndex]) {
+          Vector3 eulerAngles = cams[camIndex].transform.eulerAngles;
+          eulerAngles.z = matrixAngleClamped;
+          cams[camIndex].transform.eulerAngles = eulerAngles;
         }
-        num++;
+        camIndex++;
       }
     }
     // Resources and rects are reloaded only when the scale changes. A scale of 1.5 or more picks
