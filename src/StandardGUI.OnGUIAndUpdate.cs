@@ -337,10 +337,9 @@ public partial class StandardGUI : MonoBehaviour {
       scrollAreaHeight -= screenRect.y + screenRect.height - bgBottomBarRect.y;
       scrollAreaWidth = levelSelectionListScrollAreaRect.width;
       _contentHeight = buttonCount * buttonHeight;
-      float num;
-      num = 5;
-      if (Screen.width >= 960) num = 10;
-      _scrollBarV_X = Mathf.Max(levelSelectionListScrollAreaRect.x + levelSelectionListScrollAreaRect.width - 3, levelSelectionListScrollAreaRect.x + screenRect.width - (_scrollBarV_Width + num));
+      float scrollBarMargin = 5;
+      if (Screen.width >= 960) scrollBarMargin = 10;
+      _scrollBarV_X = Mathf.Max(levelSelectionListScrollAreaRect.x + levelSelectionListScrollAreaRect.width - 3, levelSelectionListScrollAreaRect.x + screenRect.width - (_scrollBarV_Width + scrollBarMargin));
       // The thumb height is the visible fraction of the content. An area of 400 over 1000 of
       // content gives 160.
       _scrollBarV_Height = scrollAreaHeight * Mathf.Max(0, scrollAreaHeight / _contentHeight);
@@ -366,10 +365,10 @@ public partial class StandardGUI : MonoBehaviour {
           // example, a 100 pixel gap becomes 80 after one frame. Gaps of 1 or less close at once.
           if (_contentHeight >= scrollAreaHeight && _contentY < scrollAreaHeight - _contentHeight) {
             inertia.y = 0;
-            double num2 = scrollAreaHeight - _contentHeight;
-            var num3 = num2 - _contentY;
-            if (num3 > 1) num3 *= 0.2f;
-            _contentY = (float)(_contentY + num3);
+            double minY = scrollAreaHeight - _contentHeight;
+            var distanceBack = minY - _contentY;
+            if (distanceBack > 1) distanceBack *= 0.2f;
+            _contentY = (float)(_contentY + distanceBack);
           }
           // Content shorter than the area eases back to 0 instead of to the bottom edge.
           if (_contentHeight < scrollAreaHeight && _contentY < 0) {
@@ -402,10 +401,10 @@ public partial class StandardGUI : MonoBehaviour {
           }
           if (_contentWidth >= panelWidth && _contentX < panelWidth - _contentWidth) {
             inertia.x = 0;
-            double num2 = panelWidth - _contentWidth;
-            var num4 = num2 - _contentX;
-            if (num4 > 1) num4 *= 0.2f;
-            _contentX = (float)(_contentX + num4);
+            double minX = panelWidth - _contentWidth;
+            var distanceBack = minX - _contentX;
+            if (distanceBack > 1) distanceBack *= 0.2f;
+            _contentX = (float)(_contentX + distanceBack);
           }
           if (_contentWidth < panelWidth && _contentX < 0) {
             inertia.x = 0;
@@ -428,10 +427,9 @@ public partial class StandardGUI : MonoBehaviour {
       if (initializedLeaderboardList) {
         scrollAreaWidth = leaderboardListScrollAreaRect.width;
         scrollAreaWidth = leaderboardListScrollAreaRect.width;
-        float num;
-        num = 5;
-        if (Screen.width >= 960) num = 10;
-        scrollBarVX = (int)Mathf.Min(Screen.width - 8, Mathf.Max(leaderboardListScrollAreaRect.x + leaderboardListScrollAreaRect.width - 3, leaderboardListScrollAreaRect.x + screenRect.width - (scrollBarVWidth + num)));
+        float scrollBarMargin = 5;
+        if (Screen.width >= 960) scrollBarMargin = 10;
+        scrollBarVX = (int)Mathf.Min(Screen.width - 8, Mathf.Max(leaderboardListScrollAreaRect.x + leaderboardListScrollAreaRect.width - 3, leaderboardListScrollAreaRect.x + screenRect.width - (scrollBarVWidth + scrollBarMargin)));
         scrollBarVHeight = scrollAreaHeight * Mathf.Max(0, scrollAreaHeight / contentHeight);
         if (Input.GetMouseButtonDown(0)) this.handleMouseDownLeaderboard();
         if (Input.GetMouseButtonUp(0)) this.handleMouseUpLeaderboard();
@@ -449,10 +447,10 @@ public partial class StandardGUI : MonoBehaviour {
             }
             if (contentHeight >= scrollAreaHeight && contentY < scrollAreaHeight - contentHeight) {
               inertia.y = 0;
-              double num2 = scrollAreaHeight - contentHeight;
-              var num3 = num2 - contentY;
-              if (num3 > 1) num3 *= 0.2f;
-              contentY = (float)(contentY + num3);
+              double minY = scrollAreaHeight - contentHeight;
+              var distanceBack = minY - contentY;
+              if (distanceBack > 1) distanceBack *= 0.2f;
+              contentY = (float)(contentY + distanceBack);
             }
             if (contentHeight < scrollAreaHeight && contentY < 0) {
               inertia.y = 0;
@@ -475,10 +473,10 @@ public partial class StandardGUI : MonoBehaviour {
             }
             if (contentWidth >= scrollAreaWidth && contentX < scrollAreaWidth - contentWidth) {
               inertia.x = 0;
-              double num2 = scrollAreaWidth - contentWidth;
-              var num4 = num2 - contentX;
-              if (num4 > 1) num4 *= 0.2f;
-              contentX = (float)(contentX + num4);
+              double minX = scrollAreaWidth - contentWidth;
+              var distanceBack = minX - contentX;
+              if (distanceBack > 1) distanceBack *= 0.2f;
+              contentX = (float)(contentX + distanceBack);
             }
             if (contentWidth < scrollAreaWidth && contentX < 0) {
               inertia.x = 0;
