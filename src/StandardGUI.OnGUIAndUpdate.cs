@@ -78,7 +78,7 @@ public partial class StandardGUI : MonoBehaviour {
       // While a popup is shown, all menu controls stay disabled. They are re-enabled after
       // drawPopupWindow stops being called.
       if (showPopupWindow) GUI.enabled = false;
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[0] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[0];
       // Each screen's container object is active only while that screen has opacity and is within
       // one screen of the center. Screens that slide out are deactivated.
       if (guiOpacity[0] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[0])) {
@@ -99,7 +99,7 @@ public partial class StandardGUI : MonoBehaviour {
         GUI.backgroundColor = GUI.contentColor = Color.white;
         // Integer division keeps these anchors whole pixels. The Back, Settings and Info buttons
         // sit 10 pixels in from the corners.
-        mainMenuB2Rect.x = (float)(-(Screen.width / 2) + 10);
+        mainMenuB2Rect.x = -(Screen.width / 2) + 10;
         mainMenuB2Rect.y = Screen.height / 2 - (mainMenuB2Rect.height + 10);
         if (GUI.Button(mainMenuB2Rect, settingsButtonName)) switchToMenuSettings();
         mainMenuB3Rect.x = Screen.width / 2 - (mainMenuB3Rect.width + 10);
@@ -167,7 +167,7 @@ public partial class StandardGUI : MonoBehaviour {
         buttonRectSendFeedback.y = -(Screen.height / 2);
         GUI.SetNextControlName("customizecharacter");
         if (GUI.Button(buttonRectSendFeedback, "Customize Bob")) switchToMenuCharacterCustomization();
-        settingsTitleRect.x = (float)(-(Screen.width / 2) + 20);
+        settingsTitleRect.x = -(Screen.width / 2) + 20;
         drawHeaderLabel(settingsTitleRect, "Settings");
         musicLevel = GUI.HorizontalSlider(settingsSlider1Rect, musicLevel, 0, 1f, mySkin.GetStyle("musicSlider"), mySkin.GetStyle("musicSliderThumb"));
         soundLevel = GUI.HorizontalSlider(settingsSlider2Rect, soundLevel, 0, 1f, mySkin.GetStyle("musicSlider"), mySkin.GetStyle("soundSliderThumb"));
@@ -188,7 +188,7 @@ public partial class StandardGUI : MonoBehaviour {
             StartCoroutine(CloseMenu());
           }
         } else {
-          settingsB1Rect.x = (float)(-(Screen.width / 2) + 10);
+          settingsB1Rect.x = -(Screen.width / 2) + 10;
           settingsB1Rect.y = Screen.height / 2 - (settingsB1Rect.height + 10);
           if (GUI.Button(settingsB1Rect, "Back")) {
             AudioController.inst.PlaySound(1);
@@ -202,7 +202,7 @@ public partial class StandardGUI : MonoBehaviour {
           }
         }
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[2] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[2];
       if (guiOpacity[2] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[2])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawCreditsMenu();
@@ -218,42 +218,42 @@ public partial class StandardGUI : MonoBehaviour {
         // The same applies to level paging swipes.
         if (levelSelectionSwipeControl.controlEnabled) levelSelectionSwipeControl.controlEnabled = false;
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[4] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[4];
       if (guiOpacity[4] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[4])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawMainInfoMenu();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[5] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[5];
       if (guiOpacity[5] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[5])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawChangelogMenu();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[6] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[6];
       if (guiOpacity[6] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[6])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawChallengeSelectionMenu();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[7] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[7];
       if (guiOpacity[7] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[7])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawLevelSelectionList();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[8] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[8];
       if (guiOpacity[8] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[8])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawMenuCharacterCustomization();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[9] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[9];
       if (guiOpacity[9] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[9])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawMenuLeaderboard();

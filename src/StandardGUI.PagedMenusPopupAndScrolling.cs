@@ -429,19 +429,19 @@ public partial class StandardGUI : MonoBehaviour
 			        // square root, which gives rubber-band resistance. For example, 16 units
 			        // beyond min moves only 4.
 			        if (totalY < min.y)
-			            totalY = (float)(min.y - Mathf.Sqrt(min.y - totalY));
+			            totalY = min.y - Mathf.Sqrt(min.y - totalY);
 			        if (totalY > max.y)
-			            totalY = (float)(max.y + Mathf.Sqrt(totalY - max.y));
-			        contentY = (float)(firstPanelPos.y + totalY);
+			            totalY = max.y + Mathf.Sqrt(totalY - max.y);
+			        contentY = firstPanelPos.y + totalY;
 				}
 				else
-					contentY = (float)(firstPanelPos.y - totalY);
+					contentY = firstPanelPos.y - totalY;
 			} if (useHorizontal) {
 		        if (totalX < min.x)
-		            totalX = (float)(min.x - Mathf.Sqrt(min.x - totalX));
+		            totalX = min.x - Mathf.Sqrt(min.x - totalX);
 		        if (totalX > max.x)
-		            totalX = (float)(max.x + Mathf.Sqrt(totalX - max.x));
-		        contentX = (float)(firstPanelPos.x + totalX);
+		            totalX = max.x + Mathf.Sqrt(totalX - max.x);
+		        contentX = firstPanelPos.x + totalX;
 			}
 		}
 	}
@@ -509,9 +509,9 @@ public partial class StandardGUI : MonoBehaviour
 				if(useInvertedVerticalScrolling)
 				{
 			        if (totalY < min.y)
-			            totalY = (float)(min.y - Mathf.Sqrt(min.y - totalY));
+			            totalY = min.y - Mathf.Sqrt(min.y - totalY);
 			        if (totalY > max.y)
-			            totalY = (float)(max.y + Mathf.Sqrt(totalY - max.y));
+			            totalY = max.y + Mathf.Sqrt(totalY - max.y);
 			        _contentY = firstPanelPos.y + totalY;
 				}
 				else
@@ -519,9 +519,9 @@ public partial class StandardGUI : MonoBehaviour
 			} if (useHorizontal)
 			{
 		        if (totalX < min.x)
-		            totalX = (float)(min.x - Mathf.Sqrt(min.x - totalX));
+		            totalX = min.x - Mathf.Sqrt(min.x - totalX);
 		        if (totalX > max.x)
-		            totalX = (float)(max.x + Mathf.Sqrt(totalX - max.x));
+		            totalX = max.x + Mathf.Sqrt(totalX - max.x);
 		        _contentX = firstPanelPos.x + totalX;
 			}
 		}
