@@ -116,9 +116,8 @@ public partial class StandardGUI : MonoBehaviour
 	public virtual void  drawMenuLeaderboard ()
 	{
 		GUI.skin = mySkin;
-		var guiOpacity9 = guiOpacity[9];
 		Color origGuiColor = GUI.color;
-		origGuiColor.a = guiOpacity9;
+		origGuiColor.a = guiOpacity[9];
 		GUI.color = origGuiColor;
 		quat.eulerAngles = matAngle[9];
 		matpos = new Vector3(Mathf.Round(Screen.width * matPos[9].x), Mathf.Round(Screen.height * matPos[9].y), matPos[9].z);
@@ -141,9 +140,8 @@ public partial class StandardGUI : MonoBehaviour
 		if (hasHighscoresLoadingErrorToShow)
 			GUI.Label(new Rect(leaderboardTempTitleRect.x, -Screen.height / 2 + 150, leaderboardTempTitleRect.width, leaderboardTempTitleRect.height), "Could not load scores. Please try again later with stable internet connection.", mySkin.GetStyle("LargeLabel"));
 		buttonHeight = (int)leaderboardTempB1Rect.height;
-		var guiOpacity8 = 0.97f;
 		Color origGuiColor3 = GUI.color;
-		origGuiColor3.a = guiOpacity8;
+		origGuiColor3.a = 0.97f;
 		GUI.color = origGuiColor3;
 		GUI.depth = 1;
 		// Arrows appear only when there are at least two modes to page between, a mode is
@@ -217,22 +215,19 @@ public partial class StandardGUI : MonoBehaviour
 		}
 		// A scrollbar is only relevant when the rows are taller than the visible area.
 		if (initializedLeaderboardList && !(_contentHeight <= scrollAreaHeight)) {
-			var guiOpacity7 = 0.7f;
 			Color origGuiColor2 = GUI.color;
-			origGuiColor2.a = guiOpacity7;
+			origGuiColor2.a = 0.7f;
 			GUI.color = origGuiColor2;
 			scrollBarVX = (int)(leaderboardListScrollAreaRect.x + leaderboardListScrollAreaRect.width - 3);
-			var guiOpacity6 = 1;
 			Color origGuiColor4 = GUI.color;
-			origGuiColor4.a = guiOpacity6;
+			origGuiColor4.a = 1;
 			GUI.color = origGuiColor4;
 		}
 	}
 	public virtual void  drawLevelSelectionList ()
 	{
-		var guiOpacity7 = guiOpacity[7];
 		Color origGuiColor = GUI.color;
-		origGuiColor.a = guiOpacity7;
+		origGuiColor.a = guiOpacity[7];
 		GUI.color = origGuiColor;
 		quat.eulerAngles = matAngle[7];
 		matpos = new Vector3(Mathf.Round(Screen.width * matPos[7].x), Mathf.Round(Screen.height * matPos[7].y), matPos[7].z);
@@ -273,9 +268,8 @@ public partial class StandardGUI : MonoBehaviour
 		creditsTempTitleRect.x = -(Screen.width / 2) + 20;
 		drawHeaderLabel(creditsTempTitleRect, "Levels");
 		buttonHeight = (int)creditsTempB1Rect.height;
-		var guiOpacity6 = 0.97f;
 		Color origGuiColor3 = GUI.color;
-		origGuiColor3.a = guiOpacity6;
+		origGuiColor3.a = 0.97f;
 		GUI.color = origGuiColor3;
 		GUI.SetNextControlName("back");
 		creditsTempB1Rect.y = bottomButtonRowY;
@@ -318,9 +312,8 @@ public partial class StandardGUI : MonoBehaviour
 			GUI.EndGroup();
 		}
 		if (initialized && !(_contentHeight <= scrollAreaHeight)) {
-			var guiOpacity5 = 0.7f;
 			Color origGuiColor2 = GUI.color;
-			origGuiColor2.a = guiOpacity5;
+			origGuiColor2.a = 0.7f;
 			GUI.color = origGuiColor2;
 			GUI.DrawTexture(new Rect(_scrollBarV_X, _scrollBarV_Y, _scrollBarV_Width, 3), iphoneGUIScrollbarTop, ScaleMode.StretchToFill, true, 0);
 			// The middle piece is only drawn when the bar is taller than its two 3 unit caps.
@@ -329,9 +322,8 @@ public partial class StandardGUI : MonoBehaviour
 			// The bottom cap is kept at least 3 units below the top so the caps do not overlap on
 			// very short bars.
 			GUI.DrawTexture(new Rect(_scrollBarV_X, _scrollBarV_Y + Mathf.Max(3, _scrollBarV_Height - 3), _scrollBarV_Width, 3), iphoneGUIScrollbarBottom, ScaleMode.StretchToFill, true, 0);
-			var guiOpacity4 = 1;
 			Color origGuiColor4 = GUI.color;
-			origGuiColor4.a = guiOpacity4;
+			origGuiColor4.a = 1;
 			GUI.color = origGuiColor4;
 		}
 	}
