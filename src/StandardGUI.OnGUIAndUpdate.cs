@@ -40,10 +40,10 @@ public partial class StandardGUI : MonoBehaviour {
         GUI.color = color;
       }
       if (bgBarsBgImg) {
-        Color color2;
-        color2 = GUI.color;
-        color2.a = currentBGOpacity * backgroundMaxOpacity;
-        GUI.color = color2;
+        Color color;
+        color = GUI.color;
+        color.a = currentBGOpacity * backgroundMaxOpacity;
+        GUI.color = color;
         bgTopBarRect.x = (-0.5f - backgroundSizeFactor) * Screen.width;
         // The top bar starts one full screen height (plus 2) above the center and ends at
         // topBarPos scaled. Its bottom edge is what the level list uses as its top.
@@ -56,25 +56,24 @@ public partial class StandardGUI : MonoBehaviour {
         bgBottomBarRect.width = Screen.width * (1 + backgroundSizeFactor * 2);
         bgBottomBarRect.height = Screen.height * 1f;
         if (Screen.width > Screen.height) {
-          color2 = GUI.color;
-          color2.a = 0.9f;
-          GUI.color = color2;
-          color2 = GUI.color;
-          color2.a = 0.9f;
-          GUI.color = color2;
-          color2 = GUI.color;
-          color2.a = 1f;
-          GUI.color = color2;
+          color = GUI.color;
+          color.a = 0.9f;
+          GUI.color = color;
+          color = GUI.color;
+          color.a = 0.9f;
+          GUI.color = color;
+          color = GUI.color;
+          color.a = 1f;
+          GUI.color = color;
         }
       }
-      Color color3;
-      color3 = GUI.color;
-      color3.a = 0.9f;
-      GUI.color = color3;
-      Color color4;
-      color4 = GUI.color;
-      color4.a = 1;
-      GUI.color = color4;
+      Color menuColor;
+      menuColor = GUI.color;
+      menuColor.a = 0.9f;
+      GUI.color = menuColor;
+      menuColor = GUI.color;
+      menuColor.a = 1;
+      GUI.color = menuColor;
       // While a popup is shown, all menu controls stay disabled. They are re-enabled after
       // drawPopupWindow stops being called.
       if (showPopupWindow) GUI.enabled = false;
@@ -83,10 +82,10 @@ public partial class StandardGUI : MonoBehaviour {
       // one screen of the center. Screens that slide out are deactivated.
       if (guiOpacity[0] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[0])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
-        Color color5;
-        color5 = GUI.color;
-        color5.a = guiOpacity[0];
-        GUI.color = color5;
+        Color color;
+        color = GUI.color;
+        color.a = guiOpacity[0];
+        GUI.color = color;
         quat.eulerAngles = matAngle[0];
         // Each screen gets its own transform, composed onto the global matrix saved in guiMatrix.
         // Its scale is multiplied by globalScale per axis.
@@ -124,10 +123,10 @@ public partial class StandardGUI : MonoBehaviour {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
       if (guiOpacity[1] > 0) if (new Rect(-1, -1, 2, 2).Contains(matPos[1])) {
-        Color color6;
-        color6 = GUI.color;
-        color6.a = guiOpacity[1];
-        GUI.color = color6;
+        Color color;
+        color = GUI.color;
+        color.a = guiOpacity[1];
+        GUI.color = color;
         quat.eulerAngles = matAngle[1];
         matpos = new Vector3(Mathf.Round(Screen.width * matPos[1].x), Mathf.Round(Screen.height * matPos[1].y), matPos[1].z);
         GUI.matrix = guiMatrix * Matrix4x4.TRS(matpos, quat, Vector3.Scale(matScale[1], globalScale));
@@ -269,14 +268,14 @@ public partial class StandardGUI : MonoBehaviour {
     GUI.matrix = Matrix4x4.identity;
     // The fader is skipped entirely at zero opacity. Alpha is put back to 1 afterwards.
     if (currentFaderOpacity > 0) {
-      Color color7;
-      color7 = GUI.color;
-      color7.a = currentFaderOpacity;
-      GUI.color = color7;
+      Color color;
+      color = GUI.color;
+      color.a = currentFaderOpacity;
+      GUI.color = color;
       GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), faderImg);
-      color7 = GUI.color;
-      color7.a = 1f;
-      GUI.color = color7;
+      color = GUI.color;
+      color.a = 1f;
+      GUI.color = color;
     }
   }
   public void rotateCamToAddressGlowBug () {
