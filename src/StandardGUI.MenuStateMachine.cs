@@ -45,14 +45,14 @@ public partial class StandardGUI : MonoBehaviour
 		return Tween(seconds, t => { matPos[slot] = Vector3.Lerp(fromPos, toPos, t); guiOpacity[slot] = Mathf.Lerp(fromOpacity, toOpacity, t); });
 	}
 
-	/// <summary>Moves the title camera to x; the background over the 3D title fades out with v 1 (the main menu) and in with v 0.</summary>
-	public IEnumerator AnimateCamera(float targetX, float v, float seconds)
+	/// <summary>Moves the title camera to x; the background over the 3D title fades out with titleVisibility 1 (the main menu) and in with titleVisibility 0.</summary>
+	public IEnumerator AnimateCamera(float targetX, float titleVisibility, float seconds)
 	{
 		Transform cam = Camera.main ? Camera.main.transform : null;
 		float fromX = cam ? cam.position.x : targetX, fromOpacity = currentBGOpacity;
 		return Tween(seconds, t =>
 		{
-			currentBGOpacity = Mathf.Lerp(fromOpacity, 1 - v, t);
+			currentBGOpacity = Mathf.Lerp(fromOpacity, 1 - titleVisibility, t);
 			if (cam) cam.position = new Vector3(Mathf.Lerp(fromX, targetX, t), cam.position.y, cam.position.z);
 		});
 	}
