@@ -330,9 +330,8 @@ public partial class StandardGUI : MonoBehaviour {
 					lockHeightOffset=-22;
 				}
 				
-				float iconAlpha = 1;
 				Color iconColor = GUI.color;
-				iconColor.a = iconAlpha;
+				iconColor.a = 1;
 				GUI.color = iconColor;
 				
 				if (currentModeInfo.modeIcon) {
@@ -354,10 +353,8 @@ public partial class StandardGUI : MonoBehaviour {
 			}
 		}
 		
-		float finalAlpha;
-		finalAlpha = 1;
 		Color finalColor = GUI.color;
-		finalColor.a = finalAlpha;
+		finalColor.a = 1;
 		GUI.color = finalColor;
 	}
 	
@@ -507,10 +504,8 @@ public partial class StandardGUI : MonoBehaviour {
 		
 		// The whole-number alpha of 1 becomes 1.0f when assigned. The colour is then replaced by
 		// white anyway.
-		int fullAlpha;
-		fullAlpha = 1;
 		Color fullColor = GUI.color;
-		fullColor.a = fullAlpha;
+		fullColor.a = 1;
 		GUI.color = fullColor;
 		GUI.color = Color.white;
 		

@@ -102,9 +102,8 @@ public partial class StandardGUI : MonoBehaviour
 
 			    // The alpha is set back to 1 so the header, brackets and Back button after this
 			    // block are drawn opaque.
-			    var alphaOne = 1f;
 			    var tempGuiColor4 = GUI.color;
-			    tempGuiColor4.a = alphaOne;
+			    tempGuiColor4.a = 1f;
 			    GUI.color = tempGuiColor4;
 			}
 		}
@@ -146,9 +145,8 @@ public partial class StandardGUI : MonoBehaviour
 			if ((GUI.color.a > 0) && (Mathf.Round(infoSwipeControl.smoothValue) + 1 < infoImg.Length) && (Mathf.Round(infoSwipeControl.smoothValue) + 1 >= 0)) // Make sure next image exists in array
 				GUI.DrawTexture(new Rect(infoScrollOffset + infoRect.width, infoRect.y, infoRect.width, infoRect.height), infoImg[(int)(Mathf.Round(infoSwipeControl.smoothValue) + 1)]); // Draw next image
 			
-			var alphaOne = 1;
 			var tempGUIColor4 = GUI.color;
-			tempGUIColor4.a = alphaOne;
+			tempGUIColor4.a = 1;
 			GUI.color = tempGUIColor4;
 		}
 
@@ -283,9 +281,8 @@ public partial class StandardGUI : MonoBehaviour
 				GUI.DrawTexture(new Rect(levelButtonScrollOffset + levelSelectionImgRect.width, levelSelectionImgRect.y, levelSelectionImgRect.width, levelSelectionImgRect.height), levelImgOverlayComplete);
 		}
 		
-		var alphaVal = 1;
 		var tempGUIColor4 = GUI.color;
-		tempGUIColor4.a = alphaVal;
+		tempGUIColor4.a = 1;
 		GUI.color = tempGUIColor4;
 		
 		button1Rect.y = bottomButtonRowY;
@@ -351,9 +348,8 @@ public partial class StandardGUI : MonoBehaviour
 				StartCoroutine(ShowPauseMenu());
 			}
 
-			float alphaOne = 1;
 			var tempGuiColor = GUI.color;
-			tempGuiColor.a = alphaOne;
+			tempGuiColor.a = 1;
 			GUI.color = tempGuiColor;
 		}
 	}
