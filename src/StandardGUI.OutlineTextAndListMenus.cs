@@ -232,31 +232,31 @@ public partial class StandardGUI : MonoBehaviour
 		quat.eulerAngles = matAngle[7];
 		matpos = new Vector3(Mathf.Round(Screen.width * matPos[7].x), Mathf.Round(Screen.height * matPos[7].y), matPos[7].z);
 		GUI.matrix = guiMatrix * Matrix4x4.TRS(matpos, quat, Vector3.Scale(matScale[7], globalScale));
-		Rect creditsTempTitleRect = new Rect();
-		Rect creditsTempB1Rect = new Rect();
-		Rect creditsTempSendFeedbackRect = new Rect();
+		Rect titleRect = new Rect();
+		Rect backRect = new Rect();
+		Rect createLevelsRect = new Rect();
 		if (!orientationIsLandscape) {
-			creditsTempTitleRect = creditsTitleRect;
-			creditsTempB1Rect = creditsB1Rect;
-			creditsTempSendFeedbackRect = buttonRectSendFeedback;
+			titleRect = creditsTitleRect;
+			backRect = creditsB1Rect;
+			createLevelsRect = buttonRectSendFeedback;
 		} else {
-			creditsTempTitleRect = creditsTitleLRect;
-			creditsTempB1Rect = creditsB1LRect;
-			creditsTempSendFeedbackRect = buttonLRectSendFeedback;
+			titleRect = creditsTitleLRect;
+			backRect = creditsB1LRect;
+			createLevelsRect = buttonLRectSendFeedback;
 		}
-		creditsTempTitleRect.y -= ipadTopBarDifference;
-		creditsTempB1Rect.y += ipadBottomBarDifference;
-		creditsTempTitleRect.x -= iPadLeftEdgeDifference;
-		creditsTempB1Rect.x -= iPadLeftEdgeDifference;
-		creditsTempSendFeedbackRect.x += iPadLeftEdgeDifference;
-		creditsTempSendFeedbackRect.y -= ipadBottomBarDifference;
-		creditsTempSendFeedbackRect.x = Screen.width / 2 - (creditsTempSendFeedbackRect.width + 5);
-		creditsTempSendFeedbackRect.y = -Screen.height / 2;
+		titleRect.y -= ipadTopBarDifference;
+		backRect.y += ipadBottomBarDifference;
+		titleRect.x -= iPadLeftEdgeDifference;
+		backRect.x -= iPadLeftEdgeDifference;
+		createLevelsRect.x += iPadLeftEdgeDifference;
+		createLevelsRect.y -= ipadBottomBarDifference;
+		createLevelsRect.x = Screen.width / 2 - (createLevelsRect.width + 5);
+		createLevelsRect.y = -Screen.height / 2;
 		GUI.SetNextControlName("editLevels");
 		// Level creation is offered only in the cannonball mode, and it swaps the chosen mode to
 		// the editor entry before switching.
 		if (globalGameController.chosenGameMode.hSListIdName == "cannonball") {
-			if (GUI.Button(creditsTempSendFeedbackRect, "Create Levels")) {
+			if (GUI.Button(createLevelsRect, "Create Levels")) {
 				globalGameController.setPause(false);
 				Blackbox.inLevelEditor = true;
 				StartCoroutine(closeGUIKitGUI());
@@ -265,17 +265,17 @@ public partial class StandardGUI : MonoBehaviour
 				globalGameController.switchToEditor();
 			}
 		}
-		creditsTempTitleRect.x = -(Screen.width / 2) + 20;
-		drawHeaderLabel(creditsTempTitleRect, "Levels");
-		buttonHeight = (int)creditsTempB1Rect.height;
+		titleRect.x = -(Screen.width / 2) + 20;
+		drawHeaderLabel(titleRect, "Levels");
+		buttonHeight = (int)backRect.height;
 		Color origGuiColor3 = GUI.color;
 		origGuiColor3.a = 0.97f;
 		GUI.color = origGuiColor3;
 		GUI.SetNextControlName("back");
-		creditsTempB1Rect.y = bottomButtonRowY;
-		creditsTempB1Rect.x = -(Screen.width / 2) + 10;
-		creditsTempB1Rect.y = Screen.height / 2 - (creditsTempB1Rect.height + 10);
-		if (GUI.Button(creditsTempB1Rect, "Back")) {
+		backRect.y = bottomButtonRowY;
+		backRect.x = -(Screen.width / 2) + 10;
+		backRect.y = Screen.height / 2 - (backRect.height + 10);
+		if (GUI.Button(backRect, "Back")) {
 			AudioController.inst.PlaySound(1);
 			if (titleMainMenuScrollSceneInAndOut)
 				StartCoroutine(AnimateCamera(105, 0, 0.5f));
@@ -300,7 +300,7 @@ public partial class StandardGUI : MonoBehaviour
 			if (retinaDevice)
 				scrollAreaHeight = bottomButtonRowY - leaderboardListScrollAreaRect.y;
 			gridItemHeight = (int)characterCustomizationButtonRect.width;
-			float max_y = Screen.height / 2 - (creditsTempB1Rect.height + 10);
+			float max_y = Screen.height / 2 - (backRect.height + 10);
 			// Here the smaller value is taken, so the list can start lower than in the
 			// leaderboard; non-retina devices then raise it by 40.
 			float min_y = Mathf.Min(-Screen.height / 2 + gridItemHeight + 20, -(scrollAreaHeight / 2) - 20);
