@@ -19,13 +19,11 @@ public partial class StandardGUI : MonoBehaviour {
       // against the range -1 to 1. The background is drawn only while screen 0 is outside that
       // range.
       if (!new Rect(-1, -1, 2, 2).Contains(matPos[0])) if (backgroundImg) {
-        float num, num2;
         Color color;
         // Background alpha is the fade progress times the cap. For example, 0.5 * 0.8 draws at
         // 0.4.
-        num = currentBGOpacity * backgroundMaxOpacity;
         color = GUI.color;
-        num2 = (color.a = num);
+        color.a = currentBGOpacity * backgroundMaxOpacity;
         GUI.color = color;
         // The background is a square sized from the longer side, so it covers the screen in either
         // orientation while the matrix rotates it. With width 1024 and factor 0.25, it starts at
@@ -35,21 +33,17 @@ public partial class StandardGUI : MonoBehaviour {
         } else {
           GUI.DrawTexture(new Rect((-0.5f - backgroundSizeFactor) * Screen.height, (-0.5f - backgroundSizeFactor) * Screen.height, Screen.height * (1 + backgroundSizeFactor * 2), Screen.height * (1 + backgroundSizeFactor * 2)), backgroundImg);
         }
-        float num3, num4;
         // Alpha is reset to 1 so that the controls drawn after this are not faded with the
         // background.
-        num3 = 1;
         color = GUI.color;
-        num4 = (color.a = num3);
+        color.a = 1;
         GUI.color = color;
       }
       if (bgBarsBgImg) {
-        float num5, num6;
-        Color color2;
-        num5 = currentBGOpacity * backgroundMaxOpacity;
-        color2 = GUI.color;
-        num6 = (color2.a = num5);
-        GUI.color = color2;
+        Color color;
+        color = GUI.color;
+        color.a = currentBGOpacity * backgroundMaxOpacity;
+        GUI.color = color;
         bgTopBarRect.x = (-0.5f - backgroundSizeFactor) * Screen.width;
         // The top bar starts one full screen height (plus 2) above the center and ends at
         // topBarPos scaled. Its bottom edge is what the level list uses as its top.
@@ -62,51 +56,36 @@ public partial class StandardGUI : MonoBehaviour {
         bgBottomBarRect.width = Screen.width * (1 + backgroundSizeFactor * 2);
         bgBottomBarRect.height = Screen.height * 1f;
         if (Screen.width > Screen.height) {
-          float num7, num8;
-          num7 = 0.9f;
-          color2 = GUI.color;
-          num8 = (color2.a = num7);
-          GUI.color = color2;
-          float num9, num10;
-          num9 = 0.9f;
-          color2 = GUI.color;
-          num10 = (color2.a = num9);
-          GUI.color = color2;
-          float num11, num12;
-          num11 = 1f;
-          color2 = GUI.color;
-          num12 = (color2.a = num11);
-          GUI.color = color2;
+          color = GUI.color;
+          color.a = 0.9f;
+          GUI.color = color;
+          color = GUI.color;
+          color.a = 0.9f;
+          GUI.color = color;
+          color = GUI.color;
+          color.a = 1f;
+          GUI.color = color;
         }
       }
-      float num13;
-      float num14;
-      Color color3;
-      num13 = 0.9f;
-      color3 = GUI.color;
-      num14 = (color3.a = num13);
-      GUI.color = color3;
-      int num15;
-      float num16;
-      Color color4;
-      num15 = 1;
-      color4 = GUI.color;
-      num16 = (color4.a = num15);
-      GUI.color = color4;
+      Color menuColor;
+      menuColor = GUI.color;
+      menuColor.a = 0.9f;
+      GUI.color = menuColor;
+      menuColor = GUI.color;
+      menuColor.a = 1;
+      GUI.color = menuColor;
       // While a popup is shown, all menu controls stay disabled. They are re-enabled after
       // drawPopupWindow stops being called.
       if (showPopupWindow) GUI.enabled = false;
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[0] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[0];
       // Each screen's container object is active only while that screen has opacity and is within
       // one screen of the center. Screens that slide out are deactivated.
       if (guiOpacity[0] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[0])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
-        float num17, num18;
-        Color color5;
-        num17 = (float)guiOpacity[0];
-        color5 = GUI.color;
-        num18 = (color5.a = num17);
-        GUI.color = color5;
+        Color color;
+        color = GUI.color;
+        color.a = guiOpacity[0];
+        GUI.color = color;
         quat.eulerAngles = matAngle[0];
         // Each screen gets its own transform, composed onto the global matrix saved in guiMatrix.
         // Its scale is multiplied by globalScale per axis.
@@ -119,7 +98,7 @@ public partial class StandardGUI : MonoBehaviour {
         GUI.backgroundColor = GUI.contentColor = Color.white;
         // Integer division keeps these anchors whole pixels. The Back, Settings and Info buttons
         // sit 10 pixels in from the corners.
-        mainMenuB2Rect.x = (float)(-(Screen.width / 2) + 10);
+        mainMenuB2Rect.x = -(Screen.width / 2) + 10;
         mainMenuB2Rect.y = Screen.height / 2 - (mainMenuB2Rect.height + 10);
         if (GUI.Button(mainMenuB2Rect, settingsButtonName)) switchToMenuSettings();
         mainMenuB3Rect.x = Screen.width / 2 - (mainMenuB3Rect.width + 10);
@@ -144,12 +123,10 @@ public partial class StandardGUI : MonoBehaviour {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
       if (guiOpacity[1] > 0) if (new Rect(-1, -1, 2, 2).Contains(matPos[1])) {
-        float num19, num20;
-        Color color6;
-        num19 = (float)guiOpacity[1];
-        color6 = GUI.color;
-        num20 = (color6.a = num19);
-        GUI.color = color6;
+        Color color;
+        color = GUI.color;
+        color.a = guiOpacity[1];
+        GUI.color = color;
         quat.eulerAngles = matAngle[1];
         matpos = new Vector3(Mathf.Round(Screen.width * matPos[1].x), Mathf.Round(Screen.height * matPos[1].y), matPos[1].z);
         GUI.matrix = guiMatrix * Matrix4x4.TRS(matpos, quat, Vector3.Scale(matScale[1], globalScale));
@@ -189,7 +166,7 @@ public partial class StandardGUI : MonoBehaviour {
         buttonRectSendFeedback.y = -(Screen.height / 2);
         GUI.SetNextControlName("customizecharacter");
         if (GUI.Button(buttonRectSendFeedback, "Customize Bob")) switchToMenuCharacterCustomization();
-        settingsTitleRect.x = (float)(-(Screen.width / 2) + 20);
+        settingsTitleRect.x = -(Screen.width / 2) + 20;
         drawHeaderLabel(settingsTitleRect, "Settings");
         musicLevel = GUI.HorizontalSlider(settingsSlider1Rect, musicLevel, 0, 1f, mySkin.GetStyle("musicSlider"), mySkin.GetStyle("musicSliderThumb"));
         soundLevel = GUI.HorizontalSlider(settingsSlider2Rect, soundLevel, 0, 1f, mySkin.GetStyle("musicSlider"), mySkin.GetStyle("soundSliderThumb"));
@@ -210,7 +187,7 @@ public partial class StandardGUI : MonoBehaviour {
             StartCoroutine(CloseMenu());
           }
         } else {
-          settingsB1Rect.x = (float)(-(Screen.width / 2) + 10);
+          settingsB1Rect.x = -(Screen.width / 2) + 10;
           settingsB1Rect.y = Screen.height / 2 - (settingsB1Rect.height + 10);
           if (GUI.Button(settingsB1Rect, "Back")) {
             AudioController.inst.PlaySound(1);
@@ -224,7 +201,7 @@ public partial class StandardGUI : MonoBehaviour {
           }
         }
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[2] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[2];
       if (guiOpacity[2] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[2])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawCreditsMenu();
@@ -240,42 +217,42 @@ public partial class StandardGUI : MonoBehaviour {
         // The same applies to level paging swipes.
         if (levelSelectionSwipeControl.controlEnabled) levelSelectionSwipeControl.controlEnabled = false;
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[4] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[4];
       if (guiOpacity[4] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[4])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawMainInfoMenu();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[5] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[5];
       if (guiOpacity[5] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[5])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawChangelogMenu();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[6] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[6];
       if (guiOpacity[6] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[6])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawChallengeSelectionMenu();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[7] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[7];
       if (guiOpacity[7] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[7])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawLevelSelectionList();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[8] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[8];
       if (guiOpacity[8] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[8])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawMenuCharacterCustomization();
       } else {
         if (targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(false);
       }
-      targetMenuScreenContainerGO = menuScreenContainerGameObjects[9] as GameObject;
+      targetMenuScreenContainerGO = menuScreenContainerGameObjects[9];
       if (guiOpacity[9] > 0 && new Rect(-1, -1, 2, 2).Contains(matPos[9])) {
         if (!targetMenuScreenContainerGO.active) targetMenuScreenContainerGO.SetActiveRecursively(true);
         drawMenuLeaderboard();
@@ -291,24 +268,20 @@ public partial class StandardGUI : MonoBehaviour {
     GUI.matrix = Matrix4x4.identity;
     // The fader is skipped entirely at zero opacity. Alpha is put back to 1 afterwards.
     if (currentFaderOpacity > 0) {
-      float num21, num22;
-      Color color7;
-      num21 = currentFaderOpacity;
-      color7 = GUI.color;
-      num22 = (color7.a = num21);
-      GUI.color = color7;
+      Color color;
+      color = GUI.color;
+      color.a = currentFaderOpacity;
+      GUI.color = color;
       GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), faderImg);
-      float num23, num24;
-      num23 = 1f;
-      color7 = GUI.color;
-      num24 = (color7.a = num23);
-      GUI.color = color7;
+      color = GUI.color;
+      color.a = 1f;
+      GUI.color = color;
     }
   }
   public void rotateCamToAddressGlowBug () {
     if (rotateCamerasWithMatrixAngle) {
       cams = (Camera[])FindObjectsOfType(typeof (Camera));
-      for (var index = 0; index < ((System.Array)cams).Length; index++) {
+      for (var index = 0; index < cams.Length; index++) {
       }
     }
   }
@@ -331,19 +304,16 @@ public partial class StandardGUI : MonoBehaviour {
     else
       orientationIsLandscape = false;
     if (rotateCamerasWithMatrixAngle) {
-      int num = 0;
+      int camIndex = 0;
       // Only the z rotation of each camera follows the angle. Null or destroyed entries are
       // skipped.
-      while (num < ((System.Array)cams).Length) {
-        if (cams[num]) {
-          float num2 = matrixAngleClamped;
-          Vector3 eulerAngles = cams[num].transform.eulerAngles;
-          float num3;
-          eulerAngles.z = num3 = num2;
-          Vector3 eulerAngles2;
-          cams[num].transform.eulerAngles = eulerAngles2 = eulerAngles;
+      while (camIndex < cams.Length) {
+        if (cams[camIndex]) {
+          Vector3 eulerAngles = cams[camIndex].transform.eulerAngles;
+          eulerAngles.z = matrixAngleClamped;
+          cams[camIndex].transform.eulerAngles = eulerAngles;
         }
-        num++;
+        camIndex++;
       }
     }
     // Resources and rects are reloaded only when the scale changes. A scale of 1.5 or more picks
@@ -366,10 +336,9 @@ public partial class StandardGUI : MonoBehaviour {
       scrollAreaHeight -= screenRect.y + screenRect.height - bgBottomBarRect.y;
       scrollAreaWidth = levelSelectionListScrollAreaRect.width;
       _contentHeight = buttonCount * buttonHeight;
-      float num;
-      num = 5;
-      if (Screen.width >= 960) num = 10;
-      _scrollBarV_X = Mathf.Max(levelSelectionListScrollAreaRect.x + levelSelectionListScrollAreaRect.width - 3, levelSelectionListScrollAreaRect.x + screenRect.width - (_scrollBarV_Width + num));
+      float scrollBarMargin = 5;
+      if (Screen.width >= 960) scrollBarMargin = 10;
+      _scrollBarV_X = Mathf.Max(levelSelectionListScrollAreaRect.x + levelSelectionListScrollAreaRect.width - 3, levelSelectionListScrollAreaRect.x + screenRect.width - (_scrollBarV_Width + scrollBarMargin));
       // The thumb height is the visible fraction of the content. An area of 400 over 1000 of
       // content gives 160.
       _scrollBarV_Height = scrollAreaHeight * Mathf.Max(0, scrollAreaHeight / _contentHeight);
@@ -395,10 +364,10 @@ public partial class StandardGUI : MonoBehaviour {
           // example, a 100 pixel gap becomes 80 after one frame. Gaps of 1 or less close at once.
           if (_contentHeight >= scrollAreaHeight && _contentY < scrollAreaHeight - _contentHeight) {
             inertia.y = 0;
-            double num2 = scrollAreaHeight - _contentHeight;
-            var num3 = num2 - _contentY;
-            if (num3 > 1) num3 *= 0.2f;
-            _contentY = (float)(_contentY + num3);
+            double minY = scrollAreaHeight - _contentHeight;
+            var distanceBack = minY - _contentY;
+            if (distanceBack > 1) distanceBack *= 0.2f;
+            _contentY = (float)(_contentY + distanceBack);
           }
           // Content shorter than the area eases back to 0 instead of to the bottom edge.
           if (_contentHeight < scrollAreaHeight && _contentY < 0) {
@@ -431,10 +400,10 @@ public partial class StandardGUI : MonoBehaviour {
           }
           if (_contentWidth >= panelWidth && _contentX < panelWidth - _contentWidth) {
             inertia.x = 0;
-            double num2 = panelWidth - _contentWidth;
-            var num4 = num2 - _contentX;
-            if (num4 > 1) num4 *= 0.2f;
-            _contentX = (float)(_contentX + num4);
+            double minX = panelWidth - _contentWidth;
+            var distanceBack = minX - _contentX;
+            if (distanceBack > 1) distanceBack *= 0.2f;
+            _contentX = (float)(_contentX + distanceBack);
           }
           if (_contentWidth < panelWidth && _contentX < 0) {
             inertia.x = 0;
@@ -457,10 +426,9 @@ public partial class StandardGUI : MonoBehaviour {
       if (initializedLeaderboardList) {
         scrollAreaWidth = leaderboardListScrollAreaRect.width;
         scrollAreaWidth = leaderboardListScrollAreaRect.width;
-        float num;
-        num = 5;
-        if (Screen.width >= 960) num = 10;
-        scrollBarVX = (int)Mathf.Min(Screen.width - 8, Mathf.Max(leaderboardListScrollAreaRect.x + leaderboardListScrollAreaRect.width - 3, leaderboardListScrollAreaRect.x + screenRect.width - (scrollBarVWidth + num)));
+        float scrollBarMargin = 5;
+        if (Screen.width >= 960) scrollBarMargin = 10;
+        scrollBarVX = (int)Mathf.Min(Screen.width - 8, Mathf.Max(leaderboardListScrollAreaRect.x + leaderboardListScrollAreaRect.width - 3, leaderboardListScrollAreaRect.x + screenRect.width - (scrollBarVWidth + scrollBarMargin)));
         scrollBarVHeight = scrollAreaHeight * Mathf.Max(0, scrollAreaHeight / contentHeight);
         if (Input.GetMouseButtonDown(0)) this.handleMouseDownLeaderboard();
         if (Input.GetMouseButtonUp(0)) this.handleMouseUpLeaderboard();
@@ -478,10 +446,10 @@ public partial class StandardGUI : MonoBehaviour {
             }
             if (contentHeight >= scrollAreaHeight && contentY < scrollAreaHeight - contentHeight) {
               inertia.y = 0;
-              double num2 = scrollAreaHeight - contentHeight;
-              var num3 = num2 - contentY;
-              if (num3 > 1) num3 *= 0.2f;
-              contentY = (float)(contentY + num3);
+              double minY = scrollAreaHeight - contentHeight;
+              var distanceBack = minY - contentY;
+              if (distanceBack > 1) distanceBack *= 0.2f;
+              contentY = (float)(contentY + distanceBack);
             }
             if (contentHeight < scrollAreaHeight && contentY < 0) {
               inertia.y = 0;
@@ -504,10 +472,10 @@ public partial class StandardGUI : MonoBehaviour {
             }
             if (contentWidth >= scrollAreaWidth && contentX < scrollAreaWidth - contentWidth) {
               inertia.x = 0;
-              double num2 = scrollAreaWidth - contentWidth;
-              var num4 = num2 - contentX;
-              if (num4 > 1) num4 *= 0.2f;
-              contentX = (float)(contentX + num4);
+              double minX = scrollAreaWidth - contentWidth;
+              var distanceBack = minX - contentX;
+              if (distanceBack > 1) distanceBack *= 0.2f;
+              contentX = (float)(contentX + distanceBack);
             }
             if (contentWidth < scrollAreaWidth && contentX < 0) {
               inertia.x = 0;
