@@ -113,7 +113,7 @@ public class GUIChallengeSelectionMenuOld : MenuScreenBaseClass
 		if(globalGameController)
 		{
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController=this as MenuScreenBaseClass;
+			globalGameController.currentMenuController=this;
 		}
 
 		// The menu bob model is shown only when arriving from a screen other than the pause menu

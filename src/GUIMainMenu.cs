@@ -45,7 +45,7 @@ public class GUIMainMenu : MenuScreenBaseClass
 			globalGameController.hidePreviousMenuScreen ();
 			// The previous screen is hidden before this one registers as the current menu
 			// controller.
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;
+			globalGameController.currentMenuController = this;
 		}
 	}
 

@@ -73,19 +73,19 @@ public class HSController : MonoBehaviour
 				}
 				for (int i = 0; i < entryLinesArray.Length; i++)
 				{
-					string entryLine = (string)entryLinesArray[i];
+					string entryLine = entryLinesArray[i];
 					if (!String.IsNullOrEmpty(entryLine))
 					{
 						string[] currentHsObjectArray = entryLine.Split(new char[]{'|'});
 						if (currentHsObjectArray != null && currentHsObjectArray.Length >= 8)
 						{
-							string username = (string)currentHsObjectArray[0];
-							string score = (string)currentHsObjectArray[1];
-							string country = (string)currentHsObjectArray[2];
-							string levelNum = (string)currentHsObjectArray[3];
-							string gamemodeString = (string)currentHsObjectArray[4];
-							string deviceIdentifier = (string)currentHsObjectArray[5];
-							string entryDate = (string)currentHsObjectArray[6];
+							string username = currentHsObjectArray[0];
+							string score = currentHsObjectArray[1];
+							string country = currentHsObjectArray[2];
+							string levelNum = currentHsObjectArray[3];
+							string gamemodeString = currentHsObjectArray[4];
+							string deviceIdentifier = currentHsObjectArray[5];
+							string entryDate = currentHsObjectArray[6];
 							string geklautesspiel = (string)currentHsObjectArray[7];
 							HighscoreListItemObject hitem = new HighscoreListItemObject();
 							hitem.username = username;

@@ -48,7 +48,7 @@ public class MenuChangelog : MenuScreenBaseClass {
 		
 			Debug.Log("here2");
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;
+			globalGameController.currentMenuController = this;
 			
 			
 			// OnEnable shows the shared menu model and HideAssets hides it again, so the two have

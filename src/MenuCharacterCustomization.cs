@@ -65,7 +65,7 @@ public class MenuCharacterCustomization : MenuScreenBaseClass {
 		if (globalGameController) {
 		
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;
+			globalGameController.currentMenuController = this;
 			
 			
 			globalGameController.menuBobModelGO.SetActiveRecursively(true);

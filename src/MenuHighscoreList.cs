@@ -25,7 +25,7 @@ public class MenuHighscoreList : MenuScreenBaseClass {
 			globalGameController = GameController.GetInstance();
 		if(globalGameController){
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;			
+			globalGameController.currentMenuController = this;			
 		}
 	}
 	

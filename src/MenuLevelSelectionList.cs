@@ -23,7 +23,7 @@ public class MenuLevelSelectionList : MenuScreenBaseClass {
 			// Each time this screen opens, the current level is reset to 1.
 			globalGameController.currentLevel = 1;
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;			
+			globalGameController.currentMenuController = this;			
 		}
 	}
 	

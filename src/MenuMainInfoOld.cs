@@ -36,7 +36,7 @@ public class MenuMainInfoOld : MenuScreenBaseClass {
 			globalGameController = GameController.GetInstance();
 		if(globalGameController){
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;
+			globalGameController.currentMenuController = this;
 			// Shows the menu model while this screen is open; HideAssets hides it again.
 			globalGameController.menuBobModelGO.SetActiveRecursively(true);
 		}

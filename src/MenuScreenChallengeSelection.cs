@@ -72,7 +72,7 @@ public class MenuScreenChallengeSelection : MenuScreenBaseClass
 		if (!globalGameController) globalGameController = GameController.GetInstance();
 		if (globalGameController) {
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;
+			globalGameController.currentMenuController = this;
 			
 		}
 		

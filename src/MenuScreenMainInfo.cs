@@ -48,7 +48,7 @@ public class MenuScreenMainInfo : MenuScreenBaseClass
 		if (!globalGameController) globalGameController = GameController.GetInstance();
 		if (globalGameController) {
 			globalGameController.hidePreviousMenuScreen();
-			globalGameController.currentMenuController = this as MenuScreenBaseClass;
+			globalGameController.currentMenuController = this;
 			// menuBobModelGO is used without a null check here and in HideAssets, so the
 			// controller must always have it set.
 			globalGameController.menuBobModelGO.SetActiveRecursively(true);
