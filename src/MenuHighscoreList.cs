@@ -41,10 +41,10 @@ public class MenuHighscoreList : MenuScreenBaseClass {
 	/// top, so the text gets a 2-pixel outline.
 	/// </summary>
 	public void writeTextWithOutline(string textToWrite, Rect posRec){
-		var a  = 2;
+		var outlineSize  = 2;
 		
-		for(var x=-a; x<=(a); x+=2){
-	    	for(var y=-a; y<=(a); y+=2){
+		for(var x=-outlineSize; x<=(outlineSize); x+=2){
+	    	for(var y=-outlineSize; y<=(outlineSize); y+=2){
 	        	if(x!=0 || y!=0){
 	        		var outlinePosRec = new Rect(posRec.x + x, posRec.y + y, posRec.width, posRec.height);
 		           	GUI.Label(outlinePosRec, textToWrite, GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
@@ -188,14 +188,14 @@ public class MenuHighscoreList : MenuScreenBaseClass {
 	/// the shared skin style is not changed.
 	/// </summary>
 	public void writeSmallTextWithOutline(string textToWrite, Rect posRec){
-		var a  = 1;
+		var outlineSize  = 1;
 		
 		GUIStyle transparentBlackLabelStyle = 
 			new GUIStyle(GUI.skin.GetStyle("challengeSelectionButtonLabelStyle"));
 		transparentBlackLabelStyle.normal.textColor  = new Color(0.0f, 0.0f, 0.0f, 0.35f);
 
-		for(var x=-a; x<=(a); x+=2){
-	    	for(var y=-a; y<=(a); y+=2){
+		for(var x=-outlineSize; x<=(outlineSize); x+=2){
+	    	for(var y=-outlineSize; y<=(outlineSize); y+=2){
 	        	if(x!=0 || y!=0){
 	        		var outlinePosRec = new Rect(posRec.x + x, posRec.y + y, posRec.width, posRec.height);
 		          	GUI.Label(outlinePosRec, textToWrite, transparentBlackLabelStyle);

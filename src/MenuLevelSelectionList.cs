@@ -30,12 +30,12 @@ public class MenuLevelSelectionList : MenuScreenBaseClass {
 	private Rect backButtonRect = new Rect(3, 284, 116, 50);
 	
 	public void writeTextWithOutline(string textToWrite, Rect posRec){
-		var a  = 2;
+		var outlineSize  = 2;
 		
 		GUIStyle whiteStyle2 = new GUIStyle(systemmessagefont);
 		whiteStyle2.normal.textColor = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-		for(var x=-a; x<=(a); x+=2){
-	    	for(var y=-a; y<=(a); y+=2){
+		for(var x=-outlineSize; x<=(outlineSize); x+=2){
+	    	for(var y=-outlineSize; y<=(outlineSize); y+=2){
 	        	if(x!=0 || y!=0){
 	        		var outlinePosRec = new Rect(posRec.x + x, posRec.y + y, posRec.width, posRec.height);
 		           	GUI.Label(outlinePosRec, textToWrite, whiteStyle2);
@@ -146,12 +146,12 @@ public class MenuLevelSelectionList : MenuScreenBaseClass {
 	/// Outlines in white at -2 and +2 pixel offsets, then draws the text in the big style on top.
 	/// </summary>
 	public void writeHeaderTextWithOutline(string textToWrite, Rect posRec){
-		var a  = 2;
+		var outlineSize  = 2;
 		
 		GUIStyle whiteStyle2 = new GUIStyle(systemmessagefontBig);
 		whiteStyle2.normal.textColor = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-		for(var x=-a; x<=(a); x+=2){
-	    	for(var y=-a; y<=(a); y+=2){
+		for(var x=-outlineSize; x<=(outlineSize); x+=2){
+	    	for(var y=-outlineSize; y<=(outlineSize); y+=2){
 	        	if(x!=0 || y!=0){
 	        		// The last outline rect is kept in a public field instead of a local.
 	        		posRecOutline = new Rect(posRec.x + x, posRec.y + y, posRec.width, posRec.height);

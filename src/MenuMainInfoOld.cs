@@ -61,12 +61,12 @@ public class MenuMainInfoOld : MenuScreenBaseClass {
 	}
 	
 	public void writeTextWithOutline(string textToWrite, Rect posRec){
-		var a  = 2;
+		var outlineSize  = 2;
 		
 		GUIStyle whiteStyle2 = new GUIStyle(systemmessagefont);
 		whiteStyle2.normal.textColor = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-		for(var x=-a; x<=(a); x+=2){
-	    	for(var y=-a; y<=(a); y+=2){
+		for(var x=-outlineSize; x<=(outlineSize); x+=2){
+	    	for(var y=-outlineSize; y<=(outlineSize); y+=2){
 	        	if(x!=0 || y!=0){
 	        		var outlinePosRec = new Rect(posRec.x + x, posRec.y + y, posRec.width, posRec.height);
 		           	GUI.Label(outlinePosRec, textToWrite, whiteStyle2);
@@ -82,12 +82,12 @@ public class MenuMainInfoOld : MenuScreenBaseClass {
 	/// than the 2-step outline.
 	/// </summary>
 	public void writeHeaderTextWithOutline(string textToWrite, Rect posRec){
-		var a  = 2;
+		var outlineSize  = 2;
 		
 		GUIStyle whiteStyle2 = new GUIStyle(systemmessagefontBig);
 		whiteStyle2.normal.textColor = new Color(1.0f, 1.0f, 1.0f, 0.35f);
-		for(var x=-a; x<=(a); x+=1){
-	    	for(var y=-a; y<=(a); y+=1){
+		for(var x=-outlineSize; x<=(outlineSize); x+=1){
+	    	for(var y=-outlineSize; y<=(outlineSize); y+=1){
 	        	if(x!=0 || y!=0){
 	        		var outlinePosRec = new Rect(posRec.x + x, posRec.y + y, posRec.width, posRec.height);
 		           	GUI.Label(outlinePosRec, textToWrite, whiteStyle2);
