@@ -231,9 +231,9 @@ public class GUIPauseMenu : MenuScreenBaseClass
 		
 		if (!globalGameController) globalGameController	= GameController.GetInstance();
 
-		string playPauseButtonLabelText;
+		string controlsDescriptionText;
 
-		float playPauseButtonLabelTextShadowOffsetBottom	= 55;
+		float infoButtonOffsetX	= 55;
 		
 		if (globalGameController.shouldShowPauseButton)
 		{
@@ -253,9 +253,9 @@ public class GUIPauseMenu : MenuScreenBaseClass
 			// behind the white box.
 			if (Blackbox.gameStateShouldShowInstructionMenu)
 			{
-				playPauseButtonLabelText = string.Empty;
-				if (Blackbox.isRunningOnMobile) playPauseButtonLabelText = "\nResume game\n \n \nZoom in and out: pinch with two fingers";
-				else playPauseButtonLabelText = "\nResume game\n \n\nZoom in and out: plus, minus on keypad or mousewheel" + "\nPause: Escape or P" + "\nInfo and Instructions: I, H";
+				controlsDescriptionText = string.Empty;
+				if (Blackbox.isRunningOnMobile) controlsDescriptionText = "\nResume game\n \n \nZoom in and out: pinch with two fingers";
+				else controlsDescriptionText = "\nResume game\n \n\nZoom in and out: plus, minus on keypad or mousewheel" + "\nPause: Escape or P" + "\nInfo and Instructions: I, H";
 				GUI.color														= Color.black;
 				var staticGuitextureAlphaOffset									= .125f;
 				Color tempColor													= GUI.color;
@@ -276,20 +276,20 @@ public class GUIPauseMenu : MenuScreenBaseClass
 				temptransparancyColor.a			= transparancyOffset;
 				GUI.color						= temptransparancyColor;
 				GUI.color = Color.black;
-				GUI.Label(new Rect(Screen.width*.04f-1,Screen.height*.35f-1, Screen.width*.92f,Screen.height*.8f), playPauseButtonLabelText, GUI.skin.GetStyle("InstructionsInfoPanelControlsDescriptionLabel"));
-				GUI.Label(new Rect(Screen.width*.04f+1,Screen.height*.35f+1, Screen.width*.92f,Screen.height*.8f), playPauseButtonLabelText, GUI.skin.GetStyle("InstructionsInfoPanelControlsDescriptionLabel"));
+				GUI.Label(new Rect(Screen.width*.04f-1,Screen.height*.35f-1, Screen.width*.92f,Screen.height*.8f), controlsDescriptionText, GUI.skin.GetStyle("InstructionsInfoPanelControlsDescriptionLabel"));
+				GUI.Label(new Rect(Screen.width*.04f+1,Screen.height*.35f+1, Screen.width*.92f,Screen.height*.8f), controlsDescriptionText, GUI.skin.GetStyle("InstructionsInfoPanelControlsDescriptionLabel"));
 				var alphaOffset					= 1f;
 				Color originalTempColor			= GUI.color;
 				originalTempColor.a				= alphaOffset;
 				GUI.color						= originalTempColor;
 				GUI.color = Color.white;
-				GUI.Label(new Rect(Screen.width*.04f,Screen.height*.35f, Screen.width*.92f,Screen.height*.8f), playPauseButtonLabelText, GUI.skin.GetStyle("InstructionsInfoPanelControlsDescriptionLabel"));
+				GUI.Label(new Rect(Screen.width*.04f,Screen.height*.35f, Screen.width*.92f,Screen.height*.8f), controlsDescriptionText, GUI.skin.GetStyle("InstructionsInfoPanelControlsDescriptionLabel"));
 			}
 			
-			playPauseButtonLabelTextShadowOffsetBottom	= 55;
+			infoButtonOffsetX	= 55;
 			// On retina the info button sits 110 pixels left of the pause button instead of 55,
 			// matching the doubled button size.
-			if (Blackbox.retinaDevice) 					playPauseButtonLabelTextShadowOffsetBottom = 110;
+			if (Blackbox.retinaDevice) 					infoButtonOffsetX = 110;
 			
 			// Recomputed each pass, dropping the margin set in Start.
 			pauseButtonRect.x							= Screen.width-(pauseButtonRect.width);
@@ -301,7 +301,7 @@ public class GUIPauseMenu : MenuScreenBaseClass
 				else targetTexture = infoButtonTexture;
 
 				// Toggles the instructions by key or button; only available while not paused.
-				if ( Input.GetKeyDown(KeyCode.H) || Input.GetKeyDown(KeyCode.I) || Input.GetKeyDown(KeyCode.F1) || GUI.Button(new Rect(pauseButtonRect.x-playPauseButtonLabelTextShadowOffsetBottom,pauseButtonRect.y, pauseButtonRect.width, pauseButtonRect.height), targetTexture))
+				if ( Input.GetKeyDown(KeyCode.H) || Input.GetKeyDown(KeyCode.I) || Input.GetKeyDown(KeyCode.F1) || GUI.Button(new Rect(pauseButtonRect.x-infoButtonOffsetX,pauseButtonRect.y, pauseButtonRect.width, pauseButtonRect.height), targetTexture))
 				{
 					// Clears input so the same key press does not also reach gameplay this frame.
 					Input.ResetInputAxes();
