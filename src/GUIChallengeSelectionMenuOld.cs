@@ -415,14 +415,14 @@ public class GUIChallengeSelectionMenuOld : MenuScreenBaseClass
 				GUI.color=gridItemColor;
 
 				float addHeightOffsetForSmallIcons=8;
-				float addWidthOffsetForSmallIncos=-14;
+				float addHeightForSmallIcons=-14;
 
 				// The larger offsets match the doubled layout used for 960-wide and retina
 				// screens.
 				if(Screen.width==960 || Blackbox.retinaDevice)
 				{
 					addHeightOffsetForSmallIcons=12;
-					addWidthOffsetForSmallIncos=-22;
+					addHeightForSmallIcons=-22;
 				}
 
 				//MODE ICON
@@ -435,7 +435,7 @@ public class GUIChallengeSelectionMenuOld : MenuScreenBaseClass
 				{
 					// A mode with no icon shows the lock image, nudged right and down and made
 					// shorter so it fits inside the button.
-					GUI.DrawTexture(new Rect(gridOffsetX+countVar*(gridItemWidth+gridItemXSpacing)+3,gridOffsetY+countVar2*(gridItemHeight+requiredHeightOffset)+addHeightOffsetForSmallIcons,gridItemWidth,gridItemHeight+addWidthOffsetForSmallIncos),textureLockImage);
+					GUI.DrawTexture(new Rect(gridOffsetX+countVar*(gridItemWidth+gridItemXSpacing)+3,gridOffsetY+countVar2*(gridItemHeight+requiredHeightOffset)+addHeightOffsetForSmallIcons,gridItemWidth,gridItemHeight+addHeightForSmallIcons),textureLockImage);
 
 				}
 			}
